@@ -1,0 +1,5 @@
+[System.Serializable]
+public class CubemapMaker : UnityEngine.MonoBehaviour
+{
+    public CubemapMaker() { }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+[Serializable]
+public class CustomActorLoaderFemale : MonoBehaviour
+{
+	public Renderer baseModel;
+
+	public Renderer theRenderer;
+
+	public bool textureLoaded;
+
+	public bool bumpLoaded;
+
+	public MegaTaper megataper;
+
+	public bool debugDontLoad;
+
+	public bool debugLeaveInPlace;
+
+	private bool debug;
+
+	public virtual void Start()
+	{
+		if (!Application.isEditor)
+		{
+			this.debug = true;
+		}
+		else
+		{
+			this.debug = false;
+		}
+		if (this.megataper == null && GameObject.Find("Unity_Head") != null)
+		{
+			this.megataper = (MegaTaper)GameObject.Find("Unity_Head").GetComponent(typeof(MegaTaper));
+		}
+		if ((Application.isEditor && !this.debugDontLoad && PlayerPrefs.HasKey("CustomActor")) || (!Application.isEditor && PlayerPrefs.HasKey("CustomActor")))
+		{
+			this.StartCoroutine_Auto(this.LoadTexture());
+			this.StartCoroutine_Auto(this.LoadBump());
+			if (this.megataper != null && PlayerPrefs.HasKey("CustomHeadShape"))
+			{
+				this.megataper.amount = PlayerPrefs.GetFloat("CustomHeadShape");
+			}
+			if (this.baseModel != null && PlayerPrefs.HasKey("CustomBaseTexture"))
+			{
+				this.baseModel.material.mainTexture = Resources.Load(PlayerPrefs.GetString("CustomBaseTexture")) as Texture2D;
+			}
+			Resources.UnloadUnusedAssets();
+		}
+		else
+		{
+			if (this.baseModel != null)
+			{
+				Resources.UnloadUnusedAssets();
+			}
+			this.theRenderer.enabled = false;
+		}
+		if (Application.isEditor && this.debugLeaveInPlace)
+		{
+			this.theRenderer.enabled = true;
+			UnityEngine.Object.Destroy(this);
+		}
+	}
+
+	public virtual IEnumerator LoadTexture()
+	{
+		string texturePath = null;
+		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			texturePath = "file://" + Application.persistentDataPath + "/ActorCustomTexture.png";
+		}
+		else if (Application.isEditor)
+		{
+			texturePath = "file://" + Application.persistentDataPath + "/ActorCustomTexture.png";
+		}
+		if (this.debug)
+		{
+			Debug.Log("CUSTOM ACTOR: Loading texture from: " + texturePath);
+		}
+		WWW www = new WWW(texturePath);
+		yield return www;
+		this.theRenderer.gameObject.SetActive(true);
+		this.textureLoaded = true;
+		if (this.debug)
+		{
+			Debug.Log("CUSTOM ACTOR: Texture Loaded successfully");
+		}
+	}
+
+	public virtual IEnumerator LoadBump()
+	{
+		string bumpPath = null;
+		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			bumpPath = "file://" + Application.persistentDataPath + "/ActorCustomBump.png";
+		}
+		else if (Application.isEditor)
+		{
+			bumpPath = "file://" + Application.persistentDataPath + "/ActorCustomBump.png";
+		}
+		if (this.debug)
+		{
+			Debug.Log("CUSTOM ACTOR: Loading bump from: " + bumpPath);
+		}
+		WWW bump = new WWW(bumpPath);
+		yield return bump;
+		this.bumpLoaded = true;
+		if (this.debug)
+		{
+			Debug.Log("CUSTOM ACTOR: Bump Loaded successfully");
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class TheBoxAIPoints {
+
+	public NavigationAI nai;
+	public Transform movePoint;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class interactFloatRef {
+
+	public float value;
+	
+}
