@@ -46,7 +46,7 @@ public partial class AI_ActorController : MonoBehaviour {
         	int amount = (int)Random.Range(onKill.cashToGivePlayer/2, onKill.cashToGivePlayer);
         	screen.notificationType = NOTIFICATION_TYPE.RECEIVEMONEY;
         	screen.notificationArgument = amount.ToString();
-            PlayerInventory.AddAmmo(PLAYERAMMOTYPE.CASH, amount);
+            PlayerInventory.AddAmmo((int)PLAYERAMMOTYPE.CASH, amount);
         }
         
         if (onKill.createTheseObjectsOnlyIfKilledByPlayer != null && onKill.createTheseObjectsOnlyIfKilledByPlayer.Length > 0) {
@@ -337,6 +337,7 @@ public partial class AI_ActorController : MonoBehaviour {
         
         mode=AIMODE.IDLE;
         gameObject.tag="Actors";
+        enabled=true;
         
         stats.health=stats.maxHealth;
         if (references.anim != null) {
@@ -1015,7 +1016,7 @@ public partial class AI_ActorController : MonoBehaviour {
         		    }
                     if (detachable.rigidbody != null) { detachable.rigidbody.AddExplosionForce(5, transform.position - new Vector3(0, 1, 0), 100, 10); }
                     if (Time.fixedDeltaTime <= 0.02f || Application.isEditor) {
-                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1)), 100, 3, ForceMode.Force); }
+                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f)), 100, 3, ForceMode.Force); }
                     }
                 }
             }
@@ -1054,7 +1055,7 @@ public partial class AI_ActorController : MonoBehaviour {
         		    }
                     if (detachable.rigidbody != null) { detachable.rigidbody.AddExplosionForce(5, transform.position - new Vector3(0, 1, 0), 100, 10); }
                     if (Time.fixedDeltaTime <= 0.02f || Application.isEditor) { 
-                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1)), 100, 3, ForceMode.Force); }
+                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f)), 100, 3, ForceMode.Force); }
                     }
                 }
                 
@@ -1098,7 +1099,7 @@ public partial class AI_ActorController : MonoBehaviour {
         		    }
                     if (detachable.rigidbody != null) { detachable.rigidbody.AddExplosionForce(5, transform.position - new Vector3(0, 1, 0), 100, 10); }
                     if (Time.fixedDeltaTime <= 0.02f || Application.isEditor) {
-                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1), -0.5f + Random.Range(0, 1)), 100, 3, ForceMode.Force); }
+                        if (rigidbody != null && enemy == references.thePlayer && PlayerController.pc != null) { rigidbody.AddExplosionForce(7.5f + (PlayerController.pc.skills.strength * 15), transform.position + new Vector3(-0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f), -0.5f + Random.Range(0f, 1f)), 100, 3, ForceMode.Force); }
                     }
                 }
                 
@@ -1343,6 +1344,15 @@ public partial class AI_ActorController : MonoBehaviour {
             
             references.anim.Stop(); //stop any attack animation forever!
         }
+    }
+    
+    public virtual void HandleDeath () {
+        if (references.air != null) {
+            references.air.enabled=true;
+            references.air.fadeOut=true;
+        }
+        gameObject.tag="Corpse";
+        enabled=false;
     }
     
     public virtual void CriticalDamage () {

@@ -55,12 +55,12 @@ public class AI_Cutscene_Controller : MonoBehaviour
 				}
 			}
 
-			if (typeof(DialogUI) != null && !DialogUI.ended && DialogUI.aiShouldTalk == ai)
+			if (typeof(DialogUI) != null && !DialogUI.ended && DialogUI.aiShouldTalk == aic)
 			{
 				DialogUI.aiShouldTalk = null;
 			}
 
-			if (typeof(MiniDialogUI) != null && MiniDialogUI.com != null && MiniDialogUI.com.actorToTalk == ai)
+			if (typeof(MiniDialogUI) != null && MiniDialogUI.com != null && MiniDialogUI.com.actorToTalk == aic)
 			{
 				MiniDialogUI.com.actorToTalk = null;
 			}

@@ -121,10 +121,10 @@ public class AI_Respawner : MonoBehaviour {
 						aic.references.shadowRenderer.material.shader = shadow.transparentShader;
 						
 						if(aic.criticalDamage.floorBlood != null && aic.criticalDamage.floorBlood.renderer.material.shader != floorBlood.transparentShader) 
-						aic.criticalDamage.floorBlood.renderer.material.shader = actor.transparentShader;
+						aic.criticalDamage.floorBlood.renderer.material.shader = floorBlood.transparentShader;
 						
 						if(aic.criticalDamage.floorBlood2 != null && aic.criticalDamage.floorBlood2.renderer.material.shader != floorBlood2.transparentShader) 
-						aic.criticalDamage.floorBlood2.renderer.material.shader = actor.transparentShader;
+						aic.criticalDamage.floorBlood2.renderer.material.shader = floorBlood2.transparentShader;
 						
 						if(aic.criticalDamage.leftLimbTorn.renderer.material.shader != tornL.transparentShader) 
 						aic.criticalDamage.leftLimbTorn.renderer.material.shader = tornL.transparentShader;

@@ -18,7 +18,7 @@ public class Alliances : MonoBehaviour
     [NonSerialized]
     public static float Military = 50f;
 
-    public override void Start()
+    public virtual void Start()
     {
         if (Engine.HasKey(RuntimeServices.op_Addition("ALLIANCES_", "HOMELAND_VILLAGERS")))
         {
@@ -117,7 +117,7 @@ public class Alliances : MonoBehaviour
         Actors.theActors.counter = 0.01f;
     }
 
-    public override void Main()
+    public virtual void Main()
     {
     }
 }

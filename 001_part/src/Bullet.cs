@@ -733,7 +733,7 @@ public class Bullet : global::UnityEngine.MonoBehaviour
 				int length5 = turretAIs.Length;
 				for (int m = 0; m < length5; m++)
 				{
-					if (!destroyWhenAudioIsOver && (turretAIs[m] != null) && (turretAIs[m] != source) && !(global::UnityEngine.Vector3.Distance(turretAIs[m].transform.position, transform.position) >= proximity) && (!onlyHitObjectsInFrontOfSource || IsSecondObjectBehindFirst(source, turretAIs[m].transform)) && (turretAIs[m].damager != null))
+					if (!destroyWhenAudioIsOver && (turretAIs[m] != null) && (turretAIs[m].transform != source) && !(global::UnityEngine.Vector3.Distance(turretAIs[m].transform.position, transform.position) >= proximity) && (!onlyHitObjectsInFrontOfSource || IsSecondObjectBehindFirst(source, turretAIs[m].transform)) && (turretAIs[m].damager != null))
 					{
 						turretAIs[m].damager.Hit(damage, source, true, pushStrength, pushTime, critical, false, hitStyle, stealthBullet, transform, RandomizeStunnedHit(), stunDuration);
 						if (hitPrefab != null)

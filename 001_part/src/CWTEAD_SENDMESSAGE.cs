@@ -43,3 +43,16 @@ public class CWTEAD_SENDMESSAGE
 		this.ldcTokenArg = string.Empty;
 	}
 }
+
+[Serializable]
+public enum CWTEAD_SENDMESSAGE_ARG
+{
+	None,
+	String,
+	Int,
+	Float,
+	Boolean,
+	GameObject,
+	Transform,
+	LDCToken
+}

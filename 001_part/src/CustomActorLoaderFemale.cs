@@ -35,17 +35,17 @@ public class CustomActorLoaderFemale : MonoBehaviour
 		{
 			this.megataper = (MegaTaper)GameObject.Find("Unity_Head").GetComponent(typeof(MegaTaper));
 		}
-		if ((Application.isEditor && !this.debugDontLoad && PlayerPrefs.HasKey("CustomActor")) || (!Application.isEditor && PlayerPrefs.HasKey("CustomActor")))
+		if ((Application.isEditor && !this.debugDontLoad && Engine.HasKey("FACEROOM_CUSTOM_ACTOR")) || (!Application.isEditor && Engine.HasKey("FACEROOM_CUSTOM_ACTOR")))
 		{
 			this.StartCoroutine_Auto(this.LoadTexture());
 			this.StartCoroutine_Auto(this.LoadBump());
-			if (this.megataper != null && PlayerPrefs.HasKey("CustomHeadShape"))
+			if (this.megataper != null && Engine.HasKey("FACEROOM_CUSTOM_HEAD_SHAPE"))
 			{
-				this.megataper.amount = PlayerPrefs.GetFloat("CustomHeadShape");
+				this.megataper.amount = Engine.GetFloat("FACEROOM_CUSTOM_HEAD_SHAPE");
 			}
-			if (this.baseModel != null && PlayerPrefs.HasKey("CustomBaseTexture"))
+			if (this.baseModel != null && Engine.HasKey("FACEROOM_CUSTOM_BASE_TEXTURE"))
 			{
-				this.baseModel.material.mainTexture = Resources.Load(PlayerPrefs.GetString("CustomBaseTexture")) as Texture2D;
+				this.baseModel.material.mainTexture = Resources.Load(Engine.GetString("FACEROOM_CUSTOM_BASE_TEXTURE")) as Texture2D;
 			}
 			Resources.UnloadUnusedAssets();
 		}
@@ -69,11 +69,11 @@ public class CustomActorLoaderFemale : MonoBehaviour
 		string texturePath = null;
 		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			texturePath = "file://" + Application.persistentDataPath + "/ActorCustomTexture.png";
+			texturePath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomTexture.png";
 		}
 		else if (Application.isEditor)
 		{
-			texturePath = "file://" + Application.persistentDataPath + "/ActorCustomTexture.png";
+			texturePath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomTexture.png";
 		}
 		if (this.debug)
 		{
@@ -94,11 +94,11 @@ public class CustomActorLoaderFemale : MonoBehaviour
 		string bumpPath = null;
 		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			bumpPath = "file://" + Application.persistentDataPath + "/ActorCustomBump.png";
+			bumpPath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomBump.png";
 		}
 		else if (Application.isEditor)
 		{
-			bumpPath = "file://" + Application.persistentDataPath + "/ActorCustomBump.png";
+			bumpPath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomBump.png";
 		}
 		if (this.debug)
 		{

@@ -68,6 +68,7 @@ public IEnumerator TauntCoroutine(float duration){
 		staticdebug = debug;
 	
 
+		isActive = true;
 		if(channel1 == null || channel2 == null || channel3 == null){
 			isActive = false;
 			print("ENEMYSPEECH.js - Destroying EnemySpeech Object because one or more audio channels were not found.");

@@ -39,7 +39,7 @@ public class LoadingText : MonoBehaviour
 			guiText.material.color = color;
 			guiText.text = "<size=" + loadingSize.ToString() + "><color=red><b>LOADING ...</b></color></size>\n<color=red><b>TIP:  </b></color>" + tips[UnityEngine.Random.Range(0, tips.Length)];
 			StopCoroutine("FadeOut");
-			StartCoroutine("FadeIn", 0);
+			StartCoroutine("FadeIn");
 		}
 		yield return null;
 	}
@@ -58,7 +58,7 @@ public class LoadingText : MonoBehaviour
 	public virtual void LevelLoaded()
 	{
 		StopCoroutine("FadeIn");
-		StartCoroutine("FadeOut", 0);
+		StartCoroutine("FadeOut");
 	}
 
 	public virtual System.Collections.IEnumerator FadeOut()

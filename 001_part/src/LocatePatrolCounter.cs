@@ -23,7 +23,7 @@ public class LocatePatrolCounter : MonoBehaviour {
 			//Randomly Delete until we have the exact amount of items needed.
 			UnityScript.Lang.Array copy = new UnityScript.Lang.Array ((IEnumerable)itemList);
 			while ((copy).length > listShouldBeReducedDownTo){
-				int index = Random.Range (0, copy.length-1);
+				int index = Random.Range (0, copy.length);
 				if (copy[index] as GameObject != null){
 					Destroy (copy[index] as GameObject);
 				}

@@ -79,16 +79,16 @@ public virtual void Start()
     int threadCount = thread.Length;
     for( ; i < threadCount; ++i ){
         MiniDialogThread e = thread[ i ];
-        if( Runtime.RuntimeServices.EqualityOperator( e, null ) == false ){
+        if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( e, null ) == false ){
             e.timeout = e.duration;
         }
     }
-    if( Runtime.RuntimeServices.EqualityOperator( thread, null ) == false && thread.Length > 0 ){
+    if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( thread, null ) == false && thread.Length > 0 ){
         int i_ = 0;
         int threadCount_ = thread.Length;
         for( ; i_ < threadCount_; ++i_ ){
             MiniDialogThread t = thread[ i_ ];
-            if( Runtime.RuntimeServices.EqualityOperator( t, null ) == false ){
+            if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( t, null ) == false ){
                 if( t.findActorTalking != string.Empty && GameObject.Find( t.findActorTalking ) != null ){
                     if( GameObject.Find( t.findActorTalking ).GetComponent( typeof(NPC) ) != null ){
                         t.actorTalking = (NPC)GameObject.Find( t.findActorTalking ).GetComponent( typeof(NPC) );
@@ -143,7 +143,7 @@ public virtual void Start()
     }
     if( forceOtherDialogsToEndEarly ){
         MiniDialogUI.ForceEndEarly( this );
-    } else if( Runtime.RuntimeServices.EqualityOperator( typeof(MiniDialogUI), null ) == false && tellMiniDialogUiToRecacheAtStart ){
+    } else if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( typeof(MiniDialogUI), null ) == false && tellMiniDialogUiToRecacheAtStart ){
         MiniDialogUI.Cache( this );
     }
 }

@@ -39,7 +39,7 @@ public class MiniMap : UnityEngine.MonoBehaviour
         if( Engine.build == ENGINEBUILD.DESKTOP ){
             frequency = 0;
         }
-        if( Runtime.RuntimeServices.EqualityOperator( typeof(LevelMap), null ) == false && LevelMap.com != null ){
+        if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( typeof(LevelMap), null ) == false && LevelMap.com != null ){
             transform.rotation = LevelMap.com.transform.rotation;
             defaultMapAngle = transform.eulerAngles.y;
         }
@@ -82,7 +82,7 @@ public class MiniMap : UnityEngine.MonoBehaviour
     }
     public virtual void SetupRects()
     {
-        if( Runtime.RuntimeServices.EqualityOperator( typeof(MainUI), null ) == false && MainUI.mui != null ){
+        if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( typeof(MainUI), null ) == false && MainUI.mui != null ){
             if( Engine.build == ENGINEBUILD.DESKTOP && Screen.width > 1136 ){
                 bgRect = new Rect( 320, 0, 320, 64 );
                 desktopSizeX = Mathf.Round( Screen.width * 0.2f );
@@ -116,7 +116,7 @@ public class MiniMap : UnityEngine.MonoBehaviour
             counter -= Time.deltaTime;
             camera.enabled = false;
         } else {
-            if( Runtime.RuntimeServices.EqualityOperator( typeof(PlayerController), null ) == false && PlayerController.pc != null ){
+            if( Boo.Lang.Runtime.RuntimeServices.EqualityOperator( typeof(PlayerController), null ) == false && PlayerController.pc != null ){
                 if( PlayerController.pc.skills.map == 0 && minimumLevelMask <= 0 ){
                     camera.cullingMask = level0Mask;
                 } else if( PlayerController.pc.skills.map == 1 && minimumLevelMask <= 1 || minimumLevelMask == 1 && PlayerController.pc.skills.map < 1 ){

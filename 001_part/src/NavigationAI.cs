@@ -222,7 +222,7 @@ public class NavigationAI : MonoBehaviour
         if (!avoidState.setup) {
             avoidState.helper.position = transform.position;
             avoidState.helper.rotation = transform.rotation;
-            avoidState.helper.Translate(-avoidState.helper.forward * 4 + -avoidState.helper.right * 4);
+            avoidState.helper.Translate(-avoidState.helper.forward * 4 + -avoidState.helper.right * 4, Space.World);
             if (NavMesh.FindClosestEdge(avoidState.helper.position, out avoidState.navMeshHit, 1)) {
                 avoidState.helper.position = avoidState.navMeshHit.position;
             }

@@ -14,12 +14,12 @@ public class SFX : MonoBehaviour
 	public Transform impactDirt;
 	public Transform revive;
 
-	public override void Awake()
+	public virtual void Awake()
 	{
 		com = this;
 	}
 
-	public override void Main()
+	public virtual void Main()
 	{
 	}
 }

@@ -412,8 +412,8 @@ public class showCaseAnimation:MonoBehaviour {
 		case "die1":
 		case "die2":
 		case "openChest":
-		case "leverPull":
-		case "leverPullBack":
+		case "pullLever":
+		case "pullLeverBack":
 			return true;
 		}
 		return false;

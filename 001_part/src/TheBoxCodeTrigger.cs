@@ -203,9 +203,9 @@ public class TheBoxCodeTrigger : MonoBehaviour
 			}
 			if ((UnityEngine.Object)doLoot != (UnityEngine.Object)null)
 			{
-				if ((UnityEngine.Object)(eu)(object)((Component)((Component)doLoot).transform.parent).GetComponent(typeof(eu)) != (UnityEngine.Object)null)
+				if ((UnityEngine.Object)(Interactable)(object)((Component)((Component)doLoot).transform.parent).GetComponent(typeof(Interactable)) != (UnityEngine.Object)null)
 				{
-					UnityEngine.Object.Destroy((UnityEngine.Object)(eu)(object)((Component)((Component)doLoot).transform.parent).GetComponent(typeof(eu)));
+					UnityEngine.Object.Destroy((UnityEngine.Object)(Interactable)(object)((Component)((Component)doLoot).transform.parent).GetComponent(typeof(Interactable)));
 				}
 			}
 			if ((UnityEngine.Object)stealObjective != (UnityEngine.Object)null)

@@ -89,7 +89,7 @@ public class VehicleController : MonoBehaviour
 				setup.blWheel.brakeTorque = 0;
 				setup.brWheel.brakeTorque = 0;
 				setup.blWheel.motorTorque = Mathf.Lerp(setup.blWheel.motorTorque, setup.wheelTorque, Time.deltaTime);
-				setup.brWheel.motorTorque = Mathf.Lerp(setup.blWheel.motorTorque, setup.wheelTorque, Time.deltaTime);
+				setup.brWheel.motorTorque = Mathf.Lerp(setup.brWheel.motorTorque, setup.wheelTorque, Time.deltaTime);
 			}
 		}
 		else

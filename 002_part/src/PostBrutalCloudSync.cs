@@ -651,7 +651,7 @@ public class PostBrutalCloudSync : MonoBehaviour
                         lastRestoreHighestLevel = globalData.String(field);
                     }
                     
-                    if (field == "MAX_ACHIEVEMENTS")
+                    if (field == "HIGHEST_ACHIEVEMENTS")
                     {
                         lastRestoreHighestAchievements = globalData.String(field);
                     }

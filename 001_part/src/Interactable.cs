@@ -9,7 +9,7 @@ using UnityEngine.Events;
 using UnityEngine.Serialization;
 
 [Serializable]
-public class eu : MonoBehaviour
+public class Interactable : MonoBehaviour
 {
 	public float activeDistance = 4f;
 	public string nameOfObject = "Name Of Actor / Item";
@@ -61,7 +61,7 @@ public class eu : MonoBehaviour
 			{
 				if (!(interactLogicCurrent == null))
 				{
-					interactLogicCurrent.currentRandomDialog = (interactLogicCurrent.randomDialogPlay.Length <= 0) ? 0 : UnityEngine.Random.Range(0, interactLogicCurrent.randomDialogPlay.Length - 1);
+					interactLogicCurrent.currentRandomDialog = (interactLogicCurrent.randomDialogPlay.Length <= 0) ? 0 : UnityEngine.Random.Range(0, interactLogicCurrent.randomDialogPlay.Length);
 				}
 			}
 		}

@@ -1,0 +1,1 @@
+public enum AIMODE { IDLE, HIT, DEAD, STEALTH_KILL }

@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine: LayerMask (a bit per layer, 32 layers).
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+		int mask;
+		public int value { get => mask; set => mask = value; }
+		public static implicit operator int(LayerMask m) => m.mask;
+		public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
+	}
+}
