@@ -10,7 +10,7 @@ public class ActorStatsUI : MonoBehaviour
 	public static ActorStatsUI com;
 
 	public ActorStatsUI_LocalizedSkins skins;
-	public GUISkin skin;
+	private GUISkin skin;
 	public Texture2D white;
 
 	public float enemyHealth;

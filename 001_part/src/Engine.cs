@@ -46,6 +46,7 @@ public class Engine : MonoBehaviour
 	public static string saveSlot = "/Profile_Slot_1";
 	public EngineCursor cursor = new EngineCursor();
 	public EngineDebug debug = new EngineDebug();
+	private float realtime;
 
 	private static string[] systemLevels = new string[] { "ChooseProfile", "FaceRoom", "VoiceRoom", "BlackToLevel", "InitializePlugins", "WelleNexLogin", "EndingMontage2", "EndingMontage3", "EndingMontage4", "EndingMontage5", "EndingMontage6" };
 
@@ -60,22 +61,24 @@ public class Engine : MonoBehaviour
 		Directory.CreateDirectory(Application.persistentDataPath + saveSlot);
 	}
 
-	// The gamepad cursor follows the mouse, or the left stick while a joystick is plugged in.
+	// The gamepad cursor follows the mouse, or the left stick while a joystick is plugged in; it runs in real time (menus pause the game).
 	public virtual void Update()
 	{
+		float dt = Time.realtimeSinceStartup - realtime;
+		realtime = Time.realtimeSinceStartup;
 		cursor.joystickCount = Input.GetJoystickNames().Length;
 		if (cursor.joystickCount > 0)
 		{
-			cursor.x = Mathf.Clamp(cursor.x + cInput.GetAxis("Horizontal") * Screen.width * Time.deltaTime, 0, Screen.width);
-			cursor.y = Mathf.Clamp(cursor.y + cInput.GetAxis("Vertical") * Screen.width * Time.deltaTime, 0, Screen.height);
+			cursor.x = Mathf.Clamp(cursor.x + cInput.GetAxis("Horizontal") * Screen.width * dt, 0, Screen.width);
+			cursor.y = Mathf.Clamp(cursor.y + cInput.GetAxis("Vertical") * Screen.width * dt, 0, Screen.height);
 		}
 		else
 		{
 			cursor.x = Input.mousePosition.x;
 			cursor.y = Input.mousePosition.y;
 		}
-		cursor.canVerticalScroll = Mathf.Max(0, cursor.canVerticalScroll - Time.deltaTime);
-		cursor.isButton = Mathf.Max(0, cursor.isButton - Time.deltaTime);
+		cursor.canVerticalScroll = Mathf.Max(0, cursor.canVerticalScroll - dt);
+		cursor.isButton = Mathf.Max(0, cursor.isButton - dt);
 	}
 
 	// Scenes are not written: the loading level gets its text and its loader here.

@@ -14,8 +14,8 @@ public class MissionThreadUI : MonoBehaviour
 	public bool useLatestUnlockedMissionByDefault = true;
 	public int currentMission;
 	public MTUI_LocalizedSkins skins;
-	public GUISkin skin;
-	public MissionThreadScreen[] screens;
+	private GUISkin skin;
+	private MissionThreadScreen[] screens = new MissionThreadScreen[0];
 
 	private string[] difficulties = new string[] { "Casual", "Brutal", "Post Brutal" };
 
@@ -41,12 +41,12 @@ public class MissionThreadUI : MonoBehaviour
 		showing = false;
 	}
 
-	public static bool CampaignPurchased()
+	private static bool CampaignPurchased()
 	{
 		return PlayerPrefs.HasKey("REWARD_UNLOCK_CAMPAIGN1") || PlayerPrefs.HasKey("REWARD_UNLOCK_PREMIUM");
 	}
 
-	public static int Now()
+	private static int Now()
 	{
 		return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
 	}

@@ -83,6 +83,44 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void J07_ScenePutsPlayerAtSavedStartPosition()
+	{
+		Driver.Reset();
+		NewEngine();
+		Engine.LoadLevelWithPositionCode("Prison", "Gate");
+		Driver.RunSeconds(3);
+		Assert.Equal("Prison", Application.loadedLevelName);
+		GameObject player = new GameObject("Player");
+		GameObject gate = new GameObject("Gate Point");
+		gate.transform.position = new Vector3(5, 0, 7);
+		ScenePlayerStartPositions sp = new ScenePlayerStartPositions();
+		sp.name = "Gate";
+		sp.startPosition = gate.transform;
+		GameObject go = new GameObject("Scene");
+		go.SetActive(false);
+		((Scene)go.AddComponent(typeof(Scene))).playerStartPositions = new[] { sp };
+		go.SetActive(true);
+		Driver.RunFrames(2);
+		Assert.Equal(new Vector3(5, 0, 7), player.transform.position);
+		Assert.Contains("SCENE: Setting up Scene for Desktop!", Driver.log);
+	}
+
+	[Fact]
+	public void J08_SubEngineShowsCursorOnMenuLevelsOnly()
+	{
+		Driver.Reset();
+		NewEngine();
+		Engine.com.gameObject.AddComponent(typeof(SubEngine));
+		DialogUI.ended = true; MissionThreadUI.showing = false; MainUI.paused = false;
+		Application.LoadLevel("ChooseProfile");
+		Driver.RunFrames(2);
+		Assert.True(Engine.com.cursor.show);
+		Application.LoadLevel("Pristine");
+		Driver.RunFrames(2);
+		Assert.False(Engine.com.cursor.show);
+	}
+
+	[Fact]
 	public void J09_AppUpdateMigratesProfilesOnce()
 	{
 		Driver.Reset();
@@ -121,14 +159,84 @@ public class CoreTests
 	}
 
 	[Fact]
-	public void PurchaseIsRefused()
+	public void J05_PlayVideoThenNextLevel()
 	{
 		Driver.Reset();
-		WelleNexIAP iap = (WelleNexIAP)new GameObject("IAP").AddComponent(typeof(WelleNexIAP));
-		iap.Buy("Salvage Doubler");
-		iap.Restore();
+		NewEngine();
+		PlayVideo v = (PlayVideo)new GameObject("Video").AddComponent(typeof(PlayVideo));
+		v.levelToLoad = "Title";
+		Driver.RunSeconds(4);
+		Assert.Contains("PLAYVIDEO - Loading Level: Title", Driver.log);
+		Assert.Equal("Title", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J10_PlayerPrefsEventsAddsToProfileInt()
+	{
+		Driver.Reset();
+		NewEngine();
+		Engine.SetInt("BOSS_DEAD", 1);
+		Engine.SetInt("COUNTER", 4);
+		PlayerPrefsEventsClass ev = new PlayerPrefsEventsClass();
+		ev.getPlayerPrefsKey = "BOSS_DEAD";
+		ev.passLogicIfKeyExists = true;
+		ev.action = PlayerPrefsEventsActionType.SavePlayerPrefsInt;
+		ev.setPlayerPrefsName = "COUNTER";
+		ev.addToInt = 2;
+		GameObject go = new GameObject("Events");
+		go.SetActive(false);
+		((PlayerPrefsEvents)go.AddComponent(typeof(PlayerPrefsEvents))).events = new[] { ev };
+		go.SetActive(true);
 		Driver.RunFrames(2);
-		Assert.False(iap.HasProductBeenPurchased("Salvage Doubler"));
+		Assert.Equal(6, PlayerPrefs.GetInt("PROFILE_SLOT_1_COUNTER"));
+		Assert.Null(GameObject.Find("Events"));
+	}
+
+	static UnityEngine.UI.Selectable Button()
+	{
+		return (UnityEngine.UI.Selectable)new GameObject("Button").AddComponent(typeof(UnityEngine.UI.Selectable));
+	}
+
+	[Fact]
+	public void J99_PurchaseRefusedThenContinueToIntroVideo()
+	{
+		Driver.Reset();
+		NewEngine();
+		new GameObject("IAP").AddComponent(typeof(WelleNexIAP));
+		GameObject go = new GameObject("Upgrades");
+		go.SetActive(false);
+		IntroPremiumUpgradesUI ui = (IntroPremiumUpgradesUI)go.AddComponent(typeof(IntroPremiumUpgradesUI));
+		ui.playOfflineWithoutAdsButton = Button(); ui.playerCustomizationButton = Button(); ui.unlockDietersonCampaignButton = Button();
+		ui.salvageDoublerButton = Button(); ui.ultimatePremiumPackButton = Button(); ui.restoreButton = Button(); ui.continueButton = Button();
+		ui.salvageDoublerButtonLabel = (UnityEngine.UI.Text)new GameObject("Label").AddComponent(typeof(UnityEngine.UI.Text));
+		go.SetActive(true);
+		Driver.RunSeconds(2.5f);
+		ui.Buy("Salvage Doubler");
+		Driver.RunSeconds(0.5f);
+		Assert.NotEqual("Purchased", ui.salvageDoublerButtonLabel.text);
+		Assert.True(ui.salvageDoublerButton.interactable);
 		Assert.False(Engine.HasSalvageDoubler());
+		ui.ContinueGame();
+		Driver.RunSeconds(5);
+		Assert.Equal("IntroVideo", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J112_DesktopShaderManagerSwapsShadersOnDesktop()
+	{
+		Driver.Reset();
+		NewEngine();
+		GameObject go = new GameObject("Prop");
+		go.SetActive(false);
+		Renderer r = (Renderer)go.AddComponent(typeof(MeshRenderer));
+		r.material = new Material(Shader.Find("Mobile/Diffuse"));
+		MSM_ShaderConvertions c = new MSM_ShaderConvertions();
+		c.from = "Mobile/Diffuse";
+		c.to = "Bumped Diffuse";
+		((DesktopShaderManager)go.AddComponent(typeof(DesktopShaderManager))).convert = new[] { c };
+		go.SetActive(true);
+		Driver.RunFrames(2);
+		Assert.Equal("Bumped Diffuse", r.material.shader.name);
+		Assert.Null(go.GetComponent(typeof(DesktopShaderManager)));
 	}
 }

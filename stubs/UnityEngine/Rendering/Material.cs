@@ -18,15 +18,13 @@ namespace UnityEngine
 			if (!ids.TryGetValue(name, out int id)) ids[name] = id = ids.Count + 1;
 			return id;
 		}
-		public bool isSupported => true;
-		public int maximumLOD { get; set; } = -1;
 		internal static void Clear() => shaders.Clear();
 	}
 
 	public class Material : Object
 	{
 		static readonly int Color_ = Shader.PropertyToID("_Color"), MainTex = Shader.PropertyToID("_MainTex");
-		// Values by property id: Color, float, Texture, Vector4; texture offset/scale under their own keys.
+		// Values by property id: Color, float, Texture; texture offset/scale under their own keys.
 		Dictionary<int, object> props = new Dictionary<int, object>();
 		Dictionary<int, (Vector2 off, Vector2 scale)> st = new Dictionary<int, (Vector2, Vector2)>();
 		public Shader shader { get; set; }
@@ -58,10 +56,6 @@ namespace UnityEngine
 		public float GetFloat(int id) => Get<float>(id);
 		public void SetFloat(string name, float value) => SetFloat(Shader.PropertyToID(name), value);
 		public void SetFloat(int id, float value) => props[id] = value;
-		public int GetInt(string name) => (int)GetFloat(name);
-		public void SetInt(string name, int value) => SetFloat(name, value);
-		public Vector4 GetVector(string name) => Get<Vector4>(Shader.PropertyToID(name));
-		public void SetVector(string name, Vector4 value) => props[Shader.PropertyToID(name)] = value;
 		public Texture GetTexture(string name) => GetTexture(Shader.PropertyToID(name));
 		public Texture GetTexture(int id) => Get<Texture>(id);
 		public void SetTexture(string name, Texture value) => SetTexture(Shader.PropertyToID(name), value);
@@ -70,9 +64,8 @@ namespace UnityEngine
 		public Vector2 GetTextureScale(string name) => st.TryGetValue(Shader.PropertyToID(name), out var v) ? v.scale : new Vector2(1f, 1f);
 		public void SetTextureOffset(string name, Vector2 offset) => st[Shader.PropertyToID(name)] = (offset, GetTextureScale(name));
 		public void SetTextureScale(string name, Vector2 scale) => st[Shader.PropertyToID(name)] = (GetTextureOffset(name), scale);
-		public void CopyPropertiesFromMaterial(Material m) { props = new Dictionary<int, object>(m.props); st = new Dictionary<int, (Vector2, Vector2)>(m.st); }
 
-		// Colours, floats and vectors both materials hold are blended; the rest is taken from start.
+		// Colours and floats both materials hold are blended; the rest is taken from start.
 		public void Lerp(Material start, Material end, float t)
 		{
 			t = Mathf.Clamp01(t);
@@ -83,7 +76,6 @@ namespace UnityEngine
 				{
 					Color a when e is Color b => Color.Lerp(a, b, t),
 					float a when e is float b => a + (b - a) * t,
-					Vector4 a when e is Vector4 b => Vector4.Lerp(a, b, t),
 					_ => kv.Value
 				};
 			}

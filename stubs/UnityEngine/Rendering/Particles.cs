@@ -10,26 +10,19 @@ namespace UnityEngine
 		public bool playOnAwake { get; set; } = true;
 		public float startDelay { get; set; }
 		public float startLifetime { get; set; } = 5f;
-		public float startSpeed { get; set; } = 5f;
 		public float startSize { get; set; } = 1f;
-		public float startRotation { get; set; }
-		public Color startColor { get; set; } = Color.white;
 		public float emissionRate { get; set; } = 10f;
 		public bool enableEmission { get; set; } = true;
-		public float gravityModifier { get; set; }
-		public float playbackSpeed { get; set; } = 1f;
-		public int maxParticles { get; set; } = 1000;
 
-		bool playing, paused;
+		bool playing;
 		float started, deathAt = float.NegativeInfinity;   // play start; when the last particle already made dies
 		float Now => Time.time;
 		float EmitEnd => loop ? float.PositiveInfinity : started + startDelay + duration;
 
 		internal override void OnAddedInternal() { if (playOnAwake) Play(false); }
+		internal override void AfterClone(System.Collections.Generic.Dictionary<Object, Object> map) { playing = false; deathAt = float.NegativeInfinity; OnAddedInternal(); }
 		public bool isPlaying => playing && Now < EmitEnd + startLifetime;
-		public bool isPaused => paused;
-		public bool isStopped => !isPlaying && !paused;
-		public float time => playing ? Math.Min(Now - started, duration) : 0f;
+		public bool isStopped => !isPlaying;
 		public bool IsAlive() => IsAlive(true);
 		public bool IsAlive(bool withChildren)
 		{
@@ -43,15 +36,13 @@ namespace UnityEngine
 			foreach (ParticleSystem p in GetComponentsInChildren(typeof(ParticleSystem))) a(p);
 		}
 		public void Play() => Play(true);
-		public void Play(bool withChildren) => Each(withChildren, p => { if (!p.isPlaying) { p.playing = true; p.started = p.Now; } p.paused = false; });
+		public void Play(bool withChildren) => Each(withChildren, p => { if (!p.isPlaying) { p.playing = true; p.started = p.Now; } });
 		public void Stop() => Stop(true);
 		public void Stop(bool withChildren) => Each(withChildren, p =>
 		{
 			if (p.playing && p.enableEmission && p.emissionRate > 0f) p.deathAt = Math.Max(p.deathAt, Math.Min(p.Now, p.EmitEnd) + p.startLifetime);
-			p.playing = p.paused = false;
+			p.playing = false;
 		});
-		public void Pause() => Pause(true);
-		public void Pause(bool withChildren) => Each(withChildren, p => p.paused = p.playing);
 		public void Clear() => Clear(true);
 		public void Clear(bool withChildren) => Each(withChildren, p => p.deathAt = float.NegativeInfinity);
 		public void Emit(int count) { if (count > 0) deathAt = Math.Max(deathAt, Now + startLifetime); }

@@ -21,7 +21,6 @@ namespace UnityEngine
 		public virtual int height { get => h; set => throw new Exception("not implemented"); }
 		public TextureWrapMode wrapMode { get; set; }
 		public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-		public int anisoLevel { get; set; } = 1;
 		public float mipMapBias { get; set; }
 		protected override Object CloneAsset() { var c = (Texture)base.CloneAsset(); c.px = (Color32[])px.Clone(); return c; }
 
@@ -38,19 +37,10 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		public TextureFormat format { get; private set; }
-		public int mipmapCount { get; private set; }
 		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, true) { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Alloc(width, height); this.format = format; mipmapCount = Levels(mipmap); }
-		int Levels(bool mipmap) => mipmap ? 1 + (int)Math.Floor(Math.Log2(Math.Max(1, Math.Max(w, h)))) : 1;
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Alloc(width, height); this.format = format; }
 
 		public Color GetPixel(int x, int y) => At(x, y);
-		public Color GetPixelBilinear(float u, float v)
-		{
-			float fx = u * w - 0.5f, fy = v * h - 0.5f;
-			int x = (int)Math.Floor(fx), y = (int)Math.Floor(fy);
-			float tx = fx - x, ty = fy - y;
-			return Color.Lerp(Color.Lerp(At(x, y), At(x + 1, y), tx), Color.Lerp(At(x, y + 1), At(x + 1, y + 1), tx), ty);
-		}
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) px[y * w + x] = color; }
 		public Color[] GetPixels() => GetPixels(0, 0, w, h);
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
@@ -67,13 +57,11 @@ namespace UnityEngine
 			if (x < 0 || y < 0 || x + blockWidth > w || y + blockHeight > h) throw new ArgumentException("Texture rectangle is out of bounds");
 			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) px[(y + j) * w + x + i] = colors[j * blockWidth + i];
 		}
-		public Color32[] GetPixels32() => (Color32[])px.Clone();
-		public void SetPixels32(Color32[] colors) { if (colors.Length != px.Length) throw new ArgumentException("Array size must be width*height"); Array.Copy(colors, px, px.Length); }
 		public void Apply() { }
 		public void Apply(bool updateMipmaps) { }
 		public void Apply(bool updateMipmaps, bool makeNoLongerReadable) { }
 		public bool Resize(int width, int height) { Alloc(width, height); return true; }
-		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { Alloc(width, height); this.format = format; mipmapCount = Levels(hasMipMap); return true; }
+		public bool Resize(int width, int height, TextureFormat format, bool hasMipMap) { Alloc(width, height); this.format = format; return true; }
 
 		// Copies from the active RenderTexture (or the never-drawn screen, which reads as cleared).
 		public void ReadPixels(Rect source, int destX, int destY) => ReadPixels(source, destX, destY, true);
@@ -93,13 +81,6 @@ namespace UnityEngine
 		{
 			using var ms = new MemoryStream();
 			new StbImageWriteSharp.ImageWriter().WritePng(Bytes(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms);
-			return ms.ToArray();
-		}
-		public byte[] EncodeToJPG() => EncodeToJPG(75);
-		public byte[] EncodeToJPG(int quality)
-		{
-			using var ms = new MemoryStream();
-			new StbImageWriteSharp.ImageWriter().WriteJpg(Bytes(), w, h, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, ms, quality);
 			return ms.ToArray();
 		}
 		// Image rows top first, as files keep them.
@@ -142,8 +123,6 @@ namespace UnityEngine
 		public int depth { get; set; }
 		public RenderTextureFormat format { get; set; }
 		public int volumeDepth { get; set; }
-		public bool useMipMap { get; set; }
-		public int antiAliasing { get; set; } = 1;
 		public override int width { get => w; set { w = value; created = false; } }
 		public override int height { get => h; set { h = value; created = false; } }
 		public RenderTexture(int width, int height, int depth) : this(width, height, depth, RenderTextureFormat.Default, RenderTextureReadWrite.Default) { }
@@ -153,7 +132,6 @@ namespace UnityEngine
 		public bool Create() { if (!created) { Alloc(w, h); created = true; } return true; }
 		public void Release() { px = new Color32[0]; created = false; }
 		public bool IsCreated() => created;
-		public void DiscardContents() { }
 		public static RenderTexture GetTemporary(int width, int height) => GetTemporary(width, height, 0, RenderTextureFormat.Default);
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default);
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
@@ -185,14 +163,9 @@ namespace UnityEngine
 		public float requestedFPS { get; set; }
 		public bool isPlaying { get; private set; }
 		public bool didUpdateThisFrame => isPlaying && Time.frameCount > started;
-		public int videoRotationAngle => 0;
-		public bool videoVerticallyMirrored => false;
 		public WebCamTexture() { }
 		public WebCamTexture(string deviceName) { this.deviceName = deviceName; }
-		public WebCamTexture(int requestedWidth, int requestedHeight) { this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; }
-		public WebCamTexture(int requestedWidth, int requestedHeight, int requestedFPS) : this(requestedWidth, requestedHeight) { this.requestedFPS = requestedFPS; }
-		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(requestedWidth, requestedHeight) { this.deviceName = deviceName; }
-		public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight, int requestedFPS) : this(requestedWidth, requestedHeight, requestedFPS) { this.deviceName = deviceName; }
+		public WebCamTexture(int requestedWidth, int requestedHeight, int requestedFPS) { this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; this.requestedFPS = requestedFPS; }
 
 		// Unity reports 16 x 16 until the camera runs; then the requested size (640 x 480 if none).
 		public override int width { get => isPlaying || w > 16 ? w : 16; set { } }
@@ -214,6 +187,5 @@ namespace UnityEngine
 			for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) r[j * blockWidth + i] = GetPixel(x + i, y + j);
 			return r;
 		}
-		public Color32[] GetPixels32() => Array.ConvertAll(GetPixels(), c => (Color32)c);
 	}
 }
