@@ -60,8 +60,8 @@ public class Interaction : MonoBehaviour
 		{
 			if (current != null && current.hideGameIcon != null) current.hideGameIcon.SetActive(true);
 			if (found != null && found.hideGameIcon != null) found.hideGameIcon.SetActive(false);
-			current = found;
 		}
+		current = found;
 		canInteract = current != null;
 		Vector2 m = new Vector2(Input.mousePosition.x * 960f / Screen.width, (Screen.height - Input.mousePosition.y) * 640f / Screen.height);
 		mouseOver = canInteract && promptRect.Contains(m);

@@ -17,7 +17,7 @@ public static class TimeServer
 		var listener = new TcpListener(IPAddress.Loopback, 0);
 		listener.Start();
 		url = "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/GetTime.php";
-		new Thread(() => { while (true) Answer(listener.AcceptTcpClient()); }) { IsBackground = true }.Start();
+		new Thread(() => { while (true) try { Answer(listener.AcceptTcpClient()); } catch (System.IO.IOException) { } }) { IsBackground = true }.Start();
 		return url;
 	}
 

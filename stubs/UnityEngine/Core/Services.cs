@@ -71,7 +71,7 @@ namespace UnityEngine
 				return store;
 			}
 		}
-		internal static void Forget() => store = null;
+		internal static void Forget() => store = new Dictionary<string, object>();
 		public static bool HasKey(string key) => D.ContainsKey(key);
 		public static void DeleteKey(string key) => D.Remove(key);
 		public static int GetInt(string key) => GetInt(key, 0);
