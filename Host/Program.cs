@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using MBS;
 using UnityEngine;
 
 // The start: it does the engine's part (the boot objects, the frame loop) and no more.
@@ -31,10 +32,54 @@ public static class Program
 			Child(audio, "ES Channel " + channel, typeof(AudioSource));
 		audio.AddComponent(typeof(AudioFX));
 		Child(audio, "EnemySpeech", typeof(EnemySpeech));
-		// The boot loader on its own object.
-		new GameObject("Boot Loader").AddComponent(typeof(LoadLevel));
-		Driver.RunSeconds(seconds);
+		if (args.Length > 3 && args[1] == "signin")
+			SignIn(args[2], args[3], seconds);
+		else
+		{
+			// The boot loader on its own object.
+			new GameObject("Boot Loader").AddComponent(typeof(LoadLevel));
+			Driver.RunSeconds(seconds);
+		}
 		Console.WriteLine("Host: ran " + Time.frameCount + " frames, level \"" + Application.loadedLevelName + "\"");
+	}
+
+	// The sign-in screen with its tracker: the player signs in (the account is made on first use) and confirms the sync,
+	// which backs the profiles up to the account, or restores them from it, against the time stand-in on 127.0.0.1.
+	static void SignIn(string user, string password, float seconds)
+	{
+		WUUGLoginGUI login = (WUUGLoginGUI)new GameObject("Login").AddComponent(typeof(WUUGLoginGUI));
+		PostBrutalLoginTracker tracker = (PostBrutalLoginTracker)new GameObject("Login Tracker").AddComponent(typeof(PostBrutalLoginTracker));
+		tracker.login = login;
+		tracker.uiText = (UnityEngine.UI.Text)new GameObject("Sync Text").AddComponent(typeof(UnityEngine.UI.Text));
+		tracker.autoLoginConfirmDialog = new GameObject("Confirm Sign In Dialog");
+		tracker.connectionFailedDialog = new GameObject("Connection Failed Dialog");
+		tracker.playOfflinePrefab = new GameObject("Play Offline");
+		PostBrutalCloudSync sync = (PostBrutalCloudSync)new GameObject("Cloud Sync").AddComponent(typeof(PostBrutalCloudSync));
+		sync.action = PostBrutalCloudSync.WPCS_Action.AutoSync;
+		sync.serverPhpTimeFilepath = TimeServer.Url();
+		tracker.syncPrefab = sync.gameObject;
+		foreach (GameObject prefab in new GameObject[] { tracker.autoLoginConfirmDialog, tracker.connectionFailedDialog, tracker.playOfflinePrefab, sync.gameObject })
+			Driver.Register("Prefabs/" + prefab.name, prefab);
+		WULogin.RegisterAccount(user, password, user + "@localhost", null, null);
+		Click("Sign In");
+		login.username = user;
+		login.password = password;
+		Click("Sign In");
+		while (Time.time < seconds && GameObject.Find("Confirm Sign In Dialog(Clone)") == null) Driver.Step();
+		tracker.SendMessage("ConfirmAutoLogin");
+		// The sync waits on real requests: run until it is complete or the seconds have passed on the clock.
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		while (clock.Elapsed.TotalSeconds < seconds && !tracker.uiText.text.Contains("Complete!")) Driver.Step();
+		Driver.RunFrames(10);
+		Console.WriteLine("Host: " + tracker.uiText.text);
+	}
+
+	// A player's click on the GUI control drawn last frame with this text.
+	static void Click(string text)
+	{
+		Driver.RunFrames(1);
+		Driver.Click(System.Linq.Enumerable.Last(Driver.guiDrawn, d => d.text == text).rect.center);
+		Driver.RunFrames(2);
 	}
 
 	static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -64,7 +64,7 @@ public class Actors : MonoBehaviour {
 		}
 	}
 	
-	public virtual void Rescan () {
+	void Rescan () {
 		GameObject p = GameObject.Find("Player");
 		player = p != null ? p.transform : null;
 		pc = p != null ? (PlayerController)p.GetComponent(typeof(PlayerController)) : null;

@@ -83,7 +83,7 @@ namespace UnityEngine
 		// ---- coroutines ----
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
 		{
-			if (!mb.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!"); return null; }
+			if (mb.destroyed || !mb.gameObject.activeInHierarchy) { Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!"); return null; }
 			var c = new Coroutine { owner = mb, routine = routine, method = method };
 			coroutines.Add(c);
 			Advance(c);

@@ -1,0 +1,586 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ActorsTests
+{
+	static Material Mat() { return new Material(Shader.Find("Diffuse")); }
+
+	static Transform Child(GameObject parent, string name, Vector3 local)
+	{
+		Transform t = new GameObject(name).transform;
+		t.parent = parent.transform;
+		t.localPosition = local;
+		t.localRotation = Quaternion.identity;
+		return t;
+	}
+
+	static Renderer Mesh(GameObject parent, string name)
+	{
+		Renderer r = (Renderer)Child(parent, name, Vector3.zero).gameObject.AddComponent(typeof(MeshRenderer));
+		r.sharedMaterial = Mat();
+		return r;
+	}
+
+	// The scene's core: engine, the actor registry and the XP keeper.
+	static void World()
+	{
+		new GameObject("Engine").AddComponent(typeof(Engine));
+		new GameObject("Actors").AddComponent(typeof(Actors));
+		new GameObject("XP").AddComponent(typeof(XP));
+	}
+
+	// The player: inventory (17 ammo types, 16 salvage), a quiet controller taking damage, a Damager.
+	static PlayerController Player(Vector3 at)
+	{
+		WorldInventory db = (WorldInventory)new GameObject("World Inventory").AddComponent(typeof(WorldInventory));
+		db.ammo = new WorldInventoryClass[17];
+		for (int i = 0; i < 17; i++) db.ammo[i] = new WorldInventoryClass();
+		GameObject p = new GameObject("Player");
+		p.tag = "Player";
+		p.transform.position = at;
+		p.AddComponent(typeof(PlayerInventory));
+		PlayerController pc = (PlayerController)p.AddComponent(typeof(PlayerController));
+		pc.enabled = false;
+		pc.crc = (CameraRelativeControl)p.AddComponent(typeof(CameraRelativeControl));
+		pc.crc.enabled = false;
+		pc.stats.health = pc.stats.maxHealth = 100;
+		((Behaviour)p.GetComponent(typeof(PlayerAnimations))).enabled = false;
+		PlayerController.pc = pc;
+		PlayerController.dead = false;
+		p.AddComponent(typeof(Damager));
+		return pc;
+	}
+
+	// An actor as its prefab sets it up: body, model with animations, navigation, alliance, damager, respawner.
+	static AI_ActorController Actor(string name, Vector3 at, ALLIANCE alliance, bool active = true)
+	{
+		GameObject go = new GameObject(name);
+		if (!active) go.SetActive(false);
+		go.transform.position = at;
+		go.AddComponent(typeof(Rigidbody));
+		((CapsuleCollider)go.AddComponent(typeof(CapsuleCollider))).center = new Vector3(0, 1, 0);
+		go.AddComponent(typeof(ActorCharacterController));
+		((Alliance)go.AddComponent(typeof(Alliance))).alliance = alliance;
+		go.AddComponent(typeof(Damager));
+		GameObject model = Child(go, "Model", Vector3.zero).gameObject;
+		Animation anim = (Animation)model.AddComponent(typeof(Animation));
+		foreach (string clip in new[] { "PointGunIdle", "PointGunWalk", "PointGunRun" }) anim.AddClip(new AnimationClip(), clip); // listed first, as on the prefabs
+		AI_ActorController aic = (AI_ActorController)go.AddComponent(typeof(AI_ActorController));
+		aic.actorName = name;
+		aic.animations.waitForSpawn = false;
+		aic.attacking.canAttack = true;
+		aic.attacking.proximity = 15;
+		aic.attacking.allianceA = alliance;
+		aic.references.rotHelper = Child(go, "Rot Helper", Vector3.zero);
+		aic.references.hitSource = Child(go, "Hit Source", Vector3.zero);
+		aic.references.meshRenderer = Mesh(model, "Body");
+		aic.references.shadowRenderer = Mesh(go, "Shadow");
+		aic.criticalDamage.leftLimbTorn = Mesh(model, "Torn L").gameObject;
+		aic.criticalDamage.rightLimbTorn = Mesh(model, "Torn R").gameObject;
+		aic.criticalDamage.headTorn = Mesh(model, "Torn H").gameObject;
+		aic.criticalDamage.headTransform = Child(go, "Head", new Vector3(0, 1.8f, 0));
+		aic.criticalDamage.leftLimbTransform = Child(go, "Left Arm", new Vector3(-0.4f, 1.4f, 0));
+		aic.criticalDamage.rightLimbTransform = Child(go, "Right Arm", new Vector3(0.4f, 1.4f, 0));
+		aic.criticalDamage.headPrefab = aic.criticalDamage.leftLimbPrefab = aic.criticalDamage.rightLimbPrefab = Limb();
+		aic.weapon.launchPoint = Child(go, "Launch Point", new Vector3(0, 1, 0.5f));
+		aic.weapon.range = 10;
+		NavigationAI nai = (NavigationAI)go.AddComponent(typeof(NavigationAI));
+		nai.aic = aic;
+		nai.investigateState.helper = new GameObject(name + " Investigate").transform;
+		nai.avoidState.helper = new GameObject(name + " Avoid").transform;
+		nai.nav.rotationHelper = Child(go, "Nav Helper", Vector3.zero);
+		AI_Respawner air = (AI_Respawner)go.AddComponent(typeof(AI_Respawner));
+		air.corpseTime = 1;
+		air.fadeOutTime = 1;
+		return aic;
+	}
+
+	// A severed limb prefab kept as an asset.
+	static Transform Limb()
+	{
+		GameObject g = new GameObject("Limb");
+		Driver.Register("Tests/Limb", g);
+		return g.transform;
+	}
+
+	// A bullet prefab kept as an asset.
+	static Transform BulletPrefab(float damage)
+	{
+		GameObject g = new GameObject("Bullet");
+		g.SetActive(false);
+		Bullet b = (Bullet)g.AddComponent(typeof(Bullet));
+		b.damage = damage;
+		Driver.Register("Tests/Bullet", g);
+		g.SetActive(true);
+		return g.transform;
+	}
+
+	static void Face(Component who, Vector3 point)
+	{
+		who.transform.LookAt(new Vector3(point.x, who.transform.position.y, point.z));
+	}
+
+	[Fact]
+	public void J49_EnemyNearPlayerDetectsChasesAndShootsHimThenDiesToHisFire()
+	{
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 8), ALLIANCE.ENEMY);
+		Face(enemy, Vector3.zero);
+		enemy.weapon.projectilePrefab = BulletPrefab(10);
+		Driver.RunSeconds(4);
+		Assert.Equal(pc.transform, enemy.attacking.target);
+		Assert.Equal(NAV_AI_STATE.CHASE, enemy.references.nai.state);
+		Assert.True(Actors.playerDetected);
+		Assert.True(pc.stats.health < 100);
+		Bullet shot = (Bullet)((Transform)UnityEngine.Object.Instantiate(BulletPrefab(60), pc.transform.position + Vector3.up, pc.transform.rotation)).GetComponent(typeof(Bullet));
+		shot.source = pc.transform;
+		Driver.RunSeconds(0.5f);
+		Assert.Equal(AIMODE.DEAD, enemy.mode);
+		Assert.Equal(1, Actors.playerKills);
+	}
+
+	[Fact]
+	public void J49_EnemyFacingAwayOrCloakedPlayerIsNotDetected()
+	{
+		Driver.Reset();
+		World();
+		Player(Vector3.zero);
+		AI_ActorController back = Actor("Back", new Vector3(0, 0, 8), ALLIANCE.ENEMY);
+		Face(back, new Vector3(0, 0, 20));
+		Driver.RunSeconds(3);
+		Assert.Null(back.attacking.target);
+		Face(back, Vector3.zero);
+		Actors.playerCloaked = true;
+		back.attacking.scanCounter = 0;
+		Driver.RunSeconds(1);
+		Actors.playerCloaked = false;
+		Assert.Null(back.attacking.target);
+		Assert.False(Actors.playerDetected);
+	}
+
+	[Fact]
+	public void J42_DamagerAppliesResistanceAndHitsTheActor()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController enemy = Actor("Tin", new Vector3(0, 0, 5), ALLIANCE.ENEMY);
+		Damager d = (Damager)enemy.GetComponent(typeof(Damager));
+		DamagerResistance r = new DamagerResistance();
+		r.typeOfDamage = HIT_STYLE.BLADE;
+		r.multiplier = 0.5f;
+		d.resistance = new[] { r };
+		Driver.RunSeconds(0.5f);
+		d.Hit(20, null, false, 0, 0, false, true, HIT_STYLE.BLADE, false, enemy.transform, false, 0);
+		Assert.Equal(40, enemy.stats.health);
+	}
+
+	[Fact]
+	public void J43_PlayerBulletHitsEnemyAndLowersItsHealth()
+	{
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		enemy.attacking.canAttack = false;
+		Driver.RunSeconds(0.5f);
+		Bullet b = (Bullet)((Transform)UnityEngine.Object.Instantiate(BulletPrefab(15), new Vector3(0, 1, 1), Quaternion.identity)).GetComponent(typeof(Bullet));
+		b.source = pc.transform;
+		Driver.RunSeconds(1);
+		Assert.Equal(35, enemy.stats.health);
+		Assert.True(b == null || b.didHit);
+	}
+
+	[Fact]
+	public void J50_KillByPlayerPaysCashXPAndCountsTheKill()
+	{
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		enemy.attacking.canAttack = false;
+		enemy.onKill.cashToGivePlayer = 20;
+		Driver.RunSeconds(0.5f);
+		int cash = PlayerInventory.GetSalvageQuantity();
+		float xp = XP.current;
+		((Damager)enemy.GetComponent(typeof(Damager))).Hit(100, pc.transform, false, 0, 0, false, true, HIT_STYLE.BLADE, false, pc.transform, false, 0);
+		Assert.Equal(AIMODE.DEAD, enemy.mode);
+		Assert.Equal(1, Actors.playerKills);
+		Assert.InRange(PlayerInventory.GetSalvageQuantity() - cash, 10, 20);
+		Assert.True(XP.current > xp);
+	}
+
+	[Fact]
+	public void J53_KilledEnemyBecomesCorpseFadesAndIsRemoved()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		Driver.RunFrames(2);
+		enemy.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunFrames(3);
+		Assert.Equal("Corpse", enemy.gameObject.tag);
+		Assert.False(enemy.enabled);
+		Driver.RunSeconds(1.5f);
+		Assert.True(enemy.references.meshRenderer.material.color.a < 1);
+		Driver.RunSeconds(1);
+		Assert.True(enemy == null);
+	}
+
+	[Fact]
+	public void J48_ActorProfileAndDifficultyScaleTheActor()
+	{
+		Driver.Reset();
+		World();
+		ActorProfiles profiles = (ActorProfiles)new GameObject("Profiles").AddComponent(typeof(ActorProfiles));
+		ActorProfile p = new ActorProfile();
+		p.actorName = "Brute";
+		p.health = p.maxHealth = 80;
+		p.damage = 4;
+		profiles.profiles = new[] { p };
+		Engine.SetInt("Difficulty", 2);
+		AI_ActorController brute = Actor("Brute", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		Driver.RunFrames(2);
+		Assert.Equal(200, brute.stats.maxHealth);
+		Assert.Equal(10, brute.weapon.damage);
+		Assert.Equal(15, brute.onKill.cashToGivePlayer);
+	}
+
+	[Fact]
+	public void J51_AlarmSendsIdleActorToInvestigateAndItWalksThere()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController guard = Actor("Guard", Vector3.zero, ALLIANCE.ENEMY);
+		AI_ActorController deaf = Actor("Deaf", new Vector3(2, 0, 0), ALLIANCE.ENEMY);
+		deaf.behaviour.respondToAlarms = false;
+		Driver.RunFrames(3);
+		Actors.Alarm(new Vector3(0, 0, 10), ALARM_TYPE.AUDIO);
+		Assert.True(Actors.alarmed);
+		Assert.Equal(NAV_AI_STATE.INVESTIGATE, guard.references.nai.state);
+		Assert.Equal(NAV_AI_STATE.IDLE, deaf.references.nai.state);
+		Driver.RunSeconds(4);
+		Assert.True(guard.transform.position.z > 3);
+		Assert.Equal(2, deaf.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void J55_AllianceStatusComesFromAlliancesAndIsRefreshed()
+	{
+		Driver.Reset();
+		World();
+		new GameObject("Alliances").AddComponent(typeof(Alliances));
+		AI_ActorController raider = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.RAIDERS);
+		raider.attacking.canAttack = false;
+		Driver.RunFrames(2);
+		Alliance a = (Alliance)raider.GetComponent(typeof(Alliance));
+		Assert.Equal(ALLIANCE_STATUS.ENEMY, a.status);
+		Assert.Contains(raider.transform, Actors.enemies);
+		Alliances.SetAllianceStatus(ALLIANCE.RAIDERS, 65);
+		Driver.RunFrames(2);
+		Assert.Equal(ALLIANCE_STATUS.FRIEND, a.status);
+		Assert.DoesNotContain(raider.transform, Actors.enemies);
+		Assert.Contains(raider.transform, Actors.nonThreats);
+		Alliances.Raiders = 0;
+	}
+
+	// A pool named as the game names them ("EnemiesPool", "BloodPool", "AmmoPool").
+	static PathologicalGames.SpawnPool Pool(string name)
+	{
+		return (PathologicalGames.SpawnPool)new GameObject(name).AddComponent(typeof(PathologicalGames.SpawnPool));
+	}
+
+	[Fact]
+	public void Spawner_KeepsMaxEnemiesAliveAndReusesFadedCorpsesFromThePool()
+	{
+		Driver.Reset();
+		World();
+		Pool("EnemiesPool");
+		AI_ActorController prefab = Actor("Zombie", Vector3.zero, ALLIANCE.ENEMY, false);
+		Driver.Register("Tests/Zombie", prefab.gameObject);
+		prefab.gameObject.SetActive(true);
+		Spawner spawner = (Spawner)new GameObject("Spawner").AddComponent(typeof(Spawner));
+		spawner.enemyPrefabs = new[] { prefab.transform };
+		spawner.spawnPoints = new[] { new GameObject("Spawn Point").transform };
+		spawner.maxEnemies = 1;
+		spawner.spawnEveryXSecs = 0.5f;
+		Driver.RunSeconds(2);
+		AI_ActorController first = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(AI_ActorController)));
+		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunSeconds(3);
+		Assert.False(first.gameObject.activeSelf);
+		AI_ActorController second = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
+		Assert.NotEqual(first, second);
+		second.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunSeconds(1);
+		Assert.True(first.gameObject.activeSelf && first.enabled);
+		Assert.Equal(AIMODE.IDLE, first.mode);
+		Assert.Equal(first.stats.maxHealth, first.stats.health);
+		Assert.Equal("Actors", first.gameObject.tag);
+	}
+
+	[Fact]
+	public void J50_BurnedEnemyEffectFollowsTheBodyThenGoesBackToItsPool()
+	{
+		Driver.Reset();
+		World();
+		Pool("BloodPool");
+		GameObject fx = new GameObject("Burned Alive");
+		fx.SetActive(false);
+		ParticleSystem ps = (ParticleSystem)fx.AddComponent(typeof(ParticleSystem));
+		ps.loop = false;
+		ps.duration = 1;
+		ps.startLifetime = 0.5f;
+		fx.AddComponent(typeof(DespawnShurikenEffects));
+		Driver.Register("Tests/Burned Alive", fx);
+		fx.SetActive(true);
+		((SFX)new GameObject("SFX").AddComponent(typeof(SFX))).burnedAlive = fx.transform;
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		enemy.references.boneRoot = Child(enemy.gameObject, "Bone Root", new Vector3(0, 1, 0));
+		Driver.RunFrames(2);
+		enemy.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.FIRE);
+		DespawnShurikenEffects burn = (DespawnShurikenEffects)UnityEngine.Object.FindObjectOfType(typeof(DespawnShurikenEffects));
+		enemy.transform.position = new Vector3(3, 0, 6);
+		Driver.RunFrames(2);
+		Assert.Equal(new Vector3(3, 1, 6), burn.transform.position);
+		Driver.RunSeconds(2);
+		Assert.False(burn.gameObject.activeSelf);
+		Assert.NotNull(burn);
+	}
+
+	[Fact]
+	public void J52_CutsceneControllerMovesTheActorThenKillsIt()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController hostage = Actor("Hostage", Vector3.zero, ALLIANCE.NEUTRAL);
+		Transform exit = new GameObject("Exit").transform;
+		exit.position = new Vector3(0, 0, 8);
+		AI_Cutscene_Controller cc = (AI_Cutscene_Controller)new GameObject("Hostage Cutscene").AddComponent(typeof(AI_Cutscene_Controller));
+		cc.targetToFind = "Hostage";
+		cc.options.forceEndIfThereIsNoDialogPlaying = false;
+		AICC_SetPlayerPrefs key = new AICC_SetPlayerPrefs();
+		key.key = "HOSTAGE_LED_OUT";
+		key.value = 1;
+		cc.options.setPlayerPrefsAtStart = new[] { key };
+		AICC_Tasks move = new AICC_Tasks();
+		move.findTargetToMoveTo = "Exit";
+		move.moveSpeed = 2;
+		AICC_Tasks die = new AICC_Tasks();
+		die.taskToUse = AICC_TASK_STATES.DIE;
+		die.dieCritically = false;
+		cc.tasks = new[] { move, die };
+		foreach (AICC_Tasks t in cc.tasks) t.createObjectsAtStart = t.activateObjectsAtStart = new GameObject[0];
+		DialogUI.ended = false; // a talk the hostage was due to have is dropped when the cutscene takes it over
+		DialogUI.aiShouldTalk = hostage;
+		DialogUI.talkLookAt = exit;
+		Driver.RunFrames(3);
+		DialogUI.ended = true;
+		DialogUI.talkLookAt = null;
+		Driver.RunSeconds(8);
+		Assert.Null(DialogUI.aiShouldTalk);
+		Assert.Equal(1, Engine.GetInt("HOSTAGE_LED_OUT"));
+		Assert.True(Vector3.Distance(hostage.transform.position, exit.position) <= 2.5f);
+		Assert.Equal(AIMODE.DEAD, hostage.mode);
+	}
+
+	[Fact]
+	public void J56_EnemiesTargetPlayerMakesAPeacefulActorGoForThePlayer()
+	{
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		AI_ActorController guard = Actor("Guard", new Vector3(0, 0, 8), ALLIANCE.ENEMY);
+		Face(guard, Vector3.zero);
+		guard.attacking.dontAttackPlayer = true;
+		guard.attacking.disableDontAttackPlayerIfEnemy = false;
+		EnemiesTargetPlayer etp = (EnemiesTargetPlayer)new GameObject("Target Player").AddComponent(typeof(EnemiesTargetPlayer));
+		etp.enemies = new[] { guard };
+		Driver.RunSeconds(1);
+		Assert.Null(guard.attacking.target);
+		etp.SendMessage("TargetPlayerNow");
+		Driver.RunSeconds(2.5f);
+		Assert.Equal(pc.transform, guard.attacking.target);
+		Assert.Equal(NAV_AI_STATE.CHASE, guard.references.nai.state);
+	}
+
+	[Fact]
+	public void J57_TurretShootsAnEnemyActorAndNotItself()
+	{
+		Driver.Reset();
+		World();
+		Pool("AmmoPool");
+		GameObject turretGo = new GameObject("Turret");
+		turretGo.AddComponent(typeof(BoxCollider));
+		turretGo.AddComponent(typeof(Damager));
+		TurretAI turret = (TurretAI)turretGo.AddComponent(typeof(TurretAI));
+		turret.weapon.projectilePrefab = BulletPrefab(10);
+		turret.weapon.launchPoint = Child(turretGo, "Barrel", new Vector3(0, 1, 0.5f));
+		turret.findTargetEveryXSecs = 1;
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		enemy.attacking.canAttack = false;
+		Driver.RunSeconds(4);
+		Assert.Equal("Turret", turretGo.tag);
+		Assert.Equal(enemy.transform, turret.target);
+		Assert.True(enemy.stats.health < 50);
+		Assert.Equal(1000, turret.health);
+	}
+
+	// An NPC as its prefab sets it up.
+	static NPC Villager(string name, Vector3 at)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.position = at;
+		((CapsuleCollider)go.AddComponent(typeof(CapsuleCollider))).center = new Vector3(0, 1, 0);
+		((Alliance)go.AddComponent(typeof(Alliance))).alliance = ALLIANCE.HOMELAND_VILLAGERS;
+		go.AddComponent(typeof(Damager));
+		NPC npc = (NPC)go.AddComponent(typeof(NPC));
+		npc.anim = (Animation)go.AddComponent(typeof(Animation));
+		return npc;
+	}
+
+	[Fact]
+	public void J58_KilledNPCIsACorpseThatAnEnemyReportsByAlarm()
+	{
+		Driver.Reset();
+		World();
+		Player(new Vector3(20, 0, 0));
+		NPC npc = Villager("Villager", new Vector3(0, 0, 4));
+		AI_ActorController guard = Actor("Guard", new Vector3(0, 0, 8), ALLIANCE.ENEMY);
+		Face(guard, Vector3.zero);
+		guard.attacking.detectCorpses = true;
+		AI_ActorController other = Actor("Other", new Vector3(4, 0, 12), ALLIANCE.ENEMY);
+		Driver.RunSeconds(0.5f);
+		Assert.Contains(npc.transform, Actors.nonThreats);
+		npc.InflictDamage(100, false, false, null);
+		Assert.Equal("Corpse", npc.gameObject.tag);
+		Driver.RunSeconds(2.5f);
+		Assert.Equal("Untagged", npc.gameObject.tag);
+		Assert.Equal(NAV_AI_STATE.INVESTIGATE, other.references.nai.state);
+		Assert.True(Actors.alarmed);
+	}
+
+	[Fact]
+	public void J59_SafeZonesSwitchOffFarNPCs()
+	{
+		Driver.Reset();
+		World();
+		Player(Vector3.zero);
+		NPC near = Villager("Near", new Vector3(0, 0, 10));
+		NPC far = Villager("Far", new Vector3(0, 0, 60));
+		new GameObject("Safe Zones").AddComponent(typeof(SafeZones));
+		Driver.RunSeconds(2.5f);
+		Assert.True(near.enabled);
+		Assert.False(far.enabled);
+	}
+
+	[Fact]
+	public void J46_StunnedActorWearsADazedMarkerUntilTheStunWearsOff()
+	{
+		Driver.Reset();
+		World();
+		GameObject marker = new GameObject("Dazed");
+		marker.SetActive(false);
+		marker.AddComponent(typeof(MeshRenderer));
+		marker.AddComponent(typeof(DazedPrefab));
+		Driver.Register("Tests/Dazed", marker);
+		marker.SetActive(true);
+		GameObject dz = new GameObject("Dazed Setup");
+		dz.SetActive(false);
+		((Dazed)dz.AddComponent(typeof(Dazed))).dazedPrefab = marker.transform;
+		dz.SetActive(true);
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		Driver.RunSeconds(0.5f);
+		enemy.InflictDamage(5, 0, 0, null, false, true, false, null, true, 2, HIT_STYLE.BLUNT);
+		enemy.SendMessage("BackToIdle"); // the hit clip's animation event
+		Driver.RunSeconds(1);
+		DazedPrefab d = (DazedPrefab)UnityEngine.Object.FindObjectOfType(typeof(DazedPrefab));
+		Assert.True(enemy.behaviour.stunned);
+		Assert.Equal(new Vector3(0, 2.1f, 6), d.transform.position);
+		Driver.RunSeconds(2);
+		Assert.False(enemy.behaviour.stunned);
+		Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(DazedPrefab)));
+	}
+
+	[Fact]
+	public void J45_ArmedC4TriggeredByAnActorBlowsItUpAndAlertsOthers()
+	{
+		Driver.Reset();
+		World();
+		GameObject c4go = new GameObject("C4");
+		c4go.SetActive(false);
+		((BoxCollider)c4go.AddComponent(typeof(BoxCollider))).isTrigger = true;
+		C4Controller c4 = (C4Controller)c4go.AddComponent(typeof(C4Controller));
+		c4.placement3D = Child(c4go, "Placement", Vector3.zero).gameObject;
+		c4.c43D = Child(c4go, "C4 Model", Vector3.zero).gameObject;
+		c4.explodePoint = c4.lineCastOriginPoint = c4go.transform;
+		c4.armedAtStart = true;
+		c4go.SetActive(true);
+		AI_ActorController walker = Actor("Walker", new Vector3(0, 0, 3), ALLIANCE.ENEMY);
+		AI_ActorController listener = Actor("Listener", new Vector3(10, 0, 0), ALLIANCE.ENEMY);
+		Driver.RunFrames(2);
+		walker.transform.position = Vector3.zero;
+		Driver.RunSeconds(2.5f);
+		Assert.Equal(AIMODE.DEAD, walker.mode);
+		Assert.False(c4.armed);
+		Assert.Equal(NAV_AI_STATE.INVESTIGATE, listener.references.nai.state);
+	}
+
+	[Fact]
+	public void J62_DrivenVehicleRunsOverAnActor()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController victim = Actor("Raider", new Vector3(0, 0, 4), ALLIANCE.ENEMY);
+		victim.attacking.canAttack = false;
+		GameObject car = new GameObject("Truck");
+		BoxCollider box = (BoxCollider)car.AddComponent(typeof(BoxCollider));
+		box.center = new Vector3(0, 1, 0);
+		box.size = new Vector3(2, 2, 3);
+		Rigidbody body = (Rigidbody)car.AddComponent(typeof(Rigidbody));
+		VehicleController vc = (VehicleController)car.AddComponent(typeof(VehicleController));
+		vc.setup.body = body;
+		vc.setup.blWheel = (WheelCollider)Child(car, "BL", Vector3.zero).gameObject.AddComponent(typeof(WheelCollider));
+		vc.setup.brWheel = (WheelCollider)Child(car, "BR", Vector3.zero).gameObject.AddComponent(typeof(WheelCollider));
+		vc.movement.moveTo = new GameObject("Road End").transform;
+		vc.movement.moveTo.position = new Vector3(0, 0, 40);
+		Driver.RunSeconds(0.5f);
+		Assert.True(vc.setup.blWheel.motorTorque > 0);
+		body.velocity = new Vector3(0, 0, 10);
+		Driver.RunSeconds(0.5f);
+		Assert.Contains("Vehicle Hit: Raider", Driver.log);
+		Assert.Equal(AIMODE.DEAD, victim.mode);
+	}
+
+	[Fact]
+	public void J63_RiderDeathLeavesTheBikeBehindWithACrash()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController rider = Actor("Biker", Vector3.zero, ALLIANCE.ENEMY);
+		GameObject model = rider.transform.Find("Model").gameObject;
+		ActorOnVehicleAnimationHelper h = (ActorOnVehicleAnimationHelper)model.AddComponent(typeof(ActorOnVehicleAnimationHelper));
+		GameObject bike = new GameObject("Bike");
+		Collider bikeCollider = (Collider)bike.AddComponent(typeof(BoxCollider));
+		h.ai = rider;
+		h.vehicleTransform = bike.transform;
+		h.vehicleParentOffset = Child(model, "Seat", new Vector3(0, 0.5f, 0));
+		h.vehicleColliders = new[] { bikeCollider };
+		h.audiosource = (AudioSource)model.AddComponent(typeof(AudioSource));
+		h.audioLoop = AudioClip.Create("Engine", 44100, 1, 44100, false);
+		h.audioCrash = AudioClip.Create("Crash", 44100, 1, 44100, false);
+		h.enabled = false;
+		h.enabled = true;
+		Driver.RunSeconds(0.5f);
+		Assert.Equal(h.vehicleParentOffset, bike.transform.parent);
+		Assert.False(bikeCollider.enabled);
+		rider.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunSeconds(0.5f);
+		Assert.Null(bike.transform.parent);
+		Assert.True(bikeCollider.enabled);
+		Assert.Equal(h.audioCrash, h.audiosource.clip);
+	}
+}
