@@ -29,4 +29,9 @@ public class JoysticksAndButtons : MonoBehaviour {
 	public virtual void Awake () {
 		com = this;
 	}
+
+	// The touch attack button drives the attack latch (the desktop button sets it again in PlayerAnimations).
+	public virtual void Update () {
+		Joystick.attack = TouchButtons.attack && settings.canAttack;
+	}
 }

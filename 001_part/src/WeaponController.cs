@@ -1,8 +1,8 @@
 using UnityEngine;
 using System;
 
-// A weapon the player holds. A weapon prefab instantiated from Resources (PlayerInventory, the inventory
-// tab) equips itself: it replaces the player's weapon of its kind and goes into that hand's pivot.
+// A weapon the player (or a turret) holds. A loose weapon prefab instantiated from Resources (PlayerInventory,
+// the inventory tab) equips itself: it replaces the player's weapon of its kind and goes into that hand's pivot.
 [Serializable]
 public class WeaponController : MonoBehaviour {
 	public int id;
@@ -10,12 +10,12 @@ public class WeaponController : MonoBehaviour {
 	public WeaponClass weapon;
 
 	public virtual void Start () {
+		if (transform.parent != null) return;
 		GameObject player = GameObject.Find("Player");
 		if (player == null) return;
 		PlayerController pc = (PlayerController)player.GetComponent(typeof(PlayerController));
 		if (pc == null) return;
 		WeaponController old = (type == WR_WEAPONTYPE.MELEE) ? pc.melee : pc.ranged;
-		if (old == this) return;
 		if (old != null) Destroy(old.gameObject);
 		Transform pivot;
 		if (type == WR_WEAPONTYPE.MELEE) {

@@ -53,6 +53,23 @@ public class CoreTests
 	}
 
 	[Fact]
+	public void J02_LoadingTipFadesInThenOutOnLevelLoaded()
+	{
+		// slip b3: FadeIn/FadeOut are started without the value they do not take
+		Driver.Reset();
+		GameObject go = new GameObject("Loading");
+		GUIText text = (GUIText)go.AddComponent(typeof(GUIText));
+		go.AddComponent(typeof(LoadingText));
+		Driver.RunSeconds(2);
+		Assert.Contains("TIP:", text.text);
+		float shown = text.material.color.a;
+		Assert.InRange(shown, 0.3f, 0.7f);
+		go.SendMessage("LevelLoaded");
+		Driver.RunSeconds(0.5f);
+		Assert.True(text.material.color.a < shown);
+	}
+
+	[Fact]
 	public void J03_EngineLoadLevelPrefabSavesKeysAndChangesLevel()
 	{
 		Driver.Reset();

@@ -92,7 +92,7 @@ namespace UnityEngine
 		internal static Coroutine StartCoroutine(MonoBehaviour mb, string name, object value, bool hasArg)
 		{
 			var t = mb.GetType();
-			var m = hasArg ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
+			var m = hasArg ? FindMethod(t, name, 1) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);	// a value for a coroutine that takes none is refused
 			if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType)) { Debug.LogError("Coroutine '" + name + "' couldn't be started!"); return null; }
 			if (!mb.gameObject.activeInHierarchy) return StartCoroutine(mb, (IEnumerator)null, name);
 			object r;
