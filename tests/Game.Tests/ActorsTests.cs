@@ -230,6 +230,45 @@ public class ActorsTests
 	}
 
 	[Fact]
+	public void J53_FadingCorpseGivesTheFloorBloodItsOwnShader()
+	{
+		// slip d1: the floor blood took the actor's transparent shader
+		Driver.Reset();
+		World();
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY, false);
+		enemy.criticalDamage.floorBlood = Mesh(enemy.gameObject, "Floor Blood").transform;
+		enemy.criticalDamage.floorBlood2 = Mesh(enemy.gameObject, "Floor Blood 2").transform;
+		enemy.gameObject.SetActive(true);
+		Driver.RunFrames(2);
+		enemy.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunSeconds(6.5f);
+		Assert.Equal("Mobile/Transparent/Vertex Color", enemy.criticalDamage.floorBlood.renderer.material.shader.name);
+		Assert.Equal("Mobile/Transparent/Vertex Color", enemy.criticalDamage.floorBlood2.renderer.material.shader.name);
+	}
+
+	[Fact]
+	public void J50_CriticalKillsPushTheBodyFromRandomPoints()
+	{
+		// slip d2: the int Random.Range put the explosion point always at position - (0.5, 0.5, 0.5)
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		Vector3[] push = new Vector3[2];
+		for (int i = 0; i < 2; i++)
+		{
+			AI_ActorController enemy = Actor("Raider " + i, new Vector3(4 * i, 0, 6), ALLIANCE.ENEMY);
+			enemy.attacking.canAttack = false;
+			enemy.criticalDamage.useDetachablePrefabs = true;
+			enemy.criticalDamage.rightArmDetachable = enemy.criticalDamage.leftArmDetachable = enemy.criticalDamage.headDetachable = Limb();
+			Driver.RunFrames(2);
+			Vector3 before = enemy.rigidbody.velocity;
+			enemy.InflictDamage(100, 0, 0, pc.transform, true, true, false, null, false, 0, HIT_STYLE.BLADE);
+			push[i] = (enemy.rigidbody.velocity - before).normalized;
+		}
+		Assert.True(Vector3.Angle(push[0], push[1]) > 1);
+	}
+
+	[Fact]
 	public void J48_ActorProfileAndDifficultyScaleTheActor()
 	{
 		Driver.Reset();
@@ -264,6 +303,20 @@ public class ActorsTests
 		Driver.RunSeconds(4);
 		Assert.True(guard.transform.position.z > 3);
 		Assert.Equal(2, deaf.transform.position.x, 1);
+	}
+
+	[Fact]
+	public void J51_AvoidingActorHeadsBackLeft()
+	{
+		// slip d4: the world-space offset was translated in self space, giving a front-left point
+		Driver.Reset();
+		World();
+		AI_ActorController walker = Actor("Walker", Vector3.zero, ALLIANCE.NEUTRAL);
+		Driver.RunFrames(2);
+		walker.transform.rotation = Quaternion.Euler(0, 90, 0);	// facing +X: back is -X, left is +Z
+		walker.references.nai.state = NAV_AI_STATE.AVOIDANCE;
+		Driver.RunFrames(1);
+		Assert.True(Vector3.Distance(new Vector3(-4, 0, 4), walker.references.nai.avoidState.helper.position) < 0.01f);
 	}
 
 	[Fact]

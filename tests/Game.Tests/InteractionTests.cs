@@ -129,6 +129,22 @@ public class InteractionTests
 	}
 
 	[Fact]
+	public void J65_RandomStartDialogCanBeTheLast()
+	{
+		// slip d8: the int Random.Range(0, Length - 1) never picked the last dialog
+		Driver.Reset();
+		InteractLogic[] talks = new InteractLogic[8];
+		for (int i = 0; i < talks.Length; i++)
+		{
+			talks[i] = SetInt("UNUSED", 0);
+			talks[i].randomDialogPlay = new DialogController[2];
+			Interactable("Villager " + i, new Vector3(i, 0, 0), talks[i]);
+		}
+		Driver.RunFrames(1);
+		Assert.Contains(talks, l => l.currentRandomDialog == 1);
+	}
+
+	[Fact]
 	public void J66_UpdateInteractionObjectsNowFindsObjectsMadeAfterStart()
 	{
 		Driver.Reset();
@@ -347,6 +363,22 @@ public class InteractionTests
 		Assert.Empty(ObjectivesUI.com.objectives);
 		Assert.NotNull(GameObject.Find("Well Done(Clone)"));
 		Assert.Equal(1, DialogUI.GetTokenAsFloat("Local Variable 1"));
+	}
+
+	[Fact]
+	public void J81_RandomDeletionCanTakeTheLastItem()
+	{
+		// slip d8: the int Random.Range(0, length - 1) never deleted the last item
+		Driver.Reset();
+		GameObject[] last = new GameObject[8];
+		for (int i = 0; i < last.Length; i++)
+		{
+			LocatePatrolCounter counter = (LocatePatrolCounter)new GameObject("PATROL " + i).AddComponent(typeof(LocatePatrolCounter));
+			counter.itemList = new[] { new GameObject("First " + i), last[i] = new GameObject("Last " + i) };
+			counter.listShouldBeReducedDownTo = 1;
+		}
+		Driver.RunFrames(2);
+		Assert.Contains(last, item => item == null);
 	}
 
 	[Fact]
