@@ -8,6 +8,7 @@ public class InteractionTests
 	{
 		GameObject p = new GameObject("Player");
 		p.tag = "Player";
+		PlayerController.dead = false;
 		p.transform.position = at;
 		return p;
 	}
