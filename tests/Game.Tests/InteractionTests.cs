@@ -1,18 +1,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class InteractionTests
 {
-	static GameObject Player(Vector3 at)
-	{
-		GameObject p = new GameObject("Player");
-		p.tag = "Player";
-		PlayerController.dead = false;
-		p.transform.position = at;
-		return p;
-	}
-
 	static Interactable Interactable(string name, Vector3 at, params InteractLogic[] logic)
 	{
 		GameObject go = new GameObject(name);
@@ -42,16 +34,6 @@ public class InteractionTests
 		return l;
 	}
 
-	// A prefab: built inactive (no Awake), then kept as an asset.
-	static GameObject Prefab(string name, params Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		foreach (Type t in components) g.AddComponent(t);
-		Driver.Register("Tests/" + name, g);
-		g.SetActive(true);
-		return g;
-	}
 
 	// The item database with the 17 ammo types the inventory indexes (12 fuel, 16 salvage), and the player's inventory.
 	static void Inventory(GameObject player)
@@ -62,10 +44,6 @@ public class InteractionTests
 		player.AddComponent(typeof(PlayerInventory));
 	}
 
-	static bool Drawn(string part)
-	{
-		return Driver.guiTexts.Exists(t => t != null && t.Contains(part));
-	}
 
 	static void PressInteract()
 	{
