@@ -137,7 +137,7 @@ public class WorldTests
 	{
 		Driver.Reset();
 		GameObject player = new GameObject("Player");
-		player.transform.position = new Vector3(0, 0.5f, 40);
+		player.transform.position = new Vector3(0, 0.5f, 25);
 		GameObject car = new GameObject("Truck");
 		car.transform.position = new Vector3(0, 0.5f, 0);
 		car.SetActive(false);
@@ -170,8 +170,7 @@ public class WorldTests
 		raider.transform.position = new Vector3(0, 0.5f, 10);
 		raider.AddComponent(typeof(BoxCollider));
 		raider.AddComponent(typeof(Damager));
-		body.velocity = new Vector3(0, 0, 10);
-		Driver.RunSeconds(1.5f);
+		Driver.RunSeconds(2);
 		Assert.Contains("Vehicle Hit: Raider", Driver.log);
 		Assert.True(s.hitAudio.isPlaying);
 		Assert.True(engine.volume > 0.25f);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Collider and its kinds (box, capsule, character controller, wheel) as world boxes.
+// Stand-in for the Unity engine: Collider and its kinds (box, capsule, character controller, wheel) as world boxes;
+// a wheel pushes and brakes its body.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -60,6 +61,18 @@ namespace UnityEngine
 		// Turns with the body it is attached to: forward speed over the wheel's circumference, per minute.
 		public float rpm { get { var r = attachedRigidbody; return r == null ? 0f : Vector3.Dot(r.velocity, transform.forward) / (2f * Mathf.PI * radius) * 60f; } }
 		internal override bool LocalBox(out Vector3 c, out Vector3 s) { c = s = Vector3.zero; return false; }
+
+		// Each fixed step: motorTorque pushes the body along the wheel's forward (force = torque / radius); brakeTorque
+		// slows its speed along it, to no less than zero. No suspension, friction or steering.
+		internal void Drive(float dt)
+		{
+			var r = attachedRigidbody;
+			if (r == null || r.isKinematic) return;
+			var f = transform.forward;
+			r.AddForce(f * (motorTorque / radius));
+			float s = Vector3.Dot(r.velocity, f), b = brakeTorque / radius / Mathf.Max(r.mass, 1e-7f) * dt;
+			r.velocity -= f * Mathf.Clamp(s, -b, b);
+		}
 	}
 
 	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }

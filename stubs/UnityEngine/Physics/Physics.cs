@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Physics queries (rays against collider bounds) and the fixed-step world
-// (rigidbodies, ground, trigger and collision messages).
+// (wheels, rigidbodies, ground, trigger and collision messages).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -106,6 +106,7 @@ namespace UnityEngine
 		static void Step()
 		{
 			float dt = Time.fixedDeltaTime;
+			foreach (var c in colliders.ToArray()) if (c is WheelCollider w && w.Live) w.Drive(dt);
 			foreach (var b in bodies.ToArray()) if (b.Live) b.Integrate(dt);
 			var live = new List<(Collider c, Vector3 mn, Vector3 mx, Rigidbody rb)>();
 			foreach (var c in colliders) if (c.Live && c.WorldBox(out var mn, out var mx)) live.Add((c, mn, mx, c.attachedRigidbody));
