@@ -32,6 +32,15 @@ public static class Program
 			Child(audio, "ES Channel " + channel, typeof(AudioSource));
 		audio.AddComponent(typeof(AudioFX));
 		Child(audio, "EnemySpeech", typeof(EnemySpeech));
+		// The loading level's content, as its scene holds it: the loading text and the loader of the next level.
+		Driver.levelLoaded = level =>
+		{
+			if (level != "BlackToLoading") return;
+			GameObject loader = new GameObject("Loading");
+			loader.AddComponent(typeof(GUIText));
+			loader.AddComponent(typeof(LoadingText));
+			loader.AddComponent(typeof(PostBrutalLoadLevel));
+		};
 		if (args.Length > 3 && args[1] == "signin")
 			SignIn(args[2], args[3], seconds);
 		else
@@ -66,6 +75,11 @@ public static class Program
 		login.password = password;
 		Click("Sign In");
 		while (Time.time < seconds && GameObject.Find("Confirm Sign In Dialog(Clone)") == null) Driver.Step();
+		if (GameObject.Find("Confirm Sign In Dialog(Clone)") == null)
+		{
+			Console.WriteLine("Host: not signed in: " + login.message);
+			return;
+		}
 		tracker.SendMessage("ConfirmAutoLogin");
 		// The sync waits on real requests: run until it is complete or the seconds have passed on the clock.
 		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();

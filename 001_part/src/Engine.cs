@@ -81,18 +81,6 @@ public class Engine : MonoBehaviour
 		cursor.isButton = Mathf.Max(0, cursor.isButton - dt);
 	}
 
-	// Scenes are not written: the loading level gets its text and its loader here.
-	public virtual void OnLevelWasLoaded(int level)
-	{
-		if (Application.loadedLevelName == "BlackToLoading")
-		{
-			GameObject loader = new GameObject("Loading");
-			loader.AddComponent(typeof(GUIText));
-			loader.AddComponent(typeof(LoadingText));
-			loader.AddComponent(typeof(PostBrutalLoadLevel));
-		}
-	}
-
 	// ---- Profile key store: Engine.X("K") is PlayerPrefs "PROFILE_SLOT_<n>_K" ----
 	private static string Key(string key)
 	{
@@ -152,7 +140,10 @@ public class Engine : MonoBehaviour
 			SetString("LOADLEVEL_PLAYERSTARTPOSITION", string.Empty);
 		}
 		Debug.Log("ENGINE: Preparing to load level: " + level);
-		new GameObject("InitiateLoadingScreen").AddComponent(typeof(InitiateLoadingScreen));
+		InitiateLoadingScreen screen = (InitiateLoadingScreen)new GameObject("InitiateLoadingScreen").AddComponent(typeof(InitiateLoadingScreen));
+		screen.black = new Texture2D(1, 1);
+		screen.black.SetPixel(0, 0, Color.black);
+		screen.black.Apply();
 	}
 
 	public static void LoadLevelWithPositionCode(string level, string positionCode)

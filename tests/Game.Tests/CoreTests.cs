@@ -5,13 +5,6 @@ using Xunit;
 
 public class CoreTests
 {
-	static List<string> Levels()
-	{
-		List<string> levels = new List<string>();
-		Driver.levelLoaded = levels.Add;
-		return levels;
-	}
-
 	static void NewEngine()
 	{
 		new GameObject("Engine").AddComponent(typeof(Engine));
@@ -42,8 +35,10 @@ public class CoreTests
 	{
 		Driver.Reset();
 		NewEngine();
-		List<string> levels = Levels();
+		List<string> levels = TestScene.Levels();
 		Engine.LoadLevel("Pristine");
+		Driver.RunFrames(1);
+		Assert.Contains(Driver.guiDrawn, d => d.rect.width == Screen.width + 4 && d.rect.height == Screen.height + 4);
 		Driver.RunSeconds(3);
 		Assert.Equal(new[] { "BlackToLoading", "Pristine" }, levels);
 		Assert.False(PostBrutalLoadLevel.loading);
@@ -74,7 +69,7 @@ public class CoreTests
 	{
 		Driver.Reset();
 		NewEngine();
-		List<string> levels = Levels();
+		List<string> levels = TestScene.Levels();
 		EngineLoadLevelPrefab p = (EngineLoadLevelPrefab)new GameObject("Exit").AddComponent(typeof(EngineLoadLevelPrefab));
 		p.keysToSave = new[] { "GATE_OPENED" };
 		p.levelToLoad = "Prison";
@@ -214,12 +209,13 @@ public class CoreTests
 		return (UnityEngine.UI.Selectable)new GameObject("Button").AddComponent(typeof(UnityEngine.UI.Selectable));
 	}
 
-	[Fact]
-	public void J99_PurchaseRefusedThenContinueToIntroVideo()
+	// The upgrades screen over a store: the billing stand-in unless a test gives its own.
+	static IntroPremiumUpgradesUI Upgrades(Billing.IStore store)
 	{
 		Driver.Reset();
 		NewEngine();
-		new GameObject("IAP").AddComponent(typeof(WelleNexIAP));
+		WelleNexIAP iap = (WelleNexIAP)new GameObject("IAP").AddComponent(typeof(WelleNexIAP));
+		if (store != null) iap.store = store;
 		GameObject go = new GameObject("Upgrades");
 		go.SetActive(false);
 		IntroPremiumUpgradesUI ui = (IntroPremiumUpgradesUI)go.AddComponent(typeof(IntroPremiumUpgradesUI));
@@ -228,14 +224,46 @@ public class CoreTests
 		ui.salvageDoublerButtonLabel = (UnityEngine.UI.Text)new GameObject("Label").AddComponent(typeof(UnityEngine.UI.Text));
 		go.SetActive(true);
 		Driver.RunSeconds(2.5f);
+		return ui;
+	}
+
+	// A store that takes every payment and owns the given products: this test file's own, never the project's.
+	class PaidStore : Billing.IStore
+	{
+		public string[] owned;
+		public string PriceLabel(string product) { return "$1.99"; }
+		public bool Purchase(string product) { return true; }
+		public string[] Restore() { return owned; }
+	}
+
+	[Fact]
+	public void J99_PurchaseRefusedThenContinueToIntroVideo()
+	{
+		IntroPremiumUpgradesUI ui = Upgrades(null);
 		ui.Buy("Salvage Doubler");
+		ui.Restore();
 		Driver.RunSeconds(0.5f);
 		Assert.NotEqual("Purchased", ui.salvageDoublerButtonLabel.text);
 		Assert.True(ui.salvageDoublerButton.interactable);
-		Assert.False(Engine.HasSalvageDoubler());
+		Assert.False(Engine.HasSalvageDoubler() || Engine.FaceRoomVoiceRoomAllowed());
 		ui.ContinueGame();
 		Driver.RunSeconds(5);
 		Assert.Equal("IntroVideo", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void J99_PurchaseAndRestoreTheStoreConfirmsAreRecorded()
+	{
+		IntroPremiumUpgradesUI ui = Upgrades(new PaidStore { owned = new[] { "Unlock Player Customization" } });
+		Assert.Equal("$1.99", ui.salvageDoublerButtonLabel.text);
+		ui.Buy("Salvage Doubler");
+		Driver.RunSeconds(0.5f);
+		Assert.Equal("Purchased", ui.salvageDoublerButtonLabel.text);
+		Assert.False(ui.salvageDoublerButton.interactable);
+		Assert.True(Engine.HasSalvageDoubler());
+		Assert.False(Engine.FaceRoomVoiceRoomAllowed());
+		ui.Restore();
+		Assert.True(Engine.FaceRoomVoiceRoomAllowed());
 	}
 
 	[Fact]

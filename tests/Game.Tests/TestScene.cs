@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 // Scene pieces that several test files build alike.
@@ -24,6 +25,25 @@ static class TestScene
 		p.transform.position = at;
 		Actors.player = p.transform;
 		return p;
+	}
+
+	// The loading level's content, as Host builds it when that level loads (scenes are not written).
+	internal static void LoadingLevel(string level)
+	{
+		if (level != "BlackToLoading") return;
+		GameObject loader = new GameObject("Loading");
+		loader.AddComponent(typeof(GUIText));
+		loader.AddComponent(typeof(LoadingText));
+		loader.AddComponent(typeof(PostBrutalLoadLevel));
+	}
+
+	// The levels loaded from now on.
+	internal static List<string> Levels()
+	{
+		List<string> levels = new List<string>();
+		Driver.levelLoaded = LoadingLevel;
+		Driver.levelLoaded += levels.Add;
+		return levels;
 	}
 
 	internal static bool Drawn(string part)

@@ -241,8 +241,7 @@ public class UITests
 	{
 		Driver.Reset();
 		new GameObject("Engine").AddComponent(typeof(Engine));
-		List<string> levels = new List<string>();
-		Driver.levelLoaded = levels.Add;
+		List<string> levels = TestScene.Levels();
 		NewThread("Bio Samples", "Lab Rats");
 		Engine.SetInt("ZONES_PRISTINE_DR_BANKS_BIO_SAMPLES", 1);
 		Driver.RunFrames(2);
@@ -359,8 +358,7 @@ public class UITests
 		Application.LoadLevel("Prison");
 		Driver.RunFrames(1);
 		Engine.SetString("LOADLEVEL_PLAYERSTARTPOSITION", "Courtyard");
-		List<string> levels = new List<string>();
-		Driver.levelLoaded = levels.Add;
+		List<string> levels = TestScene.Levels();
 		NewPlayer();
 		new GameObject("Game Over").AddComponent(typeof(GameOver));
 		Driver.RunFrames(2);

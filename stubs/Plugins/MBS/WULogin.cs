@@ -77,7 +77,8 @@ namespace MBS
 
 		// What the player typed into the screen's fields (GUI.TextField here draws them; a test or host may set them).
 		public string username = "", password = "", password2 = "", email = "", email2 = "";
-		string message = "";
+		// The status or error line the screen shows under its fields.
+		public string message = "";
 		bool busy;
 
 		void Start()
