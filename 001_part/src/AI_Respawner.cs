@@ -23,10 +23,17 @@ public class AI_Respawner : MonoBehaviour {
     public float corpseTime = 8;
     public float fadeOutTime = 2;
     public float fadeOpacity = 1;
+    private float spawnCorpseTime;
+    private float spawnFadeOpacity;
 	
+    // Back from the pool: the corpse state is put back as it was before the first death.
     public virtual void OnSpawned ()
     {
         createdFromPool = true;
+        fadeOut = false;
+        enabled = false;
+        corpseTime = spawnCorpseTime;
+        fadeOpacity = spawnFadeOpacity;
     }
 	
 	public virtual void Start ()
@@ -48,6 +55,8 @@ public class AI_Respawner : MonoBehaviour {
 	
 	public virtual void Awake () 
 	{
+		spawnCorpseTime = corpseTime;
+		spawnFadeOpacity = fadeOpacity;
 		if(GetComponent(typeof(AI_ActorController)) != null)
 		{
 		

@@ -4,7 +4,7 @@ using System;
 // The player camera rig (on "CameraPivot", mainCamera its child). It keeps the rig on the player and the
 // camera `distance` behind it; THIRDPERSON is turned by CameraRelativeControl, FOLLOW by AutoFollowCam,
 // ISO looks down from a fixed corner and FPS looks from the head. Entering ISO hides what IsoCamScene
-// lists, leaving it shows them again.
+// lists, leaving it shows them again. It starts in the saved CAMERA_CONTROL_MODE and saves each change.
 [Serializable]
 public class CamMode : MonoBehaviour {
 	[NonSerialized]
@@ -20,6 +20,7 @@ public class CamMode : MonoBehaviour {
 
 	public virtual void Awake () {
 		com = this;
+		if (PlayerPrefs.HasKey("CAMERA_CONTROL_MODE")) current = (PB_CAM_STYLE)PlayerPrefs.GetInt("CAMERA_CONTROL_MODE");
 	}
 
 	public virtual void LateUpdate () {

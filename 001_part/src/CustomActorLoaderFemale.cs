@@ -66,21 +66,19 @@ public class CustomActorLoaderFemale : MonoBehaviour
 
 	public virtual IEnumerator LoadTexture()
 	{
-		string texturePath = null;
-		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
-		{
-			texturePath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomTexture.png";
-		}
-		else if (Application.isEditor)
-		{
-			texturePath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomTexture.png";
-		}
+		string texturePath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomTexture.png";
 		if (this.debug)
 		{
 			Debug.Log("CUSTOM ACTOR: Loading texture from: " + texturePath);
 		}
 		WWW www = new WWW(texturePath);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			Debug.Log("CUSTOM ACTOR: Texture Load failed: " + www.error);
+			yield break;
+		}
+		this.theRenderer.material.mainTexture = www.texture;
 		this.theRenderer.gameObject.SetActive(true);
 		this.textureLoaded = true;
 		if (this.debug)
@@ -91,21 +89,19 @@ public class CustomActorLoaderFemale : MonoBehaviour
 
 	public virtual IEnumerator LoadBump()
 	{
-		string bumpPath = null;
-		if (!Application.isEditor && Application.platform == RuntimePlatform.IPhonePlayer)
-		{
-			bumpPath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomBump.png";
-		}
-		else if (Application.isEditor)
-		{
-			bumpPath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomBump.png";
-		}
+		string bumpPath = "file://" + Application.persistentDataPath + Engine.saveSlot + "/ActorCustomBump.png";
 		if (this.debug)
 		{
 			Debug.Log("CUSTOM ACTOR: Loading bump from: " + bumpPath);
 		}
 		WWW bump = new WWW(bumpPath);
 		yield return bump;
+		if (!string.IsNullOrEmpty(bump.error))
+		{
+			Debug.Log("CUSTOM ACTOR: Bump Load failed: " + bump.error);
+			yield break;
+		}
+		this.theRenderer.material.SetTexture("_BumpMap", bump.texture);
 		this.bumpLoaded = true;
 		if (this.debug)
 		{

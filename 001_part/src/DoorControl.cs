@@ -1,7 +1,8 @@
 /*
  * Raises door1 by 3 units or lowers it back to its start height each time ToggleDoor is called.
  * Update eases the door toward whichever height the state selects, and a sound plays if a clip is
- * assigned. The optional prefab and dialog fire only on the first toggle.
+ * assigned. The optional prefab and dialog fire only on the first toggle. MakeSureDoorIsOpen and
+ * MakeSureDoorIsClosed set the state directly, without the clips, prefab or dialog.
  */
 using UnityEngine;
 
@@ -56,6 +57,14 @@ public class DoorControl : MonoBehaviour{
 			playDialogOnFirstTrigger.Play ();
 			playDialogOnFirstTrigger = null;
 			}
+		}
+
+	public void MakeSureDoorIsClosed () {
+		doorcontroller = 0;
+		}
+
+	public void MakeSureDoorIsOpen () {
+		doorcontroller = 1;
 		}
 		
 	public void Update () {

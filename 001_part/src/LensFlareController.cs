@@ -56,11 +56,11 @@ public class LensFlareController : MonoBehaviour
 
     public virtual void LensFlareUpdate()
     {
-        if (theFlares.Length > 0 && typeof(Camera) != null && Camera.current)
+        if (theFlares.Length > 0 && typeof(Camera) != null && Camera.main)
         {
 
             i = 0;
-            cam = Camera.current.transform;
+            cam = Camera.main.transform;
 
             foreach (var theFlare in theFlares)
             {

@@ -113,6 +113,7 @@ public class OldSoundTrack : MonoBehaviour
 		{
 			inBattle = false;
 		}
+		inDialog = !DialogUI.ended;
 
 		// Later assignments overwrite earlier ones, so priority runs custom, then dialog, then
 		// battle, then idle. For example, forceCustomMusic wins even while enemies exist.

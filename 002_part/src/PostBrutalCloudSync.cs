@@ -41,6 +41,7 @@ public class PostBrutalCloudSync : MonoBehaviour
     cmlData factionData;
     cmlData inventoryData;
     cmlData lootKeysData;
+    cmlData dataLogsData;
     cmlData statData;
     cmlData zoneIntroData;
     cmlData zonePristineData;
@@ -398,6 +399,7 @@ public class PostBrutalCloudSync : MonoBehaviour
         factionData = null;
         inventoryData = null;
         lootKeysData = null;
+        dataLogsData = null;
         statData = null;
         zoneIntroData = null;
         zonePristineData = null;
@@ -499,6 +501,24 @@ public class PostBrutalCloudSync : MonoBehaviour
 
             //Update Loot Keys Data
             lootKeysData = data[1];
+
+            //Request Data Logs Data
+            WUData.FetchCategory("Data Logs", GetDataLogsData, gameID, null);
+        }
+        else
+        {
+            RestoreFailed();
+        }
+    }
+
+    void GetDataLogsData(CML data)
+    {
+        if (data != null && data.Count > 0)
+        {
+            if (debugVerbose) { Debug.Log("Data Logs Category Downloaded Successfully!"); }
+
+            //Update Data Logs Data
+            dataLogsData = data[1];
 
             //Request Stat Data
             WUData.FetchCategory("Statistics", GetStatData, gameID, null);
@@ -849,6 +869,10 @@ public class PostBrutalCloudSync : MonoBehaviour
 
         Debug.Log("WPCS: Saving Loot Keys ...");
         SaveDataKeysAsInt(lootKeysData);
+        yield return 0;
+
+        Debug.Log("WPCS: Saving Data Logs ...");
+        SaveDataKeysAsInt(dataLogsData);
         yield return 0;
 
         Debug.Log("WPCS: Saving Zone - Intro ...");

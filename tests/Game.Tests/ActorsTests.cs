@@ -346,7 +346,7 @@ public class ActorsTests
 	}
 
 	[Fact]
-	public void Spawner_KeepsMaxEnemiesAliveAndReusesFadedCorpsesFromThePool()
+	public void J53_Spawner_KeepsMaxEnemiesAliveAndReusesFadedCorpsesFromThePool()
 	{
 		Driver.Reset();
 		World();
@@ -373,6 +373,11 @@ public class ActorsTests
 		Assert.Equal(AIMODE.IDLE, first.mode);
 		Assert.Equal(first.stats.maxHealth, first.stats.health);
 		Assert.Equal("Actors", first.gameObject.tag);
+		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		Driver.RunSeconds(1.5f);
+		Assert.True(first.gameObject.activeSelf);
+		Assert.Equal("Corpse", first.gameObject.tag);
+		Assert.InRange(first.references.meshRenderer.material.color.a, 0.3f, 0.7f);
 	}
 
 	[Fact]

@@ -95,9 +95,10 @@ public class AudioTests
 	}
 
 	[Fact]
-	public void J105_OldSoundTrackPlaysIdleThenBattleMusicAndTheForcedCustomTrackWins()
+	public void J105_OldSoundTrackPlaysIdleBattleThenDialogMusicAndTheForcedCustomTrackWins()
 	{
 		Driver.Reset();
+		DialogUI.ended = true;
 		Actors.enemies = new Transform[0];
 		PlayerPrefs.SetFloat("SETTINGS_MUSIC", 0.5f);
 		GameObject go = new GameObject("SoundTrack Manager");
@@ -122,6 +123,11 @@ public class AudioTests
 		Driver.RunSeconds(2);
 		Assert.False(s[0].isPlaying);
 		Assert.True(s[1].isPlaying);
+		DialogUI.ended = false;
+		Driver.RunSeconds(2);
+		DialogUI.ended = true;
+		Assert.False(s[1].isPlaying);
+		Assert.True(s[2].isPlaying);
 		OldSoundTrack.ToggleCustomMusic(true);
 		Driver.RunSeconds(2);
 		Actors.enemies = new Transform[0];

@@ -247,6 +247,15 @@ public class InteractionTests
 		Assert.True(Drawn("Salvage x 100"));
 	}
 
+	// A door that its DoorControl raises by 3 when open, closed at first.
+	static GameObject Door(string name)
+	{
+		GameObject door = new GameObject(name);
+		((DoorControl)door.AddComponent(typeof(DoorControl))).door1 = door;
+		Driver.RunFrames(1);
+		return door;
+	}
+
 	[Fact]
 	public void J78_PrisonBattleSpawnsRaidersUntilItIsOver()
 	{
@@ -259,12 +268,16 @@ public class InteractionTests
 		Alliance guard = (Alliance)new GameObject("Guard").AddComponent(typeof(Alliance));
 		floor.raiderAlliancesToSwitchWhenBattleBegins = new[] { guard };
 		floor.createTheseObjectsWhenBattleIsOver = new[] { Prefab("Battle Over Dialog") };
+		floor.doorToLock = Door("Cell Door");
+		floor.doorToLock.SendMessage("ToggleDoor");
+		Driver.RunSeconds(2);
 		floor.SendMessage("BeginBattle");
 		Assert.Equal(ALLIANCE.RAIDERS, guard.alliance);
 		Driver.RunSeconds(4.9f);
 		Assert.Null(GameObject.Find("Raider(Clone)"));
 		Driver.RunSeconds(0.2f);
 		Assert.Equal(new Vector3(4, 0, 4), GameObject.Find("Raider(Clone)").transform.position);
+		Assert.InRange(floor.doorToLock.transform.position.y, 0, 0.01f);
 		floor.SendMessage("BattleOver");
 		Driver.RunFrames(1);
 		Assert.Null(GameObject.Find("Raider(Clone)"));
@@ -299,13 +312,15 @@ public class InteractionTests
 		StealthPatrol_FreeHostage hostage = (StealthPatrol_FreeHostage)new GameObject("SCRIPTS").AddComponent(typeof(StealthPatrol_FreeHostage));
 		hostage.createTheseGameObjectsWhenHandlingCage = new[] { Prefab("Cage Is Locked") };
 		hostage.createTheseObjectsWhenCageIsOpened = new[] { Prefab("Cage Opened") };
-		Driver.RunFrames(1);
+		hostage.cageDoorController = Door("Cage Door");
 		hostage.SendMessage("HandleCage");
 		Assert.NotNull(GameObject.Find("Cage Is Locked(Clone)"));
 		hostage.SendMessage("FoundCageKey");
 		hostage.SendMessage("HandleCage");
 		Assert.NotNull(GameObject.Find("Cage Opened(Clone)"));
 		Assert.Equal(1, DialogUI.GetTokenAsFloat("Local Variable 5"));
+		Driver.RunSeconds(2);
+		Assert.InRange(hostage.cageDoorController.transform.position.y, 2.9f, 3);
 	}
 
 	[Fact]

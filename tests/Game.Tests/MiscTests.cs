@@ -167,17 +167,20 @@ public class MiscTests
 	}
 
 	[Fact]
-	public void J111_LensFlareControllerFindsFlares()
+	public void J111_LensFlareControllerDimsFarFlares()
 	{
 		Driver.Reset();
-		LensFlare near = (LensFlare)Part("Lamp", typeof(LensFlare)).GetComponent(typeof(LensFlare));
-		near.brightness = 2;
+		LensFlare far = (LensFlare)Part("Lamp", typeof(LensFlare)).GetComponent(typeof(LensFlare));
+		far.brightness = 2;
+		far.transform.position = new Vector3(0, 0, 66);
 		Part("Sun", typeof(LensFlare)).gameObject.tag = "SunLensFlare";
 		LensFlareController c = (LensFlareController)Part("Camera", typeof(Camera), typeof(LensFlareController)).GetComponent(typeof(LensFlareController));
+		c.gameObject.tag = "MainCamera";
 		Driver.RunSeconds(1);
 		Assert.Same(c, LensFlareController.com);
 		Assert.Contains("Found 2 Lens Flares. Starting Lens Flare Controller ...", Driver.log);
 		Assert.Contains(2f, c.originalBrightness);
+		Assert.Equal(1f, far.brightness, 3);
 	}
 
 	[Fact]

@@ -117,6 +117,8 @@ public class Part2Tests
 		PlayerPrefs.SetInt("PROFILE_SLOT_1_GLOBAL_ACHIEVEMENT_002", -1);
 		PlayerPrefs.SetString("PROFILE_SLOT_2_SKILLS", "3,1,0");
 		PlayerPrefs.SetString("PROFILE_SLOT_3_INV_AMMO", "12");
+		LocalSaveKeys.comp.dataLogs = new[] { "DATALOG_ATC_01" };
+		PlayerPrefs.SetInt("PROFILE_SLOT_1_DATALOG_ATC_01", 1);
 		PostBrutalLoginTracker t = LoginScene("ana");
 		Assert.Equal("Ana", Token("Local Variable 1"));
 		t.SendMessage("ConfirmAutoLogin");
@@ -135,6 +137,7 @@ public class Part2Tests
 		Assert.Equal(-1, PlayerPrefs.GetInt("PROFILE_SLOT_1_GLOBAL_ACHIEVEMENT_002"));
 		Assert.Equal("3,1,0", PlayerPrefs.GetString("PROFILE_SLOT_2_SKILLS"));
 		Assert.Equal("12", PlayerPrefs.GetString("PROFILE_SLOT_3_INV_AMMO"));
+		Assert.Equal(1, PlayerPrefs.GetInt("PROFILE_SLOT_1_DATALOG_ATC_01"));
 		Assert.False(PlayerPrefs.HasKey("PROFILE_SLOT_3_NAME"));
 		Assert.Equal("true", PlayerPrefs.GetString("PROFILE_SLOT_1_WELLENEX_RESTORED"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LOGGED_IN_WITH_WELLENEX_ACCOUNT"));
@@ -448,24 +451,21 @@ public class Part2Tests
 		Engine.SetString("FACEROOM_CUSTOM_BASE_TEXTURE", Templates + "Blue");
 		Texture2D blue = Art(Templates + "Blue");
 		File.WriteAllBytes(ProfileDir() + "/ActorCustomTexture.png", new Texture2D(4, 4).EncodeToPNG());
-		File.WriteAllBytes(ProfileDir() + "/ActorCustomBump.png", new Texture2D(4, 4).EncodeToPNG());
-		RuntimePlatform platform = Driver.platform;
-		Driver.platform = RuntimePlatform.IPhonePlayer;   // the only player its file paths are written for
-		try
-		{
-			GameObject head = new GameObject("Unity_Head");
-			MegaTaper taper = (MegaTaper)head.AddComponent(typeof(MegaTaper));
-			CustomActorLoaderFemale f = (CustomActorLoaderFemale)new GameObject("Female").AddComponent(typeof(CustomActorLoaderFemale));
-			f.theRenderer = (Renderer)head.AddComponent(typeof(MeshRenderer));
-			f.baseModel = (Renderer)f.gameObject.AddComponent(typeof(SkinnedMeshRenderer));
-			f.baseModel.sharedMaterials = Materials(1);
-			Driver.RunFrames(3);
-			Assert.True(f.textureLoaded && f.bumpLoaded && f.theRenderer.enabled);
-			Assert.Equal(0.3f, taper.amount);
-			Assert.Same(blue, f.baseModel.material.mainTexture);
-			Assert.Contains("CUSTOM ACTOR: Loading texture from: file://" + ProfileDir() + "/ActorCustomTexture.png", Driver.log);
-		}
-		finally { Driver.platform = platform; }
+		File.WriteAllBytes(ProfileDir() + "/ActorCustomBump.png", new Texture2D(3, 3).EncodeToPNG());
+		GameObject head = new GameObject("Unity_Head");
+		MegaTaper taper = (MegaTaper)head.AddComponent(typeof(MegaTaper));
+		CustomActorLoaderFemale f = (CustomActorLoaderFemale)new GameObject("Female").AddComponent(typeof(CustomActorLoaderFemale));
+		f.theRenderer = (Renderer)head.AddComponent(typeof(MeshRenderer));
+		f.theRenderer.sharedMaterials = Materials(1);
+		f.baseModel = (Renderer)f.gameObject.AddComponent(typeof(SkinnedMeshRenderer));
+		f.baseModel.sharedMaterials = Materials(1);
+		Driver.RunFrames(3);
+		Assert.True(f.textureLoaded && f.bumpLoaded && f.theRenderer.enabled);
+		Assert.Equal(4, f.theRenderer.material.mainTexture.width);
+		Assert.Equal(3, f.theRenderer.material.GetTexture("_BumpMap").width);
+		Assert.Equal(0.3f, taper.amount);
+		Assert.Same(blue, f.baseModel.material.mainTexture);
+		Assert.Contains("CUSTOM ACTOR: Loading texture from: file://" + ProfileDir() + "/ActorCustomTexture.png", Driver.log);
 	}
 
 	[Fact]

@@ -246,9 +246,10 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void J41_IsoCameraHidesTheListedObjectsAndShowsThemBack()
+	public void J41_SavedIsoCameraHidesTheListedObjectsAndShowsThemBack()
 	{
 		Driver.Reset();
+		PlayerPrefs.SetInt("CAMERA_CONTROL_MODE", (int)PB_CAM_STYLE.ISO);
 		Player();
 		GameObject roof = new GameObject("Roof");
 		roof.layer = 16;
@@ -264,8 +265,6 @@ public class PlayerTests
 		iso.stopZoom[0].obj = wall;
 		iso.stopZoom[0].recursive = true;
 		isoScene.SetActive(true);
-		Driver.RunFrames(2);
-		CamMode.com.current = PB_CAM_STYLE.ISO;
 		Driver.RunFrames(2);
 		Assert.Equal(26, roof.layer);
 		Assert.Equal(2, wall.transform.Find("Window").gameObject.layer);
