@@ -66,6 +66,8 @@ public class ActorsTests
 		GameObject model = Child(go, "Model", Vector3.zero).gameObject;
 		Animation anim = (Animation)model.AddComponent(typeof(Animation));
 		foreach (string clip in new[] { "PointGunIdle", "PointGunWalk", "PointGunRun" }) anim.AddClip(new AnimationClip(), clip); // listed first, as on the prefabs
+		model.AddComponent(typeof(AnimationEventCatcher));
+		anim.AddClip(Clip("hit", Event(1, "BackToIdle")), "hit");
 		AI_ActorController aic = (AI_ActorController)go.AddComponent(typeof(AI_ActorController));
 		aic.actorName = name;
 		aic.animations.waitForSpawn = false;
@@ -94,6 +96,19 @@ public class ActorsTests
 		air.corpseTime = 1;
 		air.fadeOutTime = 1;
 		return aic;
+	}
+
+	// A clip of 1 s carrying its events.
+	static AnimationClip Clip(string name, params AnimationEvent[] events)
+	{
+		AnimationClip clip = new AnimationClip { name = name };
+		foreach (AnimationEvent e in events) clip.AddEvent(e);
+		return clip;
+	}
+
+	static AnimationEvent Event(float time, string function)
+	{
+		return new AnimationEvent { time = time, functionName = function };
 	}
 
 	// A severed limb prefab kept as an asset.
@@ -140,6 +155,29 @@ public class ActorsTests
 		Driver.RunSeconds(0.5f);
 		Assert.Equal(AIMODE.DEAD, enemy.mode);
 		Assert.Equal(1, Actors.playerKills);
+	}
+
+	[Fact]
+	public void J49_MeleeEnemyStrikesWhenItsAttackClipReachesTheBlow()
+	{
+		Driver.Reset();
+		World();
+		PlayerController pc = Player(Vector3.zero);
+		AI_ActorController brute = Actor("Brute", new Vector3(0, 0, 1.5f), ALLIANCE.ENEMY);
+		Face(brute, Vector3.zero);
+		brute.attacking.meleeOnly = true;
+		brute.weapon.range = 2;
+		brute.animations.attacks = new[] { "Punch" };
+		Animation anim = (Animation)brute.transform.Find("Model").GetComponent(typeof(Animation));
+		anim.AddClip(Clip("Punch", Event(0.5f, "MeleeAttack"), Event(1, "BackToIdle")), "Punch");
+		AnimationState punch = anim["Punch"];
+		for (int i = 0; i < 200 && punch.time < 0.45f; i++) Driver.Step();
+		Assert.Equal(100, pc.stats.health);
+		Driver.RunSeconds(0.1f);
+		Assert.True(pc.stats.health < 100, "health " + pc.stats.health);
+		for (int i = 0; i < 200 && punch.enabled; i++) Driver.Step();
+		Assert.False(punch.enabled);
+		Assert.Equal(-1, brute.animations.currentMeleeAttack);
 	}
 
 	[Fact]
@@ -548,7 +586,6 @@ public class ActorsTests
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
 		Driver.RunSeconds(0.5f);
 		enemy.InflictDamage(5, 0, 0, null, false, true, false, null, true, 2, HIT_STYLE.BLUNT);
-		enemy.SendMessage("BackToIdle"); // the hit clip's animation event
 		Driver.RunSeconds(1);
 		DazedPrefab d = (DazedPrefab)UnityEngine.Object.FindObjectOfType(typeof(DazedPrefab));
 		Assert.True(enemy.behaviour.stunned);

@@ -18,6 +18,19 @@ public class PlayerTests
 		return w;
 	}
 
+	// A clip of 1 s on the model, carrying the events that call the model's AnimationEventCatcher.
+	static void Clip(Animation anim, string name, params AnimationEvent[] events)
+	{
+		AnimationClip clip = new AnimationClip { name = name };
+		foreach (AnimationEvent e in events) clip.AddEvent(e);
+		anim.AddClip(clip, name);
+	}
+
+	static AnimationEvent Event(float time, string function, int parameter = 0)
+	{
+		return new AnimationEvent { time = time, functionName = function, intParameter = parameter };
+	}
+
 	// A player as its prefab sets it up, with the camera rig, the controls and the HUD of a level.
 	static PlayerController Player()
 	{
@@ -41,6 +54,12 @@ public class PlayerTests
 		GameObject model = Child(p, "Model", Vector3.zero).gameObject;
 		Animation anim = (Animation)model.AddComponent(typeof(Animation));
 		AnimationEventCatcher aec = (AnimationEventCatcher)model.AddComponent(typeof(AnimationEventCatcher));
+		Clip(anim, "melee1", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack"));
+		Clip(anim, "melee2", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack"));
+		Clip(anim, "melee3", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack", 1));
+		Clip(anim, "jump", Event(0.95f, "JumpComplete"));
+		Clip(anim, "jumpAttack", Event(0.6f, "Attack", 1), Event(0.95f, "JumpStop"), Event(0.95f, "JumpComplete"));
+		Clip(anim, "stealthKill", Event(0.5f, "SendStealthKillToAIC"), Event(0.95f, "StealthKillComplete"));
 		Transform aim = Child(p, "Aim", new Vector3(0, 1.5f, 0));
 		aim.gameObject.AddComponent(typeof(AnimationAimHelper));
 		CameraRelativeControl crc = (CameraRelativeControl)p.AddComponent(typeof(CameraRelativeControl));
@@ -146,6 +165,16 @@ public class PlayerTests
 		Driver.RunSeconds(1.5f);
 		Assert.False(pc.crc.rolling);
 		Assert.True(pc.transform.position.z > z + 1, "rolled " + (pc.transform.position.z - z));
+		Driver.RunSeconds(1);
+		Driver.PressKey(KeyCode.Space);
+		Driver.RunSeconds(0.3f);
+		Driver.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), 0, true); // an attack in the air
+		Driver.RunSeconds(0.2f);
+		Driver.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), 0, false);
+		Assert.True(pc.references.pa.jumpAttackFlag);
+		Driver.RunSeconds(1.5f);
+		Assert.False(pc.references.pa.jumpAttackFlag);
+		Assert.True(pc.crc.canJump);
 	}
 
 	[Fact]

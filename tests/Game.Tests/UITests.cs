@@ -112,6 +112,9 @@ public class UITests
 		Driver.RunFrames(60);
 		Assert.Equal(1f, ui.dialogFade);
 		Assert.Contains(Driver.guiDrawn, d => d.rect == map.innerRect);
+		Screen.SetResolution(1920, 1080, false); // a wide desktop: the map draws itself, in screen pixels after the HUD's 960x640
+		Driver.RunFrames(2);
+		Assert.Contains(Driver.guiDrawn, d => d.rect == map.innerRect);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: legacy Animation (a table of named states whose time and weight run each frame),
-// AnimationState, AnimationClip and their enums. Clip events are not fired; poses are not applied.
+// AnimationState, AnimationClip with its AnimationEvents, and their enums. A playing state that passes an event's time
+// (again on each loop) sends the event's function to the GameObject; poses are not applied.
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -13,6 +14,20 @@ namespace UnityEngine
 	{
 		public float length { get; set; } = 1f;
 		public WrapMode wrapMode { get; set; }
+		readonly List<AnimationEvent> list = new List<AnimationEvent>();
+		// Kept in time order.
+		public AnimationEvent[] events { get => list.ToArray(); set { list.Clear(); foreach (var e in value) AddEvent(e); } }
+		public void AddEvent(AnimationEvent evt) => list.Insert(list.FindLastIndex(e => e.time <= evt.time) + 1, evt);
+	}
+
+	public class AnimationEvent
+	{
+		public float time { get; set; }
+		public string functionName { get; set; } = "";
+		public int intParameter { get; set; }
+		public float floatParameter { get; set; }
+		public string stringParameter { get; set; } = "";
+		public Object objectReferenceParameter { get; set; }
 	}
 
 	public class AnimationState
@@ -109,10 +124,10 @@ namespace UnityEngine
 		public void Rewind(string name) { var s = Find(name); if (s != null) s.time = 0f; }
 		public void SyncLayer(int layer) { }
 
-		// Time runs by speed; a clip that neither loops nor clamps stops at its end.
+		// Time runs by speed; a clip that neither loops nor clamps stops at its end, after the events up to it.
 		void Tick(float dt)
 		{
-			foreach (var s in states)
+			foreach (var s in states.ToArray())
 			{
 				if (!s.enabled) continue;
 				if (s.target >= 0f)
@@ -120,10 +135,43 @@ namespace UnityEngine
 					s.weight = Mathf.MoveTowards(s.weight, s.target, s.rate * dt);
 					if (s.weight == s.target) { s.target = -1f; if (s.weight <= 0f && s.stopAtZero) { Stop(s); continue; } }
 				}
+				float from = s.time;
 				s.time += dt * s.speed;
 				var m = s.wrapMode != WrapMode.Default ? s.wrapMode : s.clip.wrapMode != WrapMode.Default ? s.clip.wrapMode : wrapMode;
+				Fire(s.clip, from, s.time, m == WrapMode.Loop || m == WrapMode.PingPong);
 				if ((m == WrapMode.Once || m == WrapMode.Default) && (s.speed >= 0f ? s.time >= s.length : s.time <= 0f)) Stop(s);
 			}
+		}
+
+		// The events whose time lies in (from, to] (an event at 0 also when the state starts there), on each loop's pass.
+		void Fire(AnimationClip c, float from, float to, bool loops)
+		{
+			var evs = c.events;
+			if (evs.Length == 0 || to <= from) return;
+			int last = loops && c.length > 0f ? (int)(to / c.length) : 0;
+			for (int k = loops && c.length > 0f ? (int)(from / c.length) : 0; k <= last; k++)
+				foreach (var e in evs)
+				{
+					float t = e.time + k * c.length;
+					if ((from < t || (t == 0f && from == 0f)) && t <= to) Send(e);
+				}
+		}
+		// To each script on this GameObject with the function, the parameter its one argument takes, as the engine sends it.
+		void Send(AnimationEvent e)
+		{
+			bool any = false;
+			foreach (var c in gameObject.comps.ToArray())
+			{
+				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
+				var m = EngineCore.FindMethod(mb.GetType(), e.functionName, 0) ?? EngineCore.FindMethod(mb.GetType(), e.functionName, 1);
+				if (m == null) continue;
+				any = true;
+				var p = m.GetParameters();
+				var pt = p.Length == 0 ? null : p[0].ParameterType;
+				object arg = pt == typeof(int) ? e.intParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(string) ? e.stringParameter : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+				EngineCore.Call(mb, m, pt == null ? null : new[] { arg }, true);
+			}
+			if (!any) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
 		}
 	}
 }

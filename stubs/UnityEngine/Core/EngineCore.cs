@@ -209,7 +209,11 @@ namespace UnityEngine
 		static void RunPhase(string name)
 		{
 			foreach (var mb in behaviours.ToArray())
-				if (mb.started && mb.m_enabled && !mb.destroyed && mb.gameObject.activeCached) Message(mb, name);
+				if (mb.started && mb.m_enabled && !mb.destroyed && mb.gameObject.activeCached)
+				{
+					if (name == "OnGUI") GUI.ResetState();
+					Message(mb, name);
+				}
 		}
 
 		// ---- destroy ----

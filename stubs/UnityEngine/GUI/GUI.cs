@@ -107,10 +107,12 @@ namespace UnityEngine
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		public static GUISkin skin { get => m_skin ?? defaultSkin; set => m_skin = value; }
 
-		// Start of a frame's GUI: the state Unity resets before OnGUI runs.
-		internal static void Begin()
+		// Start of a frame's GUI.
+		internal static void Begin() { drawn.Clear(); ResetState(); }
+		// The state Unity resets before each behaviour's OnGUI.
+		internal static void ResetState()
 		{
-			drawn.Clear(); groups.Clear(); offset = Vector2.zero; GUILayout.Clear();
+			groups.Clear(); offset = Vector2.zero; GUILayout.Clear();
 			color = backgroundColor = contentColor = Color.white; enabled = true; changed = false; matrix = Matrix4x4.identity; m_skin = null;
 		}
 		internal static void Clear() { Begin(); clicks.Clear(); depth = 0; }
