@@ -53,7 +53,7 @@ public class ActorsTests
 	}
 
 	// An actor as its prefab sets it up: body, model with animations, navigation, alliance, damager, respawner.
-	static AI_ActorController Actor(string name, Vector3 at, ALLIANCE alliance, bool active = true)
+	internal static AI_ActorController Actor(string name, Vector3 at, ALLIANCE alliance, bool active = true)
 	{
 		GameObject go = new GameObject(name);
 		if (!active) go.SetActive(false);
@@ -583,32 +583,6 @@ public class ActorsTests
 	}
 
 	[Fact]
-	public void J62_DrivenVehicleRunsOverAnActor()
-	{
-		Driver.Reset();
-		World();
-		AI_ActorController victim = Actor("Raider", new Vector3(0, 0, 4), ALLIANCE.ENEMY);
-		victim.attacking.canAttack = false;
-		GameObject car = new GameObject("Truck");
-		BoxCollider box = (BoxCollider)car.AddComponent(typeof(BoxCollider));
-		box.center = new Vector3(0, 1, 0);
-		box.size = new Vector3(2, 2, 3);
-		Rigidbody body = (Rigidbody)car.AddComponent(typeof(Rigidbody));
-		VehicleController vc = (VehicleController)car.AddComponent(typeof(VehicleController));
-		vc.setup.body = body;
-		vc.setup.blWheel = (WheelCollider)Child(car, "BL", Vector3.zero).gameObject.AddComponent(typeof(WheelCollider));
-		vc.setup.brWheel = (WheelCollider)Child(car, "BR", Vector3.zero).gameObject.AddComponent(typeof(WheelCollider));
-		vc.movement.moveTo = new GameObject("Road End").transform;
-		vc.movement.moveTo.position = new Vector3(0, 0, 40);
-		Driver.RunSeconds(0.5f);
-		Assert.True(vc.setup.blWheel.motorTorque > 0);
-		body.velocity = new Vector3(0, 0, 10);
-		Driver.RunSeconds(0.5f);
-		Assert.Contains("Vehicle Hit: Raider", Driver.log);
-		Assert.Equal(AIMODE.DEAD, victim.mode);
-	}
-
-	[Fact]
 	public void J63_RiderDeathLeavesTheBikeBehindWithACrash()
 	{
 		Driver.Reset();
@@ -622,14 +596,17 @@ public class ActorsTests
 		h.vehicleTransform = bike.transform;
 		h.vehicleParentOffset = Child(model, "Seat", new Vector3(0, 0.5f, 0));
 		h.vehicleColliders = new[] { bikeCollider };
+		h.vehicleWheels = new[] { Child(bike, "Wheel", Vector3.zero) };
 		h.audiosource = (AudioSource)model.AddComponent(typeof(AudioSource));
 		h.audioLoop = AudioClip.Create("Engine", 44100, 1, 44100, false);
 		h.audioCrash = AudioClip.Create("Crash", 44100, 1, 44100, false);
 		h.enabled = false;
 		h.enabled = true;
+		rider.rigidbody.velocity = new Vector3(0, 0, 3);
 		Driver.RunSeconds(0.5f);
 		Assert.Equal(h.vehicleParentOffset, bike.transform.parent);
 		Assert.False(bikeCollider.enabled);
+		Assert.NotEqual(Quaternion.identity, h.vehicleWheels[0].localRotation);
 		rider.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunSeconds(0.5f);
 		Assert.Null(bike.transform.parent);

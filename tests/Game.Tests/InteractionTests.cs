@@ -107,20 +107,25 @@ public class InteractionTests
 		Assert.NotNull(Interaction.current);
 	}
 
+	// Seeds the engine's Random so that its next Range(0, count) draw is the last index.
+	static void NextDrawIsTheLast(int count)
+	{
+		int seed = 0;
+		do UnityEngine.Random.InitState(++seed); while (UnityEngine.Random.Range(0, count) != count - 1);
+		UnityEngine.Random.InitState(seed);
+	}
+
 	[Fact]
 	public void J65_RandomStartDialogCanBeTheLast()
 	{
 		// slip d8: the int Random.Range(0, Length - 1) never picked the last dialog
 		Driver.Reset();
-		InteractLogic[] talks = new InteractLogic[8];
-		for (int i = 0; i < talks.Length; i++)
-		{
-			talks[i] = SetInt("UNUSED", 0);
-			talks[i].randomDialogPlay = new DialogController[2];
-			Interactable("Villager " + i, new Vector3(i, 0, 0), talks[i]);
-		}
+		InteractLogic talk = SetInt("UNUSED", 0);
+		talk.randomDialogPlay = new DialogController[2];
+		Interactable("Villager", Vector3.zero, talk);
+		NextDrawIsTheLast(2);
 		Driver.RunFrames(1);
-		Assert.Contains(talks, l => l.currentRandomDialog == 1);
+		Assert.Equal(1, talk.currentRandomDialog);
 	}
 
 	[Fact]
@@ -349,15 +354,13 @@ public class InteractionTests
 	{
 		// slip d8: the int Random.Range(0, length - 1) never deleted the last item
 		Driver.Reset();
-		GameObject[] last = new GameObject[8];
-		for (int i = 0; i < last.Length; i++)
-		{
-			LocatePatrolCounter counter = (LocatePatrolCounter)new GameObject("PATROL " + i).AddComponent(typeof(LocatePatrolCounter));
-			counter.itemList = new[] { new GameObject("First " + i), last[i] = new GameObject("Last " + i) };
-			counter.listShouldBeReducedDownTo = 1;
-		}
+		LocatePatrolCounter counter = (LocatePatrolCounter)new GameObject("PATROL").AddComponent(typeof(LocatePatrolCounter));
+		GameObject last = new GameObject("Last");
+		counter.itemList = new[] { new GameObject("First"), last };
+		counter.listShouldBeReducedDownTo = 1;
+		NextDrawIsTheLast(2);
 		Driver.RunFrames(2);
-		Assert.Contains(last, item => item == null);
+		Assert.True(last == null);
 	}
 
 	[Fact]

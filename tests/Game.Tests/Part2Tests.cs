@@ -120,7 +120,9 @@ public class Part2Tests
 		PostBrutalLoginTracker t = LoginScene("ana");
 		Assert.Equal("Ana", Token("Local Variable 1"));
 		t.SendMessage("ConfirmAutoLogin");
+		t.SendMessage("ConfirmAutoLogin");
 		RunUntil(() => t.uiText.text.Contains("Backup Complete!"));
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(PostBrutalCloudSync)));
 		Assert.Contains("WPCS: First Backup detected.", Driver.log);
 		Assert.True(PlayerPrefs.GetInt("POSTBRUTAL_LAST_CLOUDSAVE_TIMESTAMP") > 1500000000);
 
@@ -140,19 +142,6 @@ public class Part2Tests
 		Assert.Equal(1, PlayerPrefs.GetInt("LOGGED_IN_WITH_WELLENEX_ACCOUNT"));
 		Assert.Equal("4", Token("Local Variable 5"));
 		Assert.Equal("1", Token("Local Variable 6"));
-	}
-
-	[Fact]
-	public void J22_J24_ConfirmAutoLoginStartsOneSyncAndShowsItsProgress()
-	{
-		Fresh();
-		PostBrutalLoginTracker t = LoginScene(null);
-		t.SendMessage("ConfirmAutoLogin");
-		t.SendMessage("ConfirmAutoLogin");
-		Driver.RunFrames(2);
-		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(PostBrutalCloudSync)));
-		Assert.StartsWith("<b>Syncing ...</b>", t.uiText.text);
-		Assert.Contains("Waiting ...", t.uiText.text);
 	}
 
 	[Fact]

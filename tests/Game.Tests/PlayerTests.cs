@@ -170,27 +170,21 @@ public class PlayerTests
 		Driver.Reset();
 		PlayerController pc = Player();
 		CamMode.com.current = PB_CAM_STYLE.FOLLOW;
-		GameObject gun = new GameObject("Raider Gun");
-		gun.transform.position = new Vector3(0, 0, 2);
-		gun.layer = 9;
-		BoxCollider box = (BoxCollider)gun.AddComponent(typeof(BoxCollider));
-		box.center = new Vector3(0, 1.5f, 0);
-		box.size = new Vector3(1, 3, 1);
-		((Alliance)gun.AddComponent(typeof(Alliance))).alliance = ALLIANCE.ENEMY;
-		gun.AddComponent(typeof(Damager));
-		TurretAI enemy = (TurretAI)gun.AddComponent(typeof(TurretAI));
-		gun.tag = "Actors";
+		new GameObject("Actors").AddComponent(typeof(Actors));
+		AI_ActorController enemy = ActorsTests.Actor("Raider", new Vector3(0, 0, 2), ALLIANCE.ENEMY);
+		enemy.gameObject.layer = 9;
+		enemy.attacking.canAttack = false;
 		pc.melee.weapon.range = 3;
 		Driver.RunSeconds(1);
 		Driver.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), 0, true);
 		Driver.RunSeconds(1);
-		Assert.Contains("PlayerMeleeRayCastEnemyInFront (M): Raider Gun", Driver.log);
-		Assert.True(enemy.health < 1000, "health " + enemy.health);
+		Assert.Contains("PlayerMeleeRayCastEnemyInFront (M): Raider", Driver.log);
+		Assert.True(enemy.stats.health < 50, "health " + enemy.stats.health);
 		Driver.SetMouse(new Vector3(Screen.width / 2, Screen.height / 2, 0), 0, false);
 		Driver.RunSeconds(1);
-		float health = enemy.health;
+		float health = enemy.stats.health;
 		Driver.RunSeconds(2);
-		Assert.Equal(health, enemy.health);
+		Assert.Equal(health, enemy.stats.health);
 	}
 
 	[Fact]

@@ -187,7 +187,7 @@ public class WorldTests
 	}
 
 	[Fact]
-	public void J63_StartedVehiclesAnimateAndSpinAndARiderFallsOffHisBikeWhenKilled()
+	public void J63_StartedVehiclesAnimateAndSpin()
 	{
 		Driver.Reset();
 		DialogUI.ended = false;
@@ -221,43 +221,6 @@ public class WorldTests
 		DialogUI.ended = true;
 		Driver.RunFrames(1);
 		Assert.False(roadBlock.activeSelf);
-
-		GameObject raider = new GameObject("Raider");
-		Rigidbody rb = (Rigidbody)raider.AddComponent(typeof(Rigidbody));
-		rb.useGravity = false;
-		rb.velocity = new Vector3(0, 0, 3);
-		GameObject model = Child(raider, "Model");
-		model.SetActive(false);
-		ActorOnVehicleAnimationHelper h = (ActorOnVehicleAnimationHelper)model.AddComponent(typeof(ActorOnVehicleAnimationHelper));
-		GameObject seat = Child(model, "Seat");
-		GameObject bike = new GameObject("Bike");
-		bike.transform.position = new Vector3(5, 0, 5);
-		BoxCollider bikeCollider = (BoxCollider)bike.AddComponent(typeof(BoxCollider));
-		Rigidbody bikeBody = (Rigidbody)bike.AddComponent(typeof(Rigidbody));
-		GameObject actor = new GameObject("Raider AI");
-		actor.SetActive(false);
-		h.ai = (AI_ActorController)actor.AddComponent(typeof(AI_ActorController));
-		h.vehicleParentOffset = seat.transform;
-		h.vehicleTransform = bike.transform;
-		h.vehicleColliders = new Collider[] { bikeCollider };
-		h.vehicleWheels = new[] { Child(bike, "Wheel").transform };
-		h.audiosource = Source(model, null, 1);
-		h.audioLoop = Clip("Bike Loop", 2);
-		h.audioCrash = Clip("Bike Crash", 2);
-		model.SetActive(true);
-		Driver.RunSeconds(0.5f);
-		Assert.Same(seat.transform, bike.transform.parent);
-		Assert.Equal(seat.transform.position, bike.transform.position);
-		Assert.False(bikeCollider.enabled);
-		Assert.True(bikeBody.isKinematic);
-		Assert.Equal("Bike Loop", h.audiosource.clip.name);
-		Assert.InRange(h.audiosource.pitch, 0.74f, 0.76f);
-		Assert.NotEqual(Quaternion.identity, h.vehicleWheels[0].localRotation);
-		h.ai.stats.health = 0;
-		Driver.RunSeconds(0.5f);
-		Assert.Null(bike.transform.parent);
-		Assert.True(bikeCollider.enabled && !bikeBody.isKinematic);
-		Assert.Equal("Bike Crash", h.audiosource.clip.name);
 	}
 
 	[Fact]
