@@ -23,7 +23,7 @@ public class ActorsTests
 	}
 
 	// The scene's core: engine, the actor registry and the XP keeper.
-	static void World()
+	internal static void World()
 	{
 		new GameObject("Engine").AddComponent(typeof(Engine));
 		new GameObject("Actors").AddComponent(typeof(Actors));

@@ -165,13 +165,12 @@ public class WorldTests
 		Driver.RunFrames(1);
 		Assert.Equal(0.1f, w[2].motorTorque, 3);
 		Assert.Equal(4.02f, w[3].motorTorque, 3);	// the right rear wheel eases from its own torque (slip d7)
-		GameObject raider = new GameObject("Raider");
-		raider.tag = "Actors";
-		raider.transform.position = new Vector3(0, 0.5f, 10);
-		raider.AddComponent(typeof(BoxCollider));
-		raider.AddComponent(typeof(Damager));
+		ActorsTests.World();
+		AI_ActorController raider = ActorsTests.Actor("Raider", new Vector3(0, 0, 10), ALLIANCE.ENEMY);
+		raider.attacking.canAttack = false;
 		Driver.RunSeconds(2);
 		Assert.Contains("Vehicle Hit: Raider", Driver.log);
+		Assert.Equal(AIMODE.DEAD, raider.mode);
 		Assert.True(s.hitAudio.isPlaying);
 		Assert.True(engine.volume > 0.25f);
 		Assert.NotEqual(Quaternion.identity, tyre.localRotation);
