@@ -32,15 +32,7 @@ public static class Program
 			Child(audio, "ES Channel " + channel, typeof(AudioSource));
 		audio.AddComponent(typeof(AudioFX));
 		Child(audio, "EnemySpeech", typeof(EnemySpeech));
-		// The loading level's content, as its scene holds it: the loading text and the loader of the next level.
-		Driver.levelLoaded = level =>
-		{
-			if (level != "BlackToLoading") return;
-			GameObject loader = new GameObject("Loading");
-			loader.AddComponent(typeof(GUIText));
-			loader.AddComponent(typeof(LoadingText));
-			loader.AddComponent(typeof(PostBrutalLoadLevel));
-		};
+		Driver.levelLoaded = LoadingLevel;
 		if (args.Length > 3 && args[1] == "signin")
 			SignIn(args[2], args[3], seconds);
 		else
@@ -50,6 +42,16 @@ public static class Program
 			Driver.RunSeconds(seconds);
 		}
 		Console.WriteLine("Host: ran " + Time.frameCount + " frames, level \"" + Application.loadedLevelName + "\"");
+	}
+
+	// The loading level's content, as its scene holds it: the loading text and the loader of the next level.
+	public static void LoadingLevel(string level)
+	{
+		if (level != "BlackToLoading") return;
+		GameObject loader = new GameObject("Loading");
+		loader.AddComponent(typeof(GUIText));
+		loader.AddComponent(typeof(LoadingText));
+		loader.AddComponent(typeof(PostBrutalLoadLevel));
 	}
 
 	// The sign-in screen with its tracker: the player signs in (the account is made on first use) and confirms the sync,

@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class ActorsTests
 {
@@ -96,19 +97,6 @@ public class ActorsTests
 		air.corpseTime = 1;
 		air.fadeOutTime = 1;
 		return aic;
-	}
-
-	// A clip of 1 s carrying its events.
-	static AnimationClip Clip(string name, params AnimationEvent[] events)
-	{
-		AnimationClip clip = new AnimationClip { name = name };
-		foreach (AnimationEvent e in events) clip.AddEvent(e);
-		return clip;
-	}
-
-	static AnimationEvent Event(float time, string function)
-	{
-		return new AnimationEvent { time = time, functionName = function };
 	}
 
 	// A severed limb prefab kept as an asset.

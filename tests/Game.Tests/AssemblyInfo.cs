@@ -12,7 +12,7 @@ static class TestSetup
 	{
 		if (Environment.GetEnvironmentVariable("GAME_DATA_DIR") == null)
 			Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
-		// The loading level gets its content in every test (TestScene.Levels keeps it so).
-		UnityEngine.Driver.levelLoaded = TestScene.LoadingLevel;
+		// The loading level gets its content in every test, as Host gives it (TestScene.Levels keeps it so).
+		UnityEngine.Driver.levelLoaded = Program.LoadingLevel;
 	}
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static TestScene;
 
 public class PlayerTests
 {
@@ -16,19 +17,6 @@ public class PlayerTests
 		WeaponController w = (WeaponController)Child(holder, name, Vector3.zero).gameObject.AddComponent(typeof(WeaponController));
 		w.type = type;
 		return w;
-	}
-
-	// A clip of 1 s on the model, carrying the events that call the model's AnimationEventCatcher.
-	static void Clip(Animation anim, string name, params AnimationEvent[] events)
-	{
-		AnimationClip clip = new AnimationClip { name = name };
-		foreach (AnimationEvent e in events) clip.AddEvent(e);
-		anim.AddClip(clip, name);
-	}
-
-	static AnimationEvent Event(float time, string function, int parameter = 0)
-	{
-		return new AnimationEvent { time = time, functionName = function, intParameter = parameter };
 	}
 
 	// A player as its prefab sets it up, with the camera rig, the controls and the HUD of a level.
@@ -54,12 +42,12 @@ public class PlayerTests
 		GameObject model = Child(p, "Model", Vector3.zero).gameObject;
 		Animation anim = (Animation)model.AddComponent(typeof(Animation));
 		AnimationEventCatcher aec = (AnimationEventCatcher)model.AddComponent(typeof(AnimationEventCatcher));
-		Clip(anim, "melee1", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack"));
-		Clip(anim, "melee2", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack"));
-		Clip(anim, "melee3", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack", 1));
-		Clip(anim, "jump", Event(0.95f, "JumpComplete"));
-		Clip(anim, "jumpAttack", Event(0.6f, "Attack", 1), Event(0.95f, "JumpStop"), Event(0.95f, "JumpComplete"));
-		Clip(anim, "stealthKill", Event(0.5f, "SendStealthKillToAIC"), Event(0.95f, "StealthKillComplete"));
+		anim.AddClip(Clip("melee1", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack")), "melee1");
+		anim.AddClip(Clip("melee2", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack")), "melee2");
+		anim.AddClip(Clip("melee3", Event(0.1f, "AutoFaceEnemy"), Event(0.4f, "Attack", 1)), "melee3");
+		anim.AddClip(Clip("jump", Event(0.95f, "JumpComplete")), "jump");
+		anim.AddClip(Clip("jumpAttack", Event(0.6f, "Attack", 1), Event(0.95f, "JumpStop"), Event(0.95f, "JumpComplete")), "jumpAttack");
+		anim.AddClip(Clip("stealthKill", Event(0.5f, "SendStealthKillToAIC"), Event(0.95f, "StealthKillComplete")), "stealthKill");
 		Transform aim = Child(p, "Aim", new Vector3(0, 1.5f, 0));
 		aim.gameObject.AddComponent(typeof(AnimationAimHelper));
 		CameraRelativeControl crc = (CameraRelativeControl)p.AddComponent(typeof(CameraRelativeControl));

@@ -27,21 +27,24 @@ static class TestScene
 		return p;
 	}
 
-	// The loading level's content, as Host builds it when that level loads (scenes are not written).
-	internal static void LoadingLevel(string level)
+	// A clip of 1 s carrying its events, as the scene's animation data gives them.
+	internal static AnimationClip Clip(string name, params AnimationEvent[] events)
 	{
-		if (level != "BlackToLoading") return;
-		GameObject loader = new GameObject("Loading");
-		loader.AddComponent(typeof(GUIText));
-		loader.AddComponent(typeof(LoadingText));
-		loader.AddComponent(typeof(PostBrutalLoadLevel));
+		AnimationClip clip = new AnimationClip { name = name };
+		foreach (AnimationEvent e in events) clip.AddEvent(e);
+		return clip;
+	}
+
+	internal static AnimationEvent Event(float time, string function, int parameter = 0)
+	{
+		return new AnimationEvent { time = time, functionName = function, intParameter = parameter };
 	}
 
 	// The levels loaded from now on.
 	internal static List<string> Levels()
 	{
 		List<string> levels = new List<string>();
-		Driver.levelLoaded = LoadingLevel;
+		Driver.levelLoaded = Program.LoadingLevel;
 		Driver.levelLoaded += levels.Add;
 		return levels;
 	}
