@@ -159,19 +159,10 @@ namespace UnityEngine
 		// To each script on this GameObject with the function, the parameter its one argument takes, as the engine sends it.
 		void Send(AnimationEvent e)
 		{
-			bool any = false;
-			foreach (var c in gameObject.comps.ToArray())
-			{
-				if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
-				var m = EngineCore.FindMethod(mb.GetType(), e.functionName, 0) ?? EngineCore.FindMethod(mb.GetType(), e.functionName, 1);
-				if (m == null) continue;
-				any = true;
-				var p = m.GetParameters();
-				var pt = p.Length == 0 ? null : p[0].ParameterType;
-				object arg = pt == typeof(int) ? e.intParameter : pt == typeof(float) ? e.floatParameter : pt == typeof(string) ? e.stringParameter : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
-				EngineCore.Call(mb, m, pt == null ? null : new[] { arg }, true);
-			}
-			if (!any) Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
+			System.Func<System.Type, object> arg = pt => pt == typeof(int) ? e.intParameter : pt == typeof(float) ? e.floatParameter
+				: pt == typeof(string) ? e.stringParameter : pt == typeof(AnimationEvent) ? e : (object)e.objectReferenceParameter;
+			if (!EngineCore.Send(new[] { gameObject }, e.functionName, false, arg))
+				Debug.LogError("AnimationEvent '" + e.functionName + "' has no receiver!");
 		}
 	}
 }

@@ -63,6 +63,12 @@ namespace UnityEngine
 		internal static void Message(MonoBehaviour mb, string name) { var m = FindMethod(mb.GetType(), name, 0); if (m != null) Call(mb, m, null, true); }
 		internal static void Send(IEnumerable<GameObject> targets, string name, object value, SendMessageOptions options)
 		{
+			if (!Send(targets, name, value != null, _ => value) && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+		}
+		// To every live script of the active targets with the method (one taking an argument first when there is one to
+		// give), with the argument that `arg` gives for the method's parameter type; false when none had the method.
+		internal static bool Send(IEnumerable<GameObject> targets, string name, bool hasArg, Func<Type, object> arg)
+		{
 			bool any = false;
 			foreach (var g in targets)
 			{
@@ -71,13 +77,14 @@ namespace UnityEngine
 				{
 					if (!(c is MonoBehaviour mb) || mb.destroyed) continue;
 					var t = mb.GetType();
-					var m = value != null ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
+					var m = hasArg ? FindMethod(t, name, 1) ?? FindMethod(t, name, 0) : FindMethod(t, name, 0) ?? FindMethod(t, name, 1);
 					if (m == null) continue;
 					any = true;
-					Call(mb, m, m.GetParameters().Length == 0 ? null : new[] { value }, true);
+					var p = m.GetParameters();
+					Call(mb, m, p.Length == 0 ? null : new[] { arg(p[0].ParameterType) }, true);
 				}
 			}
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + name + " has no receiver!");
+			return any;
 		}
 
 		// ---- coroutines ----
