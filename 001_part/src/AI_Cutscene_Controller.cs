@@ -107,12 +107,14 @@ public class AI_Cutscene_Controller : MonoBehaviour
 			{
 				Debug.Log ("( AI_CUTSCENE_CONTROLLER: " + gameObject.name + " ) -> Destroyed At Start Because We don't have any tasks setup.");
 				Destroy (gameObject);
+				yield break;
 			}
 		}
 		else
 		{
 			Debug.Log ("( AI_CUTSCENE_CONTROLLER: " + gameObject.name + " ) -> Destroyed At Start Because We Couldn't find target: " + targetToFind);
 			Destroy (gameObject);
+			yield break;
 		}
 
 		if (options.findAndDestroyGameObjectsAtStart != null && options.findAndDestroyGameObjectsAtStart.Length > 0)
@@ -295,6 +297,9 @@ public class AI_Cutscene_Controller : MonoBehaviour
 		{
 			ai.transform.position = hit.position;
 		}
+
+		CancelInvoke ("RunTaskRepeating");
+		Destroy (gameObject);
 	}
 
 	public void RunTask (AICC_Tasks task)
