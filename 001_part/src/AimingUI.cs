@@ -145,7 +145,7 @@ public class AimingUI : UnityEngine.MonoBehaviour
 				{
 					AimingUI.canShoot = true;
 					this.SetBarOverlay(1);
-					this.barText.text = "Ammo: " + UnityEngine.Mathf.Min(this.pc.ammo.ammoQuantity, this.pc.reload.bulletsLeft).ToString() + " / " + this.pc.reload.bulletsPerClip.ToString();
+					this.barText.text = "Ammo: " + (this.pc.ammo.ammoQuantity == -1 ? this.pc.reload.bulletsLeft : UnityEngine.Mathf.Min(this.pc.ammo.ammoQuantity, this.pc.reload.bulletsLeft)).ToString() + " / " + this.pc.reload.bulletsPerClip.ToString();
 				}
 				else
 				{
@@ -183,7 +183,7 @@ public class AimingUI : UnityEngine.MonoBehaviour
 								{
 									this.SetBarOverlay((this.pc.ranged.weapon.fireEveryXsecs - this.pc.ranged.weapon.fireCountdown) / this.pc.ranged.weapon.fireEveryXsecs);
 								}
-								this.barText.text = "Ammo: " + UnityEngine.Mathf.Min(this.pc.ammo.ammoQuantity, this.pc.reload.bulletsLeft).ToString() + " / " + this.pc.reload.bulletsPerClip.ToString();
+								this.barText.text = "Ammo: " + (this.pc.ammo.ammoQuantity == -1 ? this.pc.reload.bulletsLeft : UnityEngine.Mathf.Min(this.pc.ammo.ammoQuantity, this.pc.reload.bulletsLeft)).ToString() + " / " + this.pc.reload.bulletsPerClip.ToString();
 							}
 							else
 							{
