@@ -43,18 +43,18 @@ public class AudioFX : MonoBehaviour {
  public void Start () {
 	groups = audioGroups;
 	
-		channel1 =  (AudioSource)GameObject.Find("AFX Channel 1").GetComponent(typeof(AudioSource));		
-		channel2 =  (AudioSource)GameObject.Find("AFX Channel 2").GetComponent(typeof(AudioSource));
-		channel3 =  (AudioSource)GameObject.Find("AFX Channel 3").GetComponent(typeof(AudioSource));
-		channel4 =  (AudioSource)GameObject.Find("AFX Channel 4").GetComponent(typeof(AudioSource));
-		channel5 =  (AudioSource)GameObject.Find("AFX Channel 5").GetComponent(typeof(AudioSource));
-		channel6 =  (AudioSource)GameObject.Find("AFX Channel 6").GetComponent(typeof(AudioSource));
-		channel7 =  (AudioSource)GameObject.Find("AFX Channel 7").GetComponent(typeof(AudioSource));
-		channel8 =  (AudioSource)GameObject.Find("AFX Channel 8").GetComponent(typeof(AudioSource));
-		channel9 =  (AudioSource)GameObject.Find("AFX Channel 9").GetComponent(typeof(AudioSource));
-		channel10 =  (AudioSource)GameObject.Find("AFX Channel 10").GetComponent(typeof(AudioSource));
+		channel1 =  FindChannel("AFX Channel 1");
+		channel2 =  FindChannel("AFX Channel 2");
+		channel3 =  FindChannel("AFX Channel 3");
+		channel4 =  FindChannel("AFX Channel 4");
+		channel5 =  FindChannel("AFX Channel 5");
+		channel6 =  FindChannel("AFX Channel 6");
+		channel7 =  FindChannel("AFX Channel 7");
+		channel8 =  FindChannel("AFX Channel 8");
+		channel9 =  FindChannel("AFX Channel 9");
+		channel10 =  FindChannel("AFX Channel 10");
 		
-		channelBoss =  (AudioSource)GameObject.Find("AFX Channel Boss").GetComponent(typeof(AudioSource));
+		channelBoss =  FindChannel("AFX Channel Boss");
 		
 		
 		if(!Application.isEditor)	
@@ -69,6 +69,13 @@ public class AudioFX : MonoBehaviour {
 		else{
 			channelFree = channel1;
 		}
+ }
+ 
+ private static AudioSource FindChannel(string channelName){
+		GameObject channelObject = GameObject.Find(channelName);
+		if(channelObject == null)
+			return null;
+		return (AudioSource)channelObject.GetComponent(typeof(AudioSource));
  }
  
  public static void NextAudioSource(){
