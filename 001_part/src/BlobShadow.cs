@@ -64,7 +64,7 @@ using UnityEngine;
 			
 			// The shadow sits shadowOffset above the hit along world down, e.g. with no
 			// raycastHeightOffset, a hit 2 units below the parent puts it 1.95 units under it.
-			newPosition = theParent.position + (-Vector3.up * (hit.distance - shadowOffset));
+			newPosition = theParent.position + new Vector3(0,raycastHeightOffset,0) + (-Vector3.up * (hit.distance - shadowOffset));
 			
 			if(overrideParentXZ != null)
 			{
@@ -72,7 +72,7 @@ using UnityEngine;
 				newPosition.z = overrideParentXZ.position.z;
 			}
 					
-			if(smoothShadowMovement == true)
+			if(smoothShadowMovement == false)
 				transform.position = newPosition;
 			else
 			{
