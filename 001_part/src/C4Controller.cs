@@ -259,11 +259,11 @@ public class C4Controller : MonoBehaviour
 		Disarm();
 		if(C4Optimizer.com != null)
 		{
-			if(C4Optimizer.com.doAudioAlerts == true) Actors.Alarm (explodePoint.position, ALARM_TYPE.AUDIO, C4Optimizer.com.c4AudioDistance);
+			if(C4Optimizer.com.doAudioAlerts == true) Actors.Alarm ((explodePoint != null ? explodePoint.position : transform.position), ALARM_TYPE.AUDIO, C4Optimizer.com.c4AudioDistance);
 			C4Optimizer.com.C4Detonated(explodePoint);
 		}
 		else
-			Actors.Alarm (explodePoint.position, ALARM_TYPE.AUDIO);		//Alert all agents we made a sound
+			Actors.Alarm ((explodePoint != null ? explodePoint.position : transform.position), ALARM_TYPE.AUDIO);		//Alert all agents we made a sound
 
 
 	}
@@ -286,7 +286,7 @@ public class C4Controller : MonoBehaviour
 				   && HasLineOfSight(agent.transform)==true)
 				{
 					if(agent.GetComponent(typeof(AI_ActorController))!=null)
-						((AI_ActorController)agent.GetComponent(typeof(AI_ActorController))).UseExplosianPhysicsOnDeath(explodePoint.position,1f);
+						((AI_ActorController)agent.GetComponent(typeof(AI_ActorController))).UseExplosianPhysicsOnDeath((explodePoint != null ? explodePoint.position : transform.position),1f);
 					((Damager)agent.GetComponent(typeof(Damager))).Hit(damageFromC4,transform,true,0,0,true,true,HIT_STYLE.FIRE,false,transform, shouldStun, shouldStunTime);
 				}
 			}
@@ -297,7 +297,7 @@ public class C4Controller : MonoBehaviour
 
 		rcHelper.position = lineCastOriginPoint.position;
 		rcHelper.LookAt(target.position + new Vector3(0,1,0));
-		hits = Physics.RaycastAll(rcHelper.position, rcHelper.TransformDirection(Vector3.forward), Vector3.Distance(target.position + new Vector3(0,1,0),lineCastOriginPoint.position));
+		hits = Physics.RaycastAll(rcHelper.position, rcHelper.TransformDirection(Vector3.forward), Vector3.Distance(target.position + new Vector3(0,1,0),lineCastOriginPoint.position), lineCastLayers);
 		
 		
 		for(int i = 0; i < hits.Length; i++)
