@@ -137,6 +137,10 @@ public class C4Optimizer : MonoBehaviour {
 	
 	//floating effect
 	public virtual void FixedUpdate () {
+		if(renderer == null)
+		{
+			return;
+		}
 					//0.333f   0.25f   0.25f
 		renderer.material.SetColor(tintColorID, new Color(originalColor.r, originalColor.g, originalColor.b, Mathf.PingPong(Time.timeSinceLevelLoad * pingPongTimeMultiplier, pingPongValue) + pingPongOffset));
 	
