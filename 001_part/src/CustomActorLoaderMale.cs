@@ -112,6 +112,15 @@ public class CustomActorLoaderMale : MonoBehaviour
 		}
 		WWW www = new WWW(texturePath);
 		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			Debug.LogWarning("CUSTOM ACTOR: Texture could not be loaded: " + www.error);
+			if (this.baseModel != null)
+			{
+				this.baseModel.enabled = true;
+			}
+			yield break;
+		}
 		this.theRenderer.material.mainTexture = www.texture;
 		this.theRenderer.gameObject.SetActive(true);
 		this.textureLoaded = true;
