@@ -3,7 +3,7 @@ using UnityEngine;
 public class DestroyOnMobile : MonoBehaviour{
 public bool debugInEditor;//allow debug on editor
 public virtual void Start () {
-if(Application.isEditor && Engine.build==ENGINEBUILD.MOBILE && debugInEditor || Engine.build==ENGINEBUILD.MOBILE)Destroy(gameObject);
+if(Application.isEditor && Engine.build==ENGINEBUILD.MOBILE && debugInEditor || !Application.isEditor && Engine.build==ENGINEBUILD.MOBILE)Destroy(gameObject);
 }
 public virtual void Main () {
 
