@@ -26,7 +26,7 @@ public class GoreParts
 				startPositions[(i)] = renderers[(i)].transform.localPosition;
 				startRotations[(i)] = renderers[(i)].transform.localRotation;
 				startMaterials[(i)] = renderers[(i)].sharedMaterial;
-				renderers[(i)].material = (Material)(UnityEngine.Object.Instantiate(renderers[(i)].material) as Material);
+				renderers[(i)].material = (Material)(UnityEngine.Object.Instantiate(renderers[(i)].sharedMaterial) as Material);
 			}
 		}
 		countdown = secondsToShow;
