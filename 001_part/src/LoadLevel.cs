@@ -24,9 +24,9 @@ public class LoadLevel : MonoBehaviour
 		yield return 0;
 		GC.Collect();
 		yield return 0;
-		if (yieldFrames > 0)
+		for (int i = 0; i < yieldFrames; i++)
 		{
-			yield return yieldFrames;
+			yield return 0;
 		}
 
 		if (performUnityChecks)
