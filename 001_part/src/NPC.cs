@@ -16,6 +16,7 @@ public class NPC : MonoBehaviour {
 		if(options.destroyNPCIfThisKeyExistsAtStart != string.Empty) {
 			if(Engine.HasKey(options.destroyNPCIfThisKeyExistsAtStart) == true) {
 				Destroy(gameObject);
+				return;
 			}
 		}
 	
