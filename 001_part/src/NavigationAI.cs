@@ -175,7 +175,7 @@ public class NavigationAI : MonoBehaviour
                     patrolState.currentPoint = patrolState.currentPoint - 1;
                 }
                 if (patrolState.currentPoint < 0) {
-                    patrolState.currentPoint = 1;
+                    patrolState.currentPoint = Mathf.Min(1, patrolState.wayPoints.Length - 1);
                     patrolState.reverseFlag = false;
                 }
                 nav.countdown = 0.001f;
@@ -595,10 +595,10 @@ public class NavigationAI : MonoBehaviour
     public virtual void Animations() {
         if (aic != null && !aic.behaviour.talking) {
             if ((movement.controller != null && !(movement.controller.velocity.magnitude <= 0.01f) && movement.speed > 0) || 
-                (!(rigidbody.velocity.magnitude <= 0.01f) && !(movement.speed <= 0))
+                ((bool) rigidbody && !(rigidbody.velocity.magnitude <= 0.01f) && !(movement.speed <= 0))
                 ) {
                 if ((movement.controller != null && movement.controller.velocity.magnitude >= movement.runAnimationMagnitude) || 
-                    (rigidbody.velocity.magnitude >= movement.runAnimationMagnitude)
+                    ((bool) rigidbody && rigidbody.velocity.magnitude >= movement.runAnimationMagnitude)
                     ) {
                     aic.attacking.moving = true;
                     aic.references.anim.CrossFade(aic.animations.run);
