@@ -54,7 +54,7 @@ public class PatrolSuccessHandler : MonoBehaviour
 					}
 				}
 				DialogUI.SetToken("Local Variable 1", (float) 1);
-				DialogUI.SetToken("Local Variable 3", (float) 1);
+				DialogUI.SetToken("Local Variable 3", Mathf.Min(DialogUI.GetTokenAsFloat("Local Variable 3") + 1, (float) 2));
 				
 			}
  			else
