@@ -34,8 +34,11 @@ public class PickupEmergencyRations : MonoBehaviour
 			if (!RuntimeServices.EqualityOperator(typeof(Actors), null) && Actors.player != null)
 				if (this.renderer.bounds.Contains(Actors.player.position))
 				{
-					UnityEngine.MonoBehaviour.print("PICKUP EMERGENCY RATIONS: Player Picked Up Item - Sending message to: " + this.go.name);
-					this.go.SendMessage("PickedUpEmergencyRations");
+					if (this.go != null)
+					{
+						UnityEngine.MonoBehaviour.print("PICKUP EMERGENCY RATIONS: Player Picked Up Item - Sending message to: " + this.go.name);
+						this.go.SendMessage("PickedUpEmergencyRations");
+					}
 					if (this.createPrefabOnDestroy != null)
 					{
 						UnityEngine.Object.Instantiate(this.createPrefabOnDestroy, this.transform.position, this.transform.rotation);
