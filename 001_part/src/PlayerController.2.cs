@@ -155,10 +155,12 @@ public class PlayerController : MonoBehaviour {
 			DialogUI.dui.tokens [15].value = skills.lockpick.ToString ();
 			DialogUI.dui.tokens [16].value = skills.adrenaline.ToString ();
 			DialogUI.dui.tokens [17].value = skills.toughness.ToString ();
-			DialogUI.dui.tokens [41].value = skills.demolitions.ToString ();
-			DialogUI.dui.tokens [42].value = skills.medic.ToString ();
+			if (DialogUI.dui.tokens.Length > 42) {
+				DialogUI.dui.tokens [41].value = skills.demolitions.ToString ();
+				DialogUI.dui.tokens [42].value = skills.medic.ToString ();
+			}
 			DialogUI.dui.tokens [18].value = PlayerPrefs.GetInt ("CAMERA_CONTROL_MODE").ToString ();
-			if (typeof(Actors) != null) {
+			if (typeof(Actors) != null && DialogUI.dui.tokens.Length > 29) {
 				DialogUI.dui.tokens [29].value = (Actors.playerDetected ? 1 : 0).ToString ();
 			}
 		}
@@ -328,7 +330,7 @@ public class PlayerController : MonoBehaviour {
 							meshRenderer.materials[0].color = new Color(stats.skinTone.r, meshRenderer.materials[0].color.g, meshRenderer.materials[0].color.b, meshRenderer.materials[0].color.a);
 							meshRenderer.materials[0].color = new Color(meshRenderer.materials[0].color.r, stats.skinTone.g, meshRenderer.materials[0].color.b, meshRenderer.materials[0].color.a);
 							meshRenderer.materials[0].color = new Color(meshRenderer.materials[0].color.r, meshRenderer.materials[0].color.g, stats.skinTone.b, meshRenderer.materials[0].color.a);
-						} else {
+						} else if (meshRenderer != null) {
 							meshRenderer.sharedMaterial.shader = Shader.Find ("Bumped Diffuse");
 						}
 					}
@@ -627,7 +629,8 @@ public class PlayerController : MonoBehaviour {
 					}
 				}
 				
-				cloaking.bodyRenderer.materials = cloaking.standard;
+				if (cloaking.bodyRenderer != null)
+					cloaking.bodyRenderer.materials = cloaking.standard;
 			}
 			
 			cloaking.fadeIn = false;
@@ -846,7 +849,7 @@ public class PlayerController : MonoBehaviour {
 			references.currentAttackTarget = null;
 		}
 		
-		if (references.currentAttackTarget == null || needNewTarget) {
+		if (references.currentAttackTarget == null || needNewTarget || bestTarget == null) {
 			if (Actors.enemies != null && Actors.enemies.Length > 0) {
 				foreach (Transform theEnemy in Actors.enemies) {
 					if (theEnemy != null) {
