@@ -84,7 +84,7 @@ public class PlayerInventory : MonoBehaviour {
     int i = 0;
     string ammo_quantity_str = string.Empty;
     foreach(AmmoList ui in ammo){
-      ammo_quantity_str += ui.quantity;
+      ammo_quantity_str += (ui != null ? ui.quantity : 0);
       //add a delimiter
       if(i+1 < ammo.Length)
         ammo_quantity_str += "|";
@@ -170,8 +170,8 @@ public class PlayerInventory : MonoBehaviour {
         if(WorldInventory.db.ammo[i] != null){
         ammo[k] = new AmmoList();
         ammo[k].ammo = WorldInventory.db.ammo[i].name;
-        i++;
         }
+        i++;
       }
 
       //load ammo quantities from playerprefs (which are manually saved now)
