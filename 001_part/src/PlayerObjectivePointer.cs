@@ -59,7 +59,8 @@ public class PlayerObjectivePointer : MonoBehaviour {
     else
       transform.localPosition = Vector3.Lerp(transform.localPosition, meleePosition, Time.deltaTime * offsetSpeed);
 
-    mat.SetColor(colorID, new Color(1,1,1,alpha));
+    if(mat != null)
+      mat.SetColor(colorID, new Color(1,1,1,alpha));
   }
 
 }
