@@ -402,14 +402,20 @@ public class PlayerTurretController : MonoBehaviour
 
             // camMoveSpeed is in world units per second and camRotationSpeed in degrees per
             // second.
-            mainCam.position = Vector3.MoveTowards(mainCam.position, camPoint.position, Time.deltaTime * camMoveSpeed);
-            mainCam.rotation = Quaternion.RotateTowards(mainCam.rotation, camPoint.rotation, Time.deltaTime * camRotationSpeed);
+            if (mainCam != null && camPoint != null)
+            {
+                mainCam.position = Vector3.MoveTowards(mainCam.position, camPoint.position, Time.deltaTime * camMoveSpeed);
+                mainCam.rotation = Quaternion.RotateTowards(mainCam.rotation, camPoint.rotation, Time.deltaTime * camRotationSpeed);
+            }
 
             HandleBackgroundAudio();
         }
         else
         {
             HandleCountdowns();
+
+            attacking = false;
+            HandleBackgroundAudio();
 
             if (!(crosshairAlpha <= 0))
                 crosshairAlpha -= Time.deltaTime;
