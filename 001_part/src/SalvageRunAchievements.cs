@@ -54,8 +54,8 @@ public class SalvageRunAchievements : MonoBehaviour
 		
 		public virtual new void OnDestroy()
 		{
-			if(this.difficulty >= 1)
-				Engine.SetInt("ZONES_PRISTINE_THE_SCAVENGER_SCAVENGER_RUN_CUSTOM3", this.totalKills);
+			if(this.difficulty == 2)
+				Engine.SetInt("ZONES_PRISTINE_THE_SCAVENGER_SCAVENGER_RUN_CUSTOM3", Mathf.Max(this.previousKills, this.totalKills));
 		}
 		
 		public virtual new void TrackAchievements()
