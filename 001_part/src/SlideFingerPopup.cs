@@ -187,7 +187,7 @@ public class SlideFingerPopup : MonoBehaviour
 						DialogLocalization.language == "French" ? "Faites glisser votre doigt n'importe où sur le côté gauche de l'écran pour vous déplacer" :
 						DialogLocalization.language == "Spanish" ? "Desliza tu dedo en cualquier parte del lado izquierdo de la pantalla para moverte" :
 						DialogLocalization.language == "Italian" ? "Far scorrere il dito in qualsiasi punto del lato sinistro dello schermo per spostare" :
-						DialogLocalization.language == "Portuguese" ? "Deslize o dedo em qualquer lugar do lado esquerdo da tela para" :
+						DialogLocalization.language == "Portuguese" ? "Deslize o dedo em qualquer lugar do lado esquerdo da tela para mover" :
 						DialogLocalization.language == "Russian" ? "Проведите пальцем в любом месте на левой стороне экрана, чтобы переместить" :
 							"Slide Your finger anywhere on the left side of the screen to move";
 	}
@@ -202,7 +202,7 @@ public class SlideFingerPopup : MonoBehaviour
 						DialogLocalization.language == "French" ? "Faites glisser votre doigt n'importe où sur le côté droit de l'écran pour regarder" :
 						DialogLocalization.language == "Spanish" ? "Deslice el dedo hacia la parte derecha de la pantalla para mirar" :
 						DialogLocalization.language == "Italian" ? "Far scorrere il dito in qualsiasi punto della parte destra dello schermo per guardare" :
-						DialogLocalization.language == "Portuguese" ? "Deslize o dedo em qualquer lugar do lado direito da tela para" :
+						DialogLocalization.language == "Portuguese" ? "Deslize o dedo em qualquer lugar do lado direito da tela para olhar" :
 						DialogLocalization.language == "Russian" ? "Проведите пальцем в любом месте на правой стороне экрана, чтобы посмотреть" :
 						"Slide Your finger anywhere on the right side of the screen to look";
 	}
