@@ -35,7 +35,7 @@ public class ThirdIntroLevel_CodeTrigger : MonoBehaviour
 			PlayerInventory.SetAmmo (0, 2);
 		}
 		yield return new WaitForSeconds ((float)startTrackingAfterHowManySeconds);
-		InvokeRepeating ("Track", (float)startTrackingAfterHowManySeconds, 1);
+		InvokeRepeating ("Track", 0f, 1);
 	}
 
 	public void Track ()
