@@ -302,6 +302,7 @@ public class TouchButtons : MonoBehaviour
 		if (typeof(MissionThreadUI) != null && MissionThreadUI.showing || (typeof(DialogUI) != null && !DialogUI.ended) || PlayerController.dead || MainUI.paused)
 		{
 			blockTimer = 0.5f;
+			attack = false;
 			jump = false;
 			roll = false;
 			stealth = false;
