@@ -25,7 +25,7 @@ public class TrackAmmo : MonoBehaviour
 	public virtual System.Collections.IEnumerator Start()
 	{
 		yield return new WaitForSeconds((float)starTrackingAfterHowManySeconds);
-		InvokeRepeating("Track", (float)starTrackingAfterHowManySeconds, (float)1);
+		InvokeRepeating("Track", (float)0, (float)1);
 	}
 
 	public new virtual void Track()
