@@ -169,6 +169,9 @@ public class TurretAI : MonoBehaviour
 				thePrefab = PathologicalGames.PoolManager.Pools["AmmoPool"].Spawn(
 				weapon.projectilePrefab,
 				weapon.launchPoint.position, weapon.launchPoint.rotation); 
+			else
+				thePrefab = (Transform)Instantiate(weapon.projectilePrefab,
+				weapon.launchPoint.position, weapon.launchPoint.rotation);
 				
 			Bullet theBullet = (Bullet) thePrefab.GetComponent(typeof(Bullet));
 			theBullet.fromTurretOrMachine = true;
@@ -234,7 +237,7 @@ public class TurretAI : MonoBehaviour
 			ActorStatsUI.com.enemyShowTime = 2;
 }		
 		
-		if (health <=0 )
+		if (health <=0 && health + theDamage > 0)
 		{
 			if (PathologicalGames.PoolManager.Pools.ContainsKey("BloodPool") && destroyPrefab != null)
 			{
