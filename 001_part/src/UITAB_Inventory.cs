@@ -322,7 +322,7 @@ public class UITAB_Inventory : MonoBehaviour
 				jsScrollBarRect.y *= mui.scale.y;
 				jsScrollBarRect.height *= mui.scale.y;
 				
-				if(calculatedLength > 6)
+				if(calculatedLength > 0)
 				{
 					if(jsScrollBarRect.Contains(new Vector2(Engine.com.cursor.x, Screen.height - Engine.com.cursor.y)))
 						Engine.com.cursor.canVerticalScroll = 0.15f;
@@ -339,7 +339,7 @@ public class UITAB_Inventory : MonoBehaviour
 		jsScrollRect.y *= mui.scale.y;
 		jsScrollRect.height *= mui.scale.y;
 		
-		if(calculatedLength > 6)
+		if(calculatedLength > 0)
 				{
 					if(jsScrollRect.Contains(new Vector2(Engine.com.cursor.x, Screen.height - Engine.com.cursor.y)))
 						Engine.com.cursor.canVerticalScroll = 0.15f;
