@@ -44,7 +44,7 @@ public class UITAB_MissionArchive : UnityEngine.MonoBehaviour
 				}
 				num++;
 			}
-			this.totalGamePercentage = (int)UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Round((float)(this.totalGamePercentage / this.totalMissions)), 0f, 100f);
+			this.totalGamePercentage = (int)UnityEngine.Mathf.Clamp(UnityEngine.Mathf.Round((float)this.totalGamePercentage / (float)this.totalMissions), 0f, 100f);
 			this.footerText = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("\n\n<color=", this.pbRedHex), ">Missions: "), this.totalMissionsUnlocked.ToString()), " / "), this.totalMissions.ToString()), "</color>"), "\n<color="), this.pbRedHex), ">Total Progress: "), this.totalGamePercentage.ToString()), "%"), "</color>");
 			this.footerTextBlack = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition("\n\nMissions: ", this.totalMissionsUnlocked.ToString()), " / "), this.totalMissions.ToString()), "\nTotal Progress: "), this.totalGamePercentage.ToString()), "%");
 		}
