@@ -60,6 +60,7 @@ public class UV_HeadModify : MonoBehaviour
 			Mesh mesh = (Mesh)UnityEngine.Object.Instantiate(this.androidMesh);
 			((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh = mesh;
 			((MeshFilter)this.GetComponent(typeof(MeshFilter))).sharedMesh = this.androidMesh;
+			UnityEngine.Object.Destroy(mesh);
 		}
 		if (this.setupMegaModifers && ((MeshFilter)this.GetComponent(typeof(MeshFilter))).mesh != null)
 		{
