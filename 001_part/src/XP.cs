@@ -84,14 +84,21 @@ public class XP : MonoBehaviour
 
 			// For example, 800 + 300 against a max of 1000 leaves 100 and raises the level by one.
 			// A leftover of exactly zero becomes 1. LevelUp runs before the new level is saved, so
-			// it reads the previous XP.level.
-			if (!(current < XP.max))
+			// it reads the previous XP.level; health is then set from the new level here.
+			float threshold = XP.max;
+			while (!(current < threshold) && level < XP.maximumLevelCap)
 			{
-				current -= XP.max;
+				current -= threshold;
 				if (!(current > 0))
 					current = 1;
 				level += 1;
+				threshold = level * LevelMultiplier((int)level);
+			}
+			if (level > XP.level)
+			{
 				XP.LevelUp();
+				XP.pc.stats.maxHealth = 90 + 10 * (int)level;
+				XP.pc.stats.health = XP.pc.stats.maxHealth;
 			}
 
 			float max = level * LevelMultiplier((int)level);
@@ -103,7 +110,10 @@ public class XP : MonoBehaviour
 		}
 
 		if (XP.pc != null && XP.pc.stats.xp.level >= XP.maximumLevelCap)
+		{
 			Engine.SetFloat("XP_CURRENT", 1);
+			XP.Refresh();
+		}
 	}
 
 	public static void LevelUp()
