@@ -11,25 +11,25 @@ public class mipmap : MonoBehaviour {
 	void Start () {
 		bool t = true;
 		if(renderer!=null)
-		if(renderer.materials!=null){
-			if(renderer.materials.Length >= 1)
-			if(renderer.materials[0]!=null)
-				renderer.materials[0].mainTexture.mipMapBias=qd;
+		if(renderer.sharedMaterials!=null){
+			if(renderer.sharedMaterials.Length >= 1)
+			if(renderer.sharedMaterials[0]!=null && renderer.sharedMaterials[0].mainTexture!=null)
+				renderer.sharedMaterials[0].mainTexture.mipMapBias=qd;
 
-			if(renderer.materials.Length >= 1)
-			if(renderer.materials[0]!=null)
-			if(renderer.materials[0].HasProperty("_BumpMap")==t)
-				renderer.materials[0].GetTexture("_BumpMap").mipMapBias=qd;
+			if(renderer.sharedMaterials.Length >= 1)
+			if(renderer.sharedMaterials[0]!=null)
+			if(renderer.sharedMaterials[0].HasProperty("_BumpMap")==t && renderer.sharedMaterials[0].GetTexture("_BumpMap")!=null)
+				renderer.sharedMaterials[0].GetTexture("_BumpMap").mipMapBias=qd;
 
-			if(renderer.materials.Length >= 2)
-			if(renderer.materials[1]!=null){
-				renderer.materials[1].mainTexture.mipMapBias=qd;
+			if(renderer.sharedMaterials.Length >= 2)
+			if(renderer.sharedMaterials[1]!=null && renderer.sharedMaterials[1].mainTexture!=null){
+				renderer.sharedMaterials[1].mainTexture.mipMapBias=qd;
 			}
 
-			if(renderer.materials.Length >= 2)
-			if(renderer.materials[1]!=null)
-			if(renderer.materials[1].HasProperty("_BumpMap")==t)
-				renderer.materials[1].GetTexture("_BumpMap").mipMapBias=qd;
+			if(renderer.sharedMaterials.Length >= 2)
+			if(renderer.sharedMaterials[1]!=null)
+			if(renderer.sharedMaterials[1].HasProperty("_BumpMap")==t && renderer.sharedMaterials[1].GetTexture("_BumpMap")!=null)
+				renderer.sharedMaterials[1].GetTexture("_BumpMap").mipMapBias=qd;
 		}
 	}
 }
