@@ -47,7 +47,7 @@ public class CustomActorLoaderMale : MonoBehaviour
 
     void Start()
     {
-        if (Application.isEditor)
+        if (!Application.isEditor)
         {
             debug = false;
             debugLeaveInPlace = false;
