@@ -436,9 +436,8 @@ public class FaceRoom : MonoBehaviour
 	    if(portraitRenderCamera != null && portraitRenderCamera.targetTexture != null) {portraitRenderCamera.targetTexture.Release();}
 	    if(actorRenderCamera != null && actorRenderCamera.targetTexture != null) {actorRenderCamera.targetTexture.Release();}
 
-		// The webcam is stopped only if it exists and is playing, with one frame given after Stop.
+		// The webcam is stopped whenever it exists, playing or paused, with one frame given after Stop.
 		if(webcamTexture != null)
-		if(webcamTexture.isPlaying)
 		{
 			webcamTexture.Stop();
 			yield return 0;
@@ -1347,6 +1346,7 @@ public class FaceRoom : MonoBehaviour
     IEnumerator StartWebCam()
     {
 		webcamDevices = WebCamTexture.devices;
+		if(webcamTexture != null) { webcamTexture.Stop(); }
 
 		if(Application.platform == RuntimePlatform.IPhonePlayer)
 		{
