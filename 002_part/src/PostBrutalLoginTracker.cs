@@ -91,9 +91,9 @@ public class PostBrutalLoginTracker : MonoBehaviour
 		// it is still missing, ConfirmLogin keeps waiting until a later login finds it.
 		login = FindObjectOfType(typeof(WUUGLoginGUI)) as WUUGLoginGUI;
 		
-		StopCoroutine(ConfirmLogin());
+		StopCoroutine("ConfirmLogin");
 		// Starts a new wait; the coroutine ends by itself once its loop condition clears.
-		StartCoroutine(ConfirmLogin());
+		StartCoroutine("ConfirmLogin");
 	}
 	
 	IEnumerator ConfirmLogin()
