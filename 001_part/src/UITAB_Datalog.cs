@@ -245,7 +245,7 @@ public class UITAB_DataLog : MonoBehaviour {
 					jsScrollBarRect.width 	*= mui.scale.x;
 					jsScrollBarRect.y 		*= mui.scale.y;
 					jsScrollBarRect.height 	*= mui.scale.y;
-					if ( calculatedLength > 6 ) {
+					if ( calculatedLength > 0 ) {
 						if ( jsScrollBarRect.Contains ( new Vector2 (Engine.com.cursor.x, Screen.height - Engine.com.cursor.y) ) ) {
 							Engine.com.cursor.canVerticalScroll = 0.15f;
 						}
@@ -349,7 +349,7 @@ public class UITAB_DataLog : MonoBehaviour {
 		jsScrollRect.width 	*= mui.scale.x;
 		jsScrollRect.y 		*= mui.scale.y;
 		jsScrollRect.height 	*= mui.scale.y;
-		if ( calculatedLength > 6 ) {
+		if ( calculatedLength > 0 ) {
 			if ( jsScrollRect.Contains ( new Vector2 (Engine.com.cursor.x, Screen.height - Engine.com.cursor.y) ) ) {
 				Engine.com.cursor.canVerticalScroll = 0.15f;
 			}

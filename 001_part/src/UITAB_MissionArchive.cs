@@ -213,7 +213,7 @@ public class UITAB_MissionArchive : UnityEngine.MonoBehaviour
 				this.jsScrollBarRect.width = this.jsScrollBarRect.width * this.mui.scale.x;
 				this.jsScrollBarRect.y = this.jsScrollBarRect.y * this.mui.scale.y;
 				this.jsScrollBarRect.height = this.jsScrollBarRect.height * this.mui.scale.y;
-				if (this.calculatedLength > 6)
+				if (this.calculatedLength > 0)
 				{
 					if (this.jsScrollBarRect.Contains(new UnityEngine.Vector2(Engine.com.cursor.x, (float)UnityEngine.Screen.height - Engine.com.cursor.y)))
 					{
@@ -248,7 +248,7 @@ public class UITAB_MissionArchive : UnityEngine.MonoBehaviour
 		this.jsScrollRect.width = this.jsScrollRect.width * this.mui.scale.x;
 		this.jsScrollRect.y = this.jsScrollRect.y * this.mui.scale.y;
 		this.jsScrollRect.height = this.jsScrollRect.height * this.mui.scale.y;
-		if (this.calculatedLength > 6)
+		if (this.calculatedLength > 0)
 		{
 			if (this.jsScrollRect.Contains(new UnityEngine.Vector2(Engine.com.cursor.x, (float)UnityEngine.Screen.height - Engine.com.cursor.y)))
 			{
