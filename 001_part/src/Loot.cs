@@ -186,13 +186,13 @@ public class Loot : MonoBehaviour
 	public static void GetSalvage(int quantity)
 	{
 		if (!RuntimeServices.EqualityOperator(typeof(WorldInventory), null) && WorldInventory.db != (UnityEngine.Object)null &&
-		    !RuntimeServices.EqualityOperator(WorldInventory.db.ammo[16], null))
+		    !RuntimeServices.EqualityOperator(WorldInventory.db.ammo[(int)PLAYERAMMOTYPE.CASH], null))
 		{
-			PlayerInventory.AddAmmo(16, quantity);
+			PlayerInventory.AddAmmo((int)PLAYERAMMOTYPE.CASH, quantity);
 			GameObject val = new GameObject("LOOT: New Salvage Notification");
 			NotificationScreen notificationScreen = (NotificationScreen)(object)val.AddComponent(typeof(NotificationScreen));
 			notificationScreen.notificationType = NOTIFICATION_TYPE.ACQUIRE;
-			notificationScreen.notificationTex = WorldInventory.db.ammo[16].inventoryIcon;
+			notificationScreen.notificationTex = WorldInventory.db.ammo[(int)PLAYERAMMOTYPE.CASH].inventoryIcon;
 			notificationScreen.notificationArgument = RuntimeServices.op_Addition("x", quantity.ToString());
 		}
 	}

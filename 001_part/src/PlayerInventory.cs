@@ -50,7 +50,7 @@ public class PlayerInventory : MonoBehaviour {
       }
     }
     ammo[12].quantity = -1; //infinite fuel for campfire and hand torch
-    ammo[16].quantity = 10000; //10000 salvage for playing catchup
+    ammo[(int)PLAYERAMMOTYPE.CASH].quantity = 10000; //10000 salvage for playing catchup
   }
 
   public virtual void OnDestroy(){
@@ -214,8 +214,8 @@ public class PlayerInventory : MonoBehaviour {
 
   //get salvage ammo
   public static int GetSalvageQuantity(){
-    if(db != null && db.ammo != null && db.ammo[16] != null)
-      return db.ammo[16].quantity;
+    if(db != null && db.ammo != null && db.ammo[(int)PLAYERAMMOTYPE.CASH] != null)
+      return db.ammo[(int)PLAYERAMMOTYPE.CASH].quantity;
     else
       return 0;
   }
@@ -258,13 +258,13 @@ public class PlayerInventory : MonoBehaviour {
   }
 
   public virtual void AddSalvageWithNotification(int salvageAmount){
-    AddAmmo(16, salvageAmount);
+    AddAmmo((int)PLAYERAMMOTYPE.CASH, salvageAmount);
     if(NotificationUI.comp != null)
       NotificationUI.Add(NOTIFICATION_TYPE.RECEIVEMONEY, null, LocalizeReceiveMoney(salvageAmount.ToString(), "Salvage"));
   }
 
   public virtual void LoseSalvageWithNotification(int salvageAmount){
-    AddAmmo(16, salvageAmount*-1);
+    AddAmmo((int)PLAYERAMMOTYPE.CASH, salvageAmount*-1);
     if(NotificationUI.comp != null)
       NotificationUI.Add(NOTIFICATION_TYPE.PAYMONEY, null, LocalizeLoseMoney(salvageAmount.ToString(), "Salvage"));
   }

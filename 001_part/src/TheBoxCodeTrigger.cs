@@ -44,7 +44,7 @@ public class TheBoxCodeTrigger : MonoBehaviour
 			if (PlayerInventory.GetSalvageQuantity() < 100.0)
 			{
 				Debug.Log((object)"THE BOX: Giving the Player 100 salvage!");
-				PlayerInventory.SetAmmo(16, 100);
+				PlayerInventory.SetAmmo((int)PLAYERAMMOTYPE.CASH, 100);
 			}
 		}
 		InvokeRepeating("ScanAllianceChanges", (float)0.75, (float)0.75);
