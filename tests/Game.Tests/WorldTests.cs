@@ -113,7 +113,7 @@ public class WorldTests
 		GameObject zone = new GameObject("Sliding Doors");
 		zone.SetActive(false);
 		((BoxCollider)zone.AddComponent(typeof(BoxCollider))).isTrigger = true;
-		co slide = (co)zone.AddComponent(typeof(co));
+		SlidingDoors slide = (SlidingDoors)zone.AddComponent(typeof(SlidingDoors));
 		slide.door1 = left;
 		slide.door2 = right;
 		zone.SetActive(true);

@@ -7,7 +7,7 @@ using UnityEngine;
 
 [System.Serializable]
 
-public class co : MonoBehaviour{
+public class SlidingDoors : MonoBehaviour{
 	
 public GameObject door1;
 public GameObject door2;
