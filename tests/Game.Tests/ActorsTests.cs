@@ -258,7 +258,7 @@ public class ActorsTests
 	[Fact]
 	public void J53_FadingCorpseGivesTheFloorBloodItsOwnShader()
 	{
-		// slip d1: the floor blood took the actor's transparent shader
+		// the floor blood must not take the actor's transparent shader
 		Driver.Reset();
 		World();
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY, false);
@@ -275,7 +275,7 @@ public class ActorsTests
 	[Fact]
 	public void J50_CriticalKillsPushTheBodyFromRandomPoints()
 	{
-		// slip d2: the int Random.Range put the explosion point always at position - (0.5, 0.5, 0.5)
+		// an int Random.Range would put the explosion point always at position - (0.5, 0.5, 0.5)
 		Driver.Reset();
 		World();
 		PlayerController pc = Player(Vector3.zero);
@@ -334,7 +334,7 @@ public class ActorsTests
 	[Fact]
 	public void J51_AvoidingActorHeadsBackLeft()
 	{
-		// slip d4: the world-space offset was translated in self space, giving a front-left point
+		// the world-space offset translated in self space would give a front-left point
 		Driver.Reset();
 		World();
 		AI_ActorController walker = Actor("Walker", Vector3.zero, ALLIANCE.NEUTRAL);

@@ -48,7 +48,7 @@ public class AudioTests
 		AudioSource[] ch = { Channel("ES Channel 1"), Channel("ES Channel 2"), Channel("ES Channel 3") };
 		EnemySpeech es = (EnemySpeech)new GameObject("Enemy Speech").AddComponent(typeof(EnemySpeech));
 		Driver.RunFrames(15);
-		Assert.True(EnemySpeech.isActive);	// set once its channels are found (slip d5)
+		Assert.True(EnemySpeech.isActive);	// set once its channels are found
 		EnemySpeech.Play("Audio/Raider/Taunt", 0.7f, 1.1f);
 		EnemySpeech.Play("Audio/Raider/Taunt", 0.7f, 1.1f);
 		Assert.True(ch[0].isPlaying && ch[1].isPlaying && !ch[2].isPlaying);

@@ -50,7 +50,7 @@ public class CoreTests
 	[Fact]
 	public void J02_LoadingTipFadesInThenOutOnLevelLoaded()
 	{
-		// slip b3: FadeIn/FadeOut are started without the value they do not take
+		// FadeIn/FadeOut are started without a value, as they take none
 		Driver.Reset();
 		GameObject go = new GameObject("Loading");
 		GUIText text = (GUIText)go.AddComponent(typeof(GUIText));

@@ -118,7 +118,7 @@ public class InteractionTests
 	[Fact]
 	public void J65_RandomStartDialogCanBeTheLast()
 	{
-		// slip d8: the int Random.Range(0, Length - 1) never picked the last dialog
+		// an int Random.Range(0, Length - 1) would never pick the last dialog
 		Driver.Reset();
 		InteractLogic talk = SetInt("UNUSED", 0);
 		talk.randomDialogPlay = new DialogController[2];
@@ -367,7 +367,7 @@ public class InteractionTests
 	[Fact]
 	public void J81_RandomDeletionCanTakeTheLastItem()
 	{
-		// slip d8: the int Random.Range(0, length - 1) never deleted the last item
+		// an int Random.Range(0, length - 1) would never delete the last item
 		Driver.Reset();
 		LocatePatrolCounter counter = (LocatePatrolCounter)new GameObject("PATROL").AddComponent(typeof(LocatePatrolCounter));
 		GameObject last = new GameObject("Last");

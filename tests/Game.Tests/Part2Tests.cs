@@ -7,7 +7,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 9: sign-in, cloud save (against the MBS stand-in and the TimeServer stand-in) and character creation.
+// Sign-in, cloud save (against the MBS stand-in and the TimeServer stand-in) and character creation.
 public class Part2Tests
 {
 	// A new world with no saved prefs or profile folder; newCloud = false keeps the sign-in service's accounts (a new device).

@@ -164,7 +164,7 @@ public class WorldTests
 		w[3].motorTorque = 4;
 		Driver.RunFrames(1);
 		Assert.Equal(0.1f, w[2].motorTorque, 3);
-		Assert.Equal(4.02f, w[3].motorTorque, 3);	// the right rear wheel eases from its own torque (slip d7)
+		Assert.Equal(4.02f, w[3].motorTorque, 3);	// the right rear wheel eases from its own torque
 		ActorsTests.World();
 		AI_ActorController raider = ActorsTests.Actor("Raider", new Vector3(0, 0, 10), ALLIANCE.ENEMY);
 		raider.attacking.canAttack = false;
