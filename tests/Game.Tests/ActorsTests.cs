@@ -472,6 +472,29 @@ public class ActorsTests
 	}
 
 	[Fact]
+	public void J52_ForceEndPutsTheActorAtTheLastTaskAndEndsTheCutscene()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController hostage = Actor("Hostage", Vector3.zero, ALLIANCE.NEUTRAL);
+		new GameObject("Exit").transform.position = new Vector3(0, 0, 8);
+		new GameObject("Gate").transform.position = new Vector3(8, 0, 8);
+		AI_Cutscene_Controller cc = (AI_Cutscene_Controller)new GameObject("Hostage Cutscene").AddComponent(typeof(AI_Cutscene_Controller));
+		cc.targetToFind = "Hostage";
+		cc.options.forceEndIfThereIsNoDialogPlaying = false;
+		AICC_Tasks toExit = new AICC_Tasks(), toGate = new AICC_Tasks();
+		toExit.findTargetToMoveTo = "Exit";
+		toGate.findTargetToMoveTo = "Gate";
+		cc.tasks = new[] { toExit, toGate };
+		foreach (AICC_Tasks t in cc.tasks) t.createObjectsAtStart = t.activateObjectsAtStart = new GameObject[0];
+		Driver.RunSeconds(1);
+		cc.options.forceEndNow = true;
+		Driver.RunFrames(2);
+		Assert.True(Vector3.Distance(hostage.transform.position, new Vector3(8, 0, 8)) < 1, "at " + hostage.transform.position);
+		Assert.Null(GameObject.Find("Hostage Cutscene"));
+	}
+
+	[Fact]
 	public void J56_EnemiesTargetPlayerMakesAPeacefulActorGoForThePlayer()
 	{
 		Driver.Reset();
@@ -511,6 +534,22 @@ public class ActorsTests
 		Assert.Equal(enemy.transform, turret.target);
 		Assert.True(enemy.stats.health < 50);
 		Assert.Equal(1000, turret.health);
+	}
+
+	[Fact]
+	public void J57_TurretWithoutAnAmmoPoolShootsNewBullets()
+	{
+		Driver.Reset();
+		World();
+		GameObject turretGo = new GameObject("Turret");
+		TurretAI turret = (TurretAI)turretGo.AddComponent(typeof(TurretAI));
+		turret.weapon.projectilePrefab = BulletPrefab(10);
+		turret.weapon.launchPoint = Child(turretGo, "Barrel", new Vector3(0, 1, 0.5f));
+		turret.findTargetEveryXSecs = 1;
+		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		enemy.attacking.canAttack = false;
+		Driver.RunSeconds(4);
+		Assert.True(enemy.stats.health < 50);
 	}
 
 	// An NPC as its prefab sets it up.
@@ -599,7 +638,7 @@ public class ActorsTests
 		C4Controller c4 = (C4Controller)c4go.AddComponent(typeof(C4Controller));
 		c4.placement3D = Child(c4go, "Placement", Vector3.zero).gameObject;
 		c4.c43D = Child(c4go, "C4 Model", Vector3.zero).gameObject;
-		c4.explodePoint = c4.lineCastOriginPoint = c4go.transform;
+		c4.lineCastOriginPoint = c4go.transform;	// no explodePoint: it goes off where it lies
 		c4.armedAtStart = true;
 		c4go.SetActive(true);
 		AI_ActorController walker = Actor("Walker", new Vector3(0, 0, 3), ALLIANCE.ENEMY);

@@ -224,6 +224,8 @@ public class InteractionTests
 		Assert.Equal(2, Engine.GetFloat("XP_LEVEL"));
 		Assert.Equal(201, Engine.GetFloat("XP_CURRENT"));
 		Assert.Equal(2000, Engine.GetFloat("XP_MAX"));
+		Assert.Equal(110, pc.stats.maxHealth);
+		Assert.Equal(110, pc.stats.health);
 		Assert.Same(player.transform, GameObject.Find("Level Up(Clone)").transform.parent);
 	}
 

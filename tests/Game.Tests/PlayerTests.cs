@@ -127,6 +127,9 @@ public class PlayerTests
 		Driver.RunSeconds(0.6f);
 		Assert.True(aim.opacity > 0.5f, "bar alpha " + aim.opacity);
 		Assert.Matches("^Ammo: [0-9]+ / 10$", aim.barText.text);
+		PlayerInventory.SetAmmo(0, -1);	// unlimited
+		Driver.RunSeconds(0.5f);
+		Assert.Equal("Ammo: " + pc.reload.bulletsLeft + " / 10", aim.barText.text);
 	}
 
 	[Fact]
