@@ -71,7 +71,7 @@ public class AudioFX : MonoBehaviour {
 		}
  }
  
- private static AudioSource FindChannel(string channelName){
+ public static AudioSource FindChannel(string channelName){
 		GameObject channelObject = GameObject.Find(channelName);
 		if(channelObject == null)
 			return null;

@@ -46,18 +46,13 @@ public IEnumerator TauntCoroutine(float duration){
  public void Awake(){
  	com = this;
  }
-
- private static AudioSource FindChannel(string channelName){
- 	GameObject channelObject = GameObject.Find(channelName);
- 	return channelObject != null ? (AudioSource)channelObject.GetComponent(typeof(AudioSource)) : null;
- }
  
  public void Start () {
 		isTaunting = false;
  		
-	 		channel1 =  FindChannel("ES Channel 1");		
-			channel2 =  FindChannel("ES Channel 2");
-			channel3 =  FindChannel("ES Channel 3");
+	 		channel1 =  AudioFX.FindChannel("ES Channel 1");		
+			channel2 =  AudioFX.FindChannel("ES Channel 2");
+			channel3 =  AudioFX.FindChannel("ES Channel 3");
 			if(GameObject.Find("ES Channel Boss")!=null)
 			channelBoss =  (AudioSource)GameObject.Find("ES Channel Boss").GetComponent(typeof(AudioSource));
 		
