@@ -514,12 +514,14 @@ public class ActorsTests
 		Assert.Equal(NAV_AI_STATE.CHASE, guard.references.nai.state);
 	}
 
-	[Fact]
-	public void J57_TurretShootsAnEnemyActorAndNotItself()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]	// with no "AmmoPool" the turret makes new bullets
+	public void J57_TurretShootsAnEnemyActorAndNotItself(bool ammoPool)
 	{
 		Driver.Reset();
 		World();
-		Pool("AmmoPool");
+		if (ammoPool) Pool("AmmoPool");
 		GameObject turretGo = new GameObject("Turret");
 		turretGo.AddComponent(typeof(BoxCollider));
 		turretGo.AddComponent(typeof(Damager));
@@ -534,22 +536,6 @@ public class ActorsTests
 		Assert.Equal(enemy.transform, turret.target);
 		Assert.True(enemy.stats.health < 50);
 		Assert.Equal(1000, turret.health);
-	}
-
-	[Fact]
-	public void J57_TurretWithoutAnAmmoPoolShootsNewBullets()
-	{
-		Driver.Reset();
-		World();
-		GameObject turretGo = new GameObject("Turret");
-		TurretAI turret = (TurretAI)turretGo.AddComponent(typeof(TurretAI));
-		turret.weapon.projectilePrefab = BulletPrefab(10);
-		turret.weapon.launchPoint = Child(turretGo, "Barrel", new Vector3(0, 1, 0.5f));
-		turret.findTargetEveryXSecs = 1;
-		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
-		enemy.attacking.canAttack = false;
-		Driver.RunSeconds(4);
-		Assert.True(enemy.stats.health < 50);
 	}
 
 	// An NPC as its prefab sets it up.
