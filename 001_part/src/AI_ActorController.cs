@@ -94,7 +94,7 @@ public partial class AI_ActorController : MonoBehaviour {
                     if (tt.rigidbody) {
                     references.rigidbodySetup[newParentIndex].hasRigidbody=true;
                 	references.rigidbodySetup[newParentIndex].rigidbodyPosition = tt.rigidbody.position - transform.position;
-                	references.rigidbodySetup[newParentIndex].rigidbodyRotation = tt.rigidbody.rotation * transform.rotation;
+                	references.rigidbodySetup[newParentIndex].rigidbodyRotation = tt.rigidbody.rotation * Quaternion.Inverse(transform.rotation);
                 	references.rigidbodySetup[newParentIndex].mass = tt.rigidbody.mass;
                 	references.rigidbodySetup[newParentIndex].drag = tt.rigidbody.drag;
                 	references.rigidbodySetup[newParentIndex].angularDrag = tt.rigidbody.angularDrag;
@@ -373,6 +373,9 @@ public partial class AI_ActorController : MonoBehaviour {
         events.playerHasBeenDetectedForTheFirstTime=false;
         events.playerHasAttackedForTheFirstTime=false;
         events.wasHitTheFirstTime=false;
+        criticalDamage.rightLimbGone=false;
+        criticalDamage.leftLimbGone=false;
+        criticalDamage.headGone=false;
     }
     
     public virtual void Awake () {
@@ -859,6 +862,7 @@ public partial class AI_ActorController : MonoBehaviour {
     
     public virtual void InflictDamage (int damage, float pushStrength, float pushTime, Transform enemy, bool critical, bool ignoreHitCooldown, bool stealthHit, Transform hitSource, bool stunned, float stunDuration, HIT_STYLE style) {
         bool dbTrue= true;
+        bool wasAlive = stats.health > 0;
         
         if (((!ignoreHitCooldown && attacking.hitCooldown <= 0) || ignoreHitCooldown) && !(stats.health <= 0) && !animations.waitForSpawn && !stats.invincible) {
             //Flee If Hit if asked
@@ -1197,14 +1201,14 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //reward the player for the kill!
-        if (stats.health <= 0 || critical == true) {
+        if (wasAlive && (stats.health <= 0 || critical == true)) {
             if (enemy == references.thePlayer) {
                 OnPlayerKill();
             }
         }
         
         //set playerprefints on close if the actor is dead!
-        if (!(stats.health > 0) && onKill.setPlayerPrefIntOnKill != null && onKill.setPlayerPrefIntOnKill.Length > 0) {
+        if (wasAlive && !(stats.health > 0) && onKill.setPlayerPrefIntOnKill != null && onKill.setPlayerPrefIntOnKill.Length > 0) {
             foreach (PlayerPrefIntSetup pp in onKill.setPlayerPrefIntOnKill) {
                 if (pp != null && pp.key != string.Empty) {
                     Engine.SetInt(pp.key, pp.value);
@@ -1213,7 +1217,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //send messages
-        if (!(stats.health > 0) && onKill.sendMessages != null && onKill.sendMessages.Length > 0) {
+        if (wasAlive && !(stats.health > 0) && onKill.sendMessages != null && onKill.sendMessages.Length > 0) {
             foreach (AIC_SendMessageOnKill pp in onKill.sendMessages) {
                 if (pp != null && pp.goToFind != string.Empty && pp.functionName != string.Empty && GameObject.Find(pp.goToFind) != null) {
                     GameObject.Find(pp.goToFind).SendMessage(pp.functionName, SendMessageOptions.DontRequireReceiver);
@@ -1222,7 +1226,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //create optional objects
-        if (!(stats.health > 0) && onKill.createTheseObjects.Length > 0) {
+        if (wasAlive && !(stats.health > 0) && onKill.createTheseObjects.Length > 0) {
             foreach (GameObject go in onKill.createTheseObjects) {
                 if (go != null) {
                     Object.Instantiate(go);
@@ -1231,7 +1235,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //find and delete objects
-        if (!(stats.health > 0) && onKill.findAndDestroyTheseObjects.Length > 0) {
+        if (wasAlive && !(stats.health > 0) && onKill.findAndDestroyTheseObjects.Length > 0) {
             foreach (string str in onKill.findAndDestroyTheseObjects) {
                 if (GameObject.Find(str) != null) {
                     GameObject go = GameObject.Find(str);
@@ -1416,7 +1420,7 @@ public partial class AI_ActorController : MonoBehaviour {
             
             if (!Engine.options.rigidbodyCorpses || !criticalDamage.useRigidbodyCorpses) {
                 references.anim.CrossFade(animations.currentDead);
-                references.acc.Stop(); // shield us from default hitstuff!
+                if (references.acc != null) { references.acc.Stop(); } // shield us from default hitstuff!
                 GetComponent<Rigidbody>().isKinematic=true;
             }
             else if (Engine.options.rigidbodyCorpses && !references.rigidbodyActivated && criticalDamage.useRigidbodyCorpses) {
@@ -1497,7 +1501,7 @@ public partial class AI_ActorController : MonoBehaviour {
                 }
             }
             
-            references.nai.state=NAV_AI_STATE.IDLE;
+            if (references.nai != null) { references.nai.state=NAV_AI_STATE.IDLE; }
             
             if (!GetComponent<Rigidbody>().isKinematic) {
                 GetComponent<Rigidbody>().velocity=Vector3.zero;

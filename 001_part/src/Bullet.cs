@@ -812,7 +812,7 @@ public class Bullet : global::UnityEngine.MonoBehaviour
 			int i = 0;
 			while (i < length)
 			{
-				if (list[i] != null && list[i].GetComponent(typeof(Damager)) != null && ((!dontSplashOnSource) || (dontSplashOnSource && list[i] != target.gameObject)) && ((!(global::UnityEngine.Vector3.Distance(target.position, list[i].transform.position) >= splashDamageRadius)) && ((!onlySplashDamageObjectsInFrontOfSource) || IsSecondObjectBehindFirst(source, list[i].transform)) && ((!dontSplashOnSource) || (dontSplashOnSource && list[i].transform != target)) && (applySplashDamageOnSameAlliance == b || list[i].GetComponent(typeof(Alliance)) == null || ((source != Actors.player) && (list[i].GetComponent(typeof(Alliance)) as Alliance).alliance != sourceAlliance))))
+				if (list[i] != null && list[i].GetComponent(typeof(Damager)) != null && ((!dontSplashOnSource) || (dontSplashOnSource && list[i] != target.gameObject)) && ((!(global::UnityEngine.Vector3.Distance(target.position, list[i].transform.position) >= splashDamageRadius)) && ((!onlySplashDamageObjectsInFrontOfSource) || IsSecondObjectBehindFirst(source, list[i].transform)) && ((!dontSplashOnSource) || (dontSplashOnSource && list[i].transform != target)) && (applySplashDamageOnSameAlliance == b || list[i].GetComponent(typeof(Alliance)) == null || ((list[i].GetComponent(typeof(Alliance)) as Alliance).alliance != sourceAlliance))))
 				{
 					Damager damager = list[i].GetComponent(typeof(Damager)) as Damager;
 					if (damager != null && !damager.ignoreSplashDamage)

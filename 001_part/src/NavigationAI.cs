@@ -497,7 +497,7 @@ public class NavigationAI : MonoBehaviour
     }
 
     public virtual void Movement() {
-        if (movement.controller != null) {
+        if (movement.controller != null && acc != null) {
             movement.controller.enabled = false;
         }
         if ((bool) collider) {

@@ -76,7 +76,7 @@ public class VehicleController : MonoBehaviour
 				localRotation.x = 0;
 				setup.rotHelper.localRotation = localRotation;
 				Quaternion localRotation2 = setup.rotHelper.localRotation;
-				localRotation2.y = 0;
+				localRotation2.z = 0;
 				setup.rotHelper.localRotation = localRotation2;
 				transform.rotation = Quaternion.Lerp(transform.rotation, setup.rotHelper.rotation, Time.deltaTime * setup.turnSpeed);
 			}
@@ -112,6 +112,7 @@ public class VehicleController : MonoBehaviour
 		}
 		if (cachedPlayer != null && setup.stopWhenPlayerIsWithinProximity > 0)
 		{
+			setup.body.isKinematic = false;
 			if (Vector3.Distance(transform.position, cachedPlayer.position) <= setup.stopWhenPlayerIsWithinProximity)
 			{
 				setup.body.isKinematic = true;

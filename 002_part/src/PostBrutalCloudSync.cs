@@ -222,7 +222,7 @@ public class PostBrutalCloudSync : MonoBehaviour
 
                         if (field.Contains("VERSION"))
                         {
-                            float serverVersion = float.Parse(entry.String(field));
+                            float serverVersion = float.Parse(entry.String(field), System.Globalization.CultureInfo.InvariantCulture);
 
                             Debug.Log("Game Version is: " + serverVersion);
     
@@ -465,7 +465,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             factionData = data[1];
 
             //Request Inventory Data
-            WUData.FetchCategory("Inventory", GetInventoryData, gameID, null);
+            WUData.FetchCategory("Inventory", GetInventoryData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -484,7 +484,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             inventoryData = data[1];
 
             //Request Loot Key Data
-            WUData.FetchCategory("Loot Keys", GetLootKeyData, gameID, null);
+            WUData.FetchCategory("Loot Keys", GetLootKeyData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -503,7 +503,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             lootKeysData = data[1];
 
             //Request Data Logs Data
-            WUData.FetchCategory("Data Logs", GetDataLogsData, gameID, null);
+            WUData.FetchCategory("Data Logs", GetDataLogsData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -521,7 +521,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             dataLogsData = data[1];
 
             //Request Stat Data
-            WUData.FetchCategory("Statistics", GetStatData, gameID, null);
+            WUData.FetchCategory("Statistics", GetStatData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -540,7 +540,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             statData = data[1];
 
             //Request Zone Intro Data
-            WUData.FetchCategory("Zone - INTRO", GetZoneIntroData, gameID, null);
+            WUData.FetchCategory("Zone - INTRO", GetZoneIntroData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -559,7 +559,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             zoneIntroData = data[1];
 
             //Request Zone Pristine Data
-            WUData.FetchCategory("Zone - PRISTINE", GetZonePristineData, gameID, null);
+            WUData.FetchCategory("Zone - PRISTINE", GetZonePristineData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -578,7 +578,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             zonePristineData = data[1];
 
             //Request Local Load Data
-            WUData.FetchCategory("Local Load Data", GetLocalLoadData, gameID, null);
+            WUData.FetchCategory("Local Load Data", GetLocalLoadData, gameID, GetCategoryFailed);
         }
         else
         {
@@ -596,7 +596,7 @@ public class PostBrutalCloudSync : MonoBehaviour
             localLoadData = data[1];
 
             //Request Global Achievement Data
-            WUData.FetchCategory("Global Achievements", GetGlobalAchievementData, gameID, null);
+            WUData.FetchCategory("Global Achievements", GetGlobalAchievementData, gameID, GetCategoryFailed);
         }
         else
         {

@@ -4,9 +4,9 @@
  * ConfirmLogin coroutine, which waits until the player is logged in and the login GUI has closed,
  * then hands the capitalized saved username to the "Dialog UI" object and spawns the auto sign-in
  * confirmation dialog. Once ConfirmAutoLogin sets startSyncOnce, FixedUpdate rebuilds uiText every
- * physics step from PostBrutalCloudSync's static progress fields. FixedUpdate also forwards
- * restore details to the dialog object whenever the restore timestamp changes, and all panel
- * strings come from per-language lookups keyed on DialogLocalization.language.
+ * physics step from PostBrutalCloudSync's static progress fields, until a logout clears the flag.
+ * FixedUpdate also forwards restore details to the dialog object whenever the restore timestamp
+ * changes, and all panel strings come from per-language lookups keyed on DialogLocalization.language.
  */
 using System.Collections;
 using UnityEngine;
@@ -153,7 +153,8 @@ public class PostBrutalLoginTracker : MonoBehaviour
 	
 	void ConfirmAutoLogin()
 	{	
-		// One-shot guard: repeated calls neither rebuild the text nor spawn a second sync prefab.
+		// One-shot guard until the next logout: repeated calls neither rebuild the text nor spawn a
+		// second sync prefab.
 		if (startSyncOnce == false){
 			startSyncOnce = true;
 			
@@ -186,9 +187,10 @@ public class PostBrutalLoginTracker : MonoBehaviour
 		// Rebuilds the same sign-in panel layout that ConfirmAutoLogin uses.
 		uiText.text = "<b>"+ SignIn() +"</b>\n\n<size=18>"+ WelleNexAccounts1() +"\n\n"+ WelleNexAccounts2() +"</size>\n\n\n<size=13>"+ WelleNexAccounts3() +"\n\nhttp://www.wellenex.example/terms</size>";
 		
-		// Reopens the gate so the next login greets the player and shows the confirmation dialog
-		// again.
+		// Reopens the gates so the next login greets the player, shows the confirmation dialog and
+		// starts the sync again.
 		allowShowLogin = true;
+		startSyncOnce = false;
 		
 		if (PlayerPrefs.HasKey("POSTBRUTAL_LAST_CLOUDSAVE_TIMESTAMP"))
 		{
