@@ -862,9 +862,10 @@ public partial class AI_ActorController : MonoBehaviour {
     
     public virtual void InflictDamage (int damage, float pushStrength, float pushTime, Transform enemy, bool critical, bool ignoreHitCooldown, bool stealthHit, Transform hitSource, bool stunned, float stunDuration, HIT_STYLE style) {
         bool dbTrue= true;
-        bool wasAlive = stats.health > 0;
+        bool hitTaken = false;
         
         if (((!ignoreHitCooldown && attacking.hitCooldown <= 0) || ignoreHitCooldown) && !(stats.health <= 0) && !animations.waitForSpawn && !stats.invincible) {
+            hitTaken = true;
             //Flee If Hit if asked
             if (behaviour.fleeIfHit==true && references.nai != null) {
                 references.nai.state = NAV_AI_STATE.FLEE;
@@ -1201,14 +1202,14 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //reward the player for the kill!
-        if (wasAlive && (stats.health <= 0 || critical == true)) {
+        if (hitTaken && (stats.health <= 0 || critical == true)) {
             if (enemy == references.thePlayer) {
                 OnPlayerKill();
             }
         }
         
         //set playerprefints on close if the actor is dead!
-        if (wasAlive && !(stats.health > 0) && onKill.setPlayerPrefIntOnKill != null && onKill.setPlayerPrefIntOnKill.Length > 0) {
+        if (hitTaken && !(stats.health > 0) && onKill.setPlayerPrefIntOnKill != null && onKill.setPlayerPrefIntOnKill.Length > 0) {
             foreach (PlayerPrefIntSetup pp in onKill.setPlayerPrefIntOnKill) {
                 if (pp != null && pp.key != string.Empty) {
                     Engine.SetInt(pp.key, pp.value);
@@ -1217,7 +1218,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //send messages
-        if (wasAlive && !(stats.health > 0) && onKill.sendMessages != null && onKill.sendMessages.Length > 0) {
+        if (hitTaken && !(stats.health > 0) && onKill.sendMessages != null && onKill.sendMessages.Length > 0) {
             foreach (AIC_SendMessageOnKill pp in onKill.sendMessages) {
                 if (pp != null && pp.goToFind != string.Empty && pp.functionName != string.Empty && GameObject.Find(pp.goToFind) != null) {
                     GameObject.Find(pp.goToFind).SendMessage(pp.functionName, SendMessageOptions.DontRequireReceiver);
@@ -1226,7 +1227,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //create optional objects
-        if (wasAlive && !(stats.health > 0) && onKill.createTheseObjects.Length > 0) {
+        if (hitTaken && !(stats.health > 0) && onKill.createTheseObjects.Length > 0) {
             foreach (GameObject go in onKill.createTheseObjects) {
                 if (go != null) {
                     Object.Instantiate(go);
@@ -1235,7 +1236,7 @@ public partial class AI_ActorController : MonoBehaviour {
         }
         
         //find and delete objects
-        if (wasAlive && !(stats.health > 0) && onKill.findAndDestroyTheseObjects.Length > 0) {
+        if (hitTaken && !(stats.health > 0) && onKill.findAndDestroyTheseObjects.Length > 0) {
             foreach (string str in onKill.findAndDestroyTheseObjects) {
                 if (GameObject.Find(str) != null) {
                     GameObject go = GameObject.Find(str);
