@@ -188,6 +188,22 @@ public class ActorsTests
 	}
 
 	[Fact]
+	public void J49_ActorWithoutNavigationTalksWhenTheDialogNamesIt()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController elder = Actor("Elder", Vector3.zero, ALLIANCE.NEUTRAL);
+		UnityEngine.Object.DestroyImmediate(elder.GetComponent(typeof(NavigationAI)));
+		DialogUI.ended = false;
+		DialogUI.aiShouldTalk = elder;
+		DialogUI.talkLookAt = new GameObject("Listener").transform;
+		try { Driver.RunSeconds(1); }
+		finally { DialogUI.ended = true; DialogUI.aiShouldTalk = null; DialogUI.talkLookAt = null; }
+		Assert.True(elder.references.anim.IsPlaying(elder.animations.talk));
+		Assert.DoesNotContain(Driver.log, l => l.StartsWith("Error:"));
+	}
+
+	[Fact]
 	public void J42_DamagerAppliesResistanceAndHitsTheActor()
 	{
 		Driver.Reset();
@@ -236,19 +252,28 @@ public class ActorsTests
 		Assert.Equal(1, Actors.playerKills);
 		Assert.InRange(PlayerInventory.GetSalvageQuantity() - cash, 10, 20);
 		Assert.True(XP.current > xp);
+		cash = PlayerInventory.GetSalvageQuantity();
+		enemy.InflictDamage(100, 0, 0, pc.transform, false, true, false, null, false, 0, HIT_STYLE.BLADE); // the corpse hit again
+		Assert.Equal(1, Actors.playerKills);
+		Assert.Equal(cash, PlayerInventory.GetSalvageQuantity());
 	}
 
-	[Fact]
-	public void J53_KilledEnemyBecomesCorpseFadesAndIsRemoved()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]	// an actor without an ActorCharacterController
+	public void J53_KilledEnemyBecomesCorpseFadesAndIsRemoved(bool characterController)
 	{
 		Driver.Reset();
 		World();
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		if (!characterController) UnityEngine.Object.DestroyImmediate(enemy.GetComponent(typeof(ActorCharacterController)));
 		Driver.RunFrames(2);
 		enemy.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunFrames(3);
 		Assert.Equal("Corpse", enemy.gameObject.tag);
 		Assert.False(enemy.enabled);
+		Assert.True(enemy.rigidbody.isKinematic);
+		Assert.DoesNotContain(Driver.log, l => l.StartsWith("Error:"));
 		Driver.RunSeconds(1.5f);
 		Assert.True(enemy.references.meshRenderer.material.color.a < 1);
 		Driver.RunSeconds(1);
@@ -388,7 +413,7 @@ public class ActorsTests
 		Driver.RunSeconds(2);
 		AI_ActorController first = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(AI_ActorController)));
-		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		first.InflictDamage(100, 0, 0, null, true, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunSeconds(3);
 		Assert.False(first.gameObject.activeSelf);
 		AI_ActorController second = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
@@ -399,6 +424,9 @@ public class ActorsTests
 		Assert.Equal(AIMODE.IDLE, first.mode);
 		Assert.Equal(first.stats.maxHealth, first.stats.health);
 		Assert.Equal("Actors", first.gameObject.tag);
+		AICriticalDamage cd = first.criticalDamage;
+		Assert.False(cd.rightLimbGone || cd.leftLimbGone || cd.headGone);
+		Assert.False(cd.rightLimbTorn.activeSelf || cd.leftLimbTorn.activeSelf || cd.headTorn.activeSelf);
 		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunSeconds(1.5f);
 		Assert.True(first.gameObject.activeSelf);

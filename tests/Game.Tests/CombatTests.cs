@@ -139,6 +139,7 @@ public class CombatTests
 		parts.renderers = new[] { Mesh(gore, "Gore Mesh") };
 		parts.secondsToShow = 2;
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), false);
+		enemy.transform.rotation = Quaternion.Euler(0, 90, 0);
 		AICriticalDamage cd = enemy.criticalDamage;
 		cd.headPrefab = cd.leftLimbPrefab = cd.rightLimbPrefab = gore.transform;
 		cd.useDetachablePrefabs = true;
@@ -155,6 +156,7 @@ public class CombatTests
 		Damager d = (Damager)enemy.GetComponent(typeof(Damager));
 		d.hitPrefab.thePrefab = new[] { decal.transform };
 		enemy.gameObject.SetActive(true);
+		Quaternion spineAtAwake = spine.rotation;
 		Driver.RunSeconds(0.5f);
 		d.Hit(100, null, true, 0, 0, true, true, HIT_STYLE.BLADE, false, enemy.transform, false, 0);
 		BloodProjectorAnimator blood = (BloodProjectorAnimator)Object.FindObjectOfType(typeof(BloodProjectorAnimator));
@@ -168,6 +170,7 @@ public class CombatTests
 		Assert.True(limb.rigidbody.isKinematic);
 		Assert.InRange(((Renderer)limb.GetComponentInChildren(typeof(Renderer))).material.color.a, 0.01f, 0.99f);
 		Assert.False(spine.rigidbody.isKinematic);
+		Assert.True(Quaternion.Angle(spineAtAwake, spine.rigidbody.rotation) < 1);
 		Driver.RunSeconds(3);
 		Assert.False(limb.gameObject.activeSelf);
 		Assert.True(spine.rigidbody.isKinematic);
