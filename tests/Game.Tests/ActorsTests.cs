@@ -211,11 +211,17 @@ public class ActorsTests
 		PlayerController pc = Player(Vector3.zero);
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
 		enemy.attacking.canAttack = false;
+		AI_ActorController mate = Actor("Mate", new Vector3(2.5f, 0, 6), ALLIANCE.ENEMY);
+		AI_ActorController ally = Actor("Ally", new Vector3(-2.5f, 0, 6), ALLIANCE.FRIEND);
+		mate.attacking.canAttack = ally.attacking.canAttack = false;
 		Driver.RunSeconds(0.5f);
 		Bullet b = (Bullet)((Transform)UnityEngine.Object.Instantiate(BulletPrefab(15), new Vector3(0, 1, 1), Quaternion.identity)).GetComponent(typeof(Bullet));
 		b.source = pc.transform;
+		b.splashDamageRadius = 3;
 		Driver.RunSeconds(1);
 		Assert.Equal(35, enemy.stats.health);
+		Assert.Equal(35, mate.stats.health);	// splashed
+		Assert.Equal(50, ally.stats.health);
 		Assert.True(b == null || b.didHit);
 	}
 
@@ -321,6 +327,11 @@ public class ActorsTests
 		AI_ActorController guard = Actor("Guard", Vector3.zero, ALLIANCE.ENEMY);
 		AI_ActorController deaf = Actor("Deaf", new Vector3(2, 0, 0), ALLIANCE.ENEMY);
 		deaf.behaviour.respondToAlarms = false;
+		AI_ActorController walker = Actor("Walker", new Vector3(-2, 0, 0), ALLIANCE.ENEMY, false);	// a CharacterController, no ActorCharacterController
+		UnityEngine.Object.DestroyImmediate(walker.GetComponent(typeof(ActorCharacterController)));
+		UnityEngine.Object.DestroyImmediate(walker.rigidbody);
+		walker.gameObject.AddComponent(typeof(CharacterController));
+		walker.gameObject.SetActive(true);
 		Driver.RunFrames(3);
 		Actors.Alarm(new Vector3(0, 0, 10), ALARM_TYPE.AUDIO);
 		Assert.True(Actors.alarmed);
@@ -328,6 +339,7 @@ public class ActorsTests
 		Assert.Equal(NAV_AI_STATE.IDLE, deaf.references.nai.state);
 		Driver.RunSeconds(4);
 		Assert.True(guard.transform.position.z > 3);
+		Assert.True(walker.transform.position.z > 3, "walker at " + walker.transform.position);
 		Assert.Equal(2, deaf.transform.position.x, 1);
 	}
 

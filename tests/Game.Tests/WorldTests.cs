@@ -179,6 +179,20 @@ public class WorldTests
 		Assert.True(w[2].brakeTorque > 0 && w[3].brakeTorque > 0);
 		Assert.True(body.velocity.magnitude < 0.01f);
 		Assert.InRange(Vector3.Distance(car.transform.position, player.transform.position), 5, 9);
+		vc.movement.moveTo = new GameObject("Far Point").transform;
+		vc.movement.moveTo.position = car.transform.position + new Vector3(0, 0, 30);
+		player.transform.position = car.transform.position + new Vector3(0, 0, 4);	// steps in front of it
+		Driver.RunSeconds(1);
+		Assert.True(body.isKinematic);
+		float z = car.transform.position.z;
+		player.transform.position = new Vector3(-40, 0.5f, 0);	// walks off
+		Driver.RunSeconds(0.5f);
+		Assert.False(body.isKinematic);
+		Assert.True(car.transform.position.z > z + 1);
+		vc.movement.moveTo.position = car.transform.position + new Vector3(20, 0, 0);	// off to its right
+		Driver.RunSeconds(1);
+		Assert.True(car.transform.forward.x > 0.3f, "forward " + car.transform.forward);
+		Assert.Equal(1, car.transform.up.y, 2);
 		car.transform.position = new Vector3(0, -150, 0);
 		Driver.RunFrames(2);
 		Assert.True(car == null);
