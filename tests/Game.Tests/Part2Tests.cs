@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using MBS;
@@ -152,6 +153,7 @@ public class Part2Tests
 	{
 		Fresh();
 		PostBrutalLoginTracker t = LoginScene("bo");
+		t.SendMessage("ConfirmAutoLogin");
 		PlayerPrefs.SetInt("POSTBRUTAL_LAST_CLOUDSAVE_TIMESTAMP", 5);
 		t.SendMessage("LogOut");
 		Assert.Equal("<b>Signing Out ...</b>", t.uiText.text);
@@ -159,6 +161,9 @@ public class Part2Tests
 		Assert.False(WULogin.logged_in);
 		Assert.False(PlayerPrefs.HasKey("POSTBRUTAL_LAST_CLOUDSAVE_TIMESTAMP"));
 		Assert.StartsWith("<b>Sign In</b>", t.uiText.text);
+		// A later sign-in syncs again.
+		t.SendMessage("ConfirmAutoLogin");
+		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(PostBrutalCloudSync)).Length);
 	}
 
 	[Fact]
@@ -197,6 +202,29 @@ public class Part2Tests
 	}
 
 	[Fact]
+	public void J26_SameCloudVersionUnderACommaCultureGoesOnSyncing()
+	{
+		Fresh();
+		SignIn("cy");
+		Cloud("VERSION", "1.5");
+		PostBrutalCloudSync s = Sync(PostBrutalCloudSync.WPCS_Action.Backup);
+		s.currentGameVersion = 1.5f;
+		s.createOnUpdateAvailable = Prefab("Update Available");
+		// A comma-decimal culture made by hand (invariant globalization has no de-DE).
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo was = CultureInfo.CurrentCulture;
+		try
+		{
+			CultureInfo.CurrentCulture = comma;
+			RunUntil(() => Made("Update Available") || PostBrutalCloudSync.progressType == "Backup Complete!");
+		}
+		finally { CultureInfo.CurrentCulture = was; }
+		Assert.False(Made("Update Available"));
+	}
+
+	[Fact]
 	public void J26_NoTimeServerFailsTheSync()
 	{
 		Fresh();
@@ -231,6 +259,23 @@ public class Part2Tests
 		s.createOnRestoreFailedDueToCorruptServerBackup = Prefab("Corrupt Backup");
 		RunUntil(() => Made("Corrupt Backup"));
 		Assert.Equal("Local", PlayerPrefs.GetString("PROFILE_SLOT_1_NAME"));
+	}
+
+	[Fact]
+	public void J27_ALaterFailedCategoryFetchFailsTheRestore()
+	{
+		Fresh();
+		SignIn("hal");
+		Cloud("BACKUP_SUCCESSFUL", "true", "TIMESTAMP", "100");
+		PostBrutalCloudSync s = Sync(PostBrutalCloudSync.WPCS_Action.Restore);
+		s.createOnRestoreFailed = Prefab("Restore Failed");
+		RunUntil(() => Driver.log.Contains("Factions Category Downloaded Successfully!"));
+		// Signed out before the Inventory fetch is answered.
+		WULogin.logged_in = false;
+		Driver.RunFrames(3);
+		Assert.True(Made("Restore Failed"));
+		Assert.Equal("", PostBrutalCloudSync.progressType);
+		Assert.Equal(0f, PostBrutalCloudSync.maxProgress);
 	}
 
 	[Fact]
