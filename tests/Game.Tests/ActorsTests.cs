@@ -188,6 +188,22 @@ public class ActorsTests
 	}
 
 	[Fact]
+	public void J49_ActorWithoutNavigationTalksWhenTheDialogNamesIt()
+	{
+		Driver.Reset();
+		World();
+		AI_ActorController elder = Actor("Elder", Vector3.zero, ALLIANCE.NEUTRAL);
+		UnityEngine.Object.DestroyImmediate(elder.GetComponent(typeof(NavigationAI)));
+		DialogUI.ended = false;
+		DialogUI.aiShouldTalk = elder;
+		DialogUI.talkLookAt = new GameObject("Listener").transform;
+		try { Driver.RunSeconds(1); }
+		finally { DialogUI.ended = true; DialogUI.aiShouldTalk = null; DialogUI.talkLookAt = null; }
+		Assert.True(elder.references.anim.IsPlaying(elder.animations.talk));
+		Assert.DoesNotContain(Driver.log, l => l.StartsWith("Error:"));
+	}
+
+	[Fact]
 	public void J42_DamagerAppliesResistanceAndHitsTheActor()
 	{
 		Driver.Reset();
@@ -211,11 +227,17 @@ public class ActorsTests
 		PlayerController pc = Player(Vector3.zero);
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
 		enemy.attacking.canAttack = false;
+		AI_ActorController mate = Actor("Mate", new Vector3(2.5f, 0, 6), ALLIANCE.ENEMY);
+		AI_ActorController ally = Actor("Ally", new Vector3(-2.5f, 0, 6), ALLIANCE.FRIEND);
+		mate.attacking.canAttack = ally.attacking.canAttack = false;
 		Driver.RunSeconds(0.5f);
 		Bullet b = (Bullet)((Transform)UnityEngine.Object.Instantiate(BulletPrefab(15), new Vector3(0, 1, 1), Quaternion.identity)).GetComponent(typeof(Bullet));
 		b.source = pc.transform;
+		b.splashDamageRadius = 3;
 		Driver.RunSeconds(1);
 		Assert.Equal(35, enemy.stats.health);
+		Assert.Equal(35, mate.stats.health);	// splashed
+		Assert.Equal(50, ally.stats.health);
 		Assert.True(b == null || b.didHit);
 	}
 
@@ -236,19 +258,28 @@ public class ActorsTests
 		Assert.Equal(1, Actors.playerKills);
 		Assert.InRange(PlayerInventory.GetSalvageQuantity() - cash, 10, 20);
 		Assert.True(XP.current > xp);
+		cash = PlayerInventory.GetSalvageQuantity();
+		enemy.InflictDamage(100, 0, 0, pc.transform, false, true, false, null, false, 0, HIT_STYLE.BLADE); // the corpse hit again
+		Assert.Equal(1, Actors.playerKills);
+		Assert.Equal(cash, PlayerInventory.GetSalvageQuantity());
 	}
 
-	[Fact]
-	public void J53_KilledEnemyBecomesCorpseFadesAndIsRemoved()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]	// an actor without an ActorCharacterController
+	public void J53_KilledEnemyBecomesCorpseFadesAndIsRemoved(bool characterController)
 	{
 		Driver.Reset();
 		World();
 		AI_ActorController enemy = Actor("Raider", new Vector3(0, 0, 6), ALLIANCE.ENEMY);
+		if (!characterController) UnityEngine.Object.DestroyImmediate(enemy.GetComponent(typeof(ActorCharacterController)));
 		Driver.RunFrames(2);
 		enemy.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunFrames(3);
 		Assert.Equal("Corpse", enemy.gameObject.tag);
 		Assert.False(enemy.enabled);
+		Assert.True(enemy.rigidbody.isKinematic);
+		Assert.DoesNotContain(Driver.log, l => l.StartsWith("Error:"));
 		Driver.RunSeconds(1.5f);
 		Assert.True(enemy.references.meshRenderer.material.color.a < 1);
 		Driver.RunSeconds(1);
@@ -321,6 +352,11 @@ public class ActorsTests
 		AI_ActorController guard = Actor("Guard", Vector3.zero, ALLIANCE.ENEMY);
 		AI_ActorController deaf = Actor("Deaf", new Vector3(2, 0, 0), ALLIANCE.ENEMY);
 		deaf.behaviour.respondToAlarms = false;
+		AI_ActorController walker = Actor("Walker", new Vector3(-2, 0, 0), ALLIANCE.ENEMY, false);	// a CharacterController, no ActorCharacterController
+		UnityEngine.Object.DestroyImmediate(walker.GetComponent(typeof(ActorCharacterController)));
+		UnityEngine.Object.DestroyImmediate(walker.rigidbody);
+		walker.gameObject.AddComponent(typeof(CharacterController));
+		walker.gameObject.SetActive(true);
 		Driver.RunFrames(3);
 		Actors.Alarm(new Vector3(0, 0, 10), ALARM_TYPE.AUDIO);
 		Assert.True(Actors.alarmed);
@@ -328,6 +364,7 @@ public class ActorsTests
 		Assert.Equal(NAV_AI_STATE.IDLE, deaf.references.nai.state);
 		Driver.RunSeconds(4);
 		Assert.True(guard.transform.position.z > 3);
+		Assert.True(walker.transform.position.z > 3, "walker at " + walker.transform.position);
 		Assert.Equal(2, deaf.transform.position.x, 1);
 	}
 
@@ -388,7 +425,7 @@ public class ActorsTests
 		Driver.RunSeconds(2);
 		AI_ActorController first = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
 		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(AI_ActorController)));
-		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
+		first.InflictDamage(100, 0, 0, null, true, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunSeconds(3);
 		Assert.False(first.gameObject.activeSelf);
 		AI_ActorController second = (AI_ActorController)UnityEngine.Object.FindObjectOfType(typeof(AI_ActorController));
@@ -399,6 +436,9 @@ public class ActorsTests
 		Assert.Equal(AIMODE.IDLE, first.mode);
 		Assert.Equal(first.stats.maxHealth, first.stats.health);
 		Assert.Equal("Actors", first.gameObject.tag);
+		AICriticalDamage cd = first.criticalDamage;
+		Assert.False(cd.rightLimbGone || cd.leftLimbGone || cd.headGone);
+		Assert.False(cd.rightLimbTorn.activeSelf || cd.leftLimbTorn.activeSelf || cd.headTorn.activeSelf);
 		first.InflictDamage(100, 0, 0, null, false, true, false, null, false, 0, HIT_STYLE.BLADE);
 		Driver.RunSeconds(1.5f);
 		Assert.True(first.gameObject.activeSelf);
