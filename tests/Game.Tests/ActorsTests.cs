@@ -253,6 +253,11 @@ public class ActorsTests
 		Driver.RunSeconds(0.5f);
 		int cash = PlayerInventory.GetSalvageQuantity();
 		float xp = XP.current;
+		enemy.stats.invincible = true;	// a refused critical hit is no kill
+		((Damager)enemy.GetComponent(typeof(Damager))).Hit(100, pc.transform, false, 0, 0, true, true, HIT_STYLE.BLADE, false, pc.transform, false, 0);
+		Assert.Equal(0, Actors.playerKills);
+		Assert.Equal(cash, PlayerInventory.GetSalvageQuantity());
+		enemy.stats.invincible = false;
 		((Damager)enemy.GetComponent(typeof(Damager))).Hit(100, pc.transform, false, 0, 0, false, true, HIT_STYLE.BLADE, false, pc.transform, false, 0);
 		Assert.Equal(AIMODE.DEAD, enemy.mode);
 		Assert.Equal(1, Actors.playerKills);
