@@ -259,13 +259,18 @@ public class C4Controller : MonoBehaviour
 		Disarm();
 		if(C4Optimizer.com != null)
 		{
-			if(C4Optimizer.com.doAudioAlerts == true) Actors.Alarm ((explodePoint != null ? explodePoint.position : transform.position), ALARM_TYPE.AUDIO, C4Optimizer.com.c4AudioDistance);
+			if(C4Optimizer.com.doAudioAlerts == true) Actors.Alarm (ExplodePosition(), ALARM_TYPE.AUDIO, C4Optimizer.com.c4AudioDistance);
 			C4Optimizer.com.C4Detonated(explodePoint);
 		}
 		else
-			Actors.Alarm ((explodePoint != null ? explodePoint.position : transform.position), ALARM_TYPE.AUDIO);		//Alert all agents we made a sound
+			Actors.Alarm (ExplodePosition(), ALARM_TYPE.AUDIO);		//Alert all agents we made a sound
 
 
+	}
+	//Where it goes off: the explode point, or where the C4 lies when it has none
+	public virtual Vector3 ExplodePosition ()
+	{
+		return explodePoint != null ? explodePoint.position : transform.position;
 	}
 	public virtual void ApplyDamage ()
 	{
@@ -286,7 +291,7 @@ public class C4Controller : MonoBehaviour
 				   && HasLineOfSight(agent.transform)==true)
 				{
 					if(agent.GetComponent(typeof(AI_ActorController))!=null)
-						((AI_ActorController)agent.GetComponent(typeof(AI_ActorController))).UseExplosianPhysicsOnDeath((explodePoint != null ? explodePoint.position : transform.position),1f);
+						((AI_ActorController)agent.GetComponent(typeof(AI_ActorController))).UseExplosianPhysicsOnDeath(ExplodePosition(),1f);
 					((Damager)agent.GetComponent(typeof(Damager))).Hit(damageFromC4,transform,true,0,0,true,true,HIT_STYLE.FIRE,false,transform, shouldStun, shouldStunTime);
 				}
 			}
